@@ -469,14 +469,14 @@ public partial class playerController : MonoBehaviour {
 				if (!(rigidbody.transform.position.z < 4.5f))
 				{
 					enteringTransporter = false;
-					StartCoroutine(ExitTransporter());
+					StartCoroutine(ExitTransporter_Auto());
 				}
 			}
 			yield return null;
 		}
 	}
 
-	private IEnumerator ExitTransporter()
+	private IEnumerator ExitTransporter_Auto()
 	{
 		int exitX = 0;
 		int exitY = 0;
