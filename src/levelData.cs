@@ -12,4 +12,9 @@ public class levelData : MonoBehaviour
     public static int totalUserLevels;
     public static UserLevelFields[] userLevels = new UserLevelFields[0];
     public static string currentLevel = "";
+
+    public virtual void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
 }
