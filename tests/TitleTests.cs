@@ -18,4 +18,37 @@ public class TitleTests
             Assert.Equal(0.5f, PlayerPrefs.GetFloat("musicVolume", -1f));
         }
     }
+
+    [Fact]
+    public void InputIsIgnoredForTheFirstThreeQuarterSeconds()
+    {
+        using (Game g = new Game().Start("mainMenu"))
+        {
+            mainMenu menu = GameObject.Find("mainMenu").GetComponent<mainMenu>();
+            g.Run("frames 30", "axis Vertical -1", "frames 2", "axis Vertical 0", "press Escape");
+            Assert.Equal("play", menu.selection);
+            Assert.False(menu.quitMenu.active);
+            g.Run("frames 10", "axis Vertical -1", "frames 2", "axis Vertical 0", "frames 1");
+            Assert.Equal("options", menu.selection);
+        }
+    }
+
+    [Fact]
+    public void QuitPromptGoesBackToTheMenuOrQuits()
+    {
+        using (Game g = new Game().Start("mainMenu"))
+        {
+            mainMenu menu = GameObject.Find("mainMenu").GetComponent<mainMenu>();
+            g.Run("frames 60", "press Escape");
+            Assert.True(menu.quitMenu.active);
+            Assert.False(menu.menuActive);
+            g.Run("press JoystickButton1", "frames 1");
+            Assert.False(menu.quitMenu.active);
+            g.Run("axis Vertical -1", "frames 2", "axis Vertical 0");
+            Assert.Equal("options", menu.selection);
+            Assert.False(g.host.Ended);
+            g.Run("press Escape", "press JoystickButton0");
+            Assert.True(g.host.Ended);
+        }
+    }
 }

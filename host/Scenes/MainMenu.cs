@@ -19,7 +19,7 @@ public static partial class Scenes
         menu.musicObject = musicObject;
         menu.playButton = Obj("playButton", null, 0, 1);
         menu.optionsButton = Obj("optionsButton", null, 0, -1);
-        menu.player = Obj("player", null, 3, 0);
+        menu.player = Script<titlePlayer>("player", null, 3, 0).gameObject;
         menu.playerShadow = Obj("playerShadow", menu.player);
 
         optionsMenu options = Script<optionsMenu>("optionsMenu");
@@ -32,12 +32,14 @@ public static partial class Scenes
         options.creditsMenu = Obj("creditsMenu");
         menu.optionsMenu = options.gameObject;
 
-        GameObject quit = Obj("quitMenu");
+        quitMenu quitScript = Script<quitMenu>("quitMenu");
+        GameObject quit = quitScript.gameObject;
         menu.quitMenu = quit;
         options.quitMenu = quit;
 
         Blanks(menu);
         Blanks(options);
+        Blanks(quitScript);
         options.gameObject.SetActiveRecursively(false);
         options.creditsMenu.SetActiveRecursively(false);
         quit.SetActiveRecursively(false);
