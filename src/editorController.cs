@@ -274,7 +274,7 @@ public class editorController : MonoBehaviour
 					{
 						for (int i = 0; i < 5; i++)
 						{
-							while (edData.Substring(nextComma,1) != "," && nextComma < edData.Length)
+							while (nextComma < edData.Length && edData.Substring(nextComma,1) != ",")
 							{
 								nextComma ++;
 							}
@@ -3142,7 +3142,7 @@ public class editorController : MonoBehaviour
                     // past that comma to the start of the next field.
                     for (int i = 0; i < 5; ++i)
                     {
-                        while (workData.Substring(nextComma, 1) != "," && nextComma < workData.Length)
+                        while (nextComma < workData.Length && workData.Substring(nextComma, 1) != ",")
                         {
                             nextComma++;
                         }
