@@ -1,6 +1,10 @@
 using UnityEngine;
 using System.Collections;
 
+/// <summary>
+/// The level's input object: the drag state the player reads and clears, and the scene loads the
+/// in-game menus start on it (they deactivate themselves first).
+/// </summary>
 [System.Serializable]
 public class touchInput : MonoBehaviour
 {
@@ -8,8 +12,32 @@ public class touchInput : MonoBehaviour
     public static Vector2 controllerStart;
     public static Vector2 controllerDrag;
 
+    public GameObject loadingText;
+    public SpriteText loadingPercentText;
+
     public virtual IEnumerator LoadLevel(string scene)
     {
-        yield return null;
+        AsyncOperation async = Application.LoadLevelAsync(scene);
+        loadingText.SetActiveRecursively(true);
+        while (!async.isDone)
+        {
+            loadingPercentText.Text = string.Empty + Mathf.RoundToInt(async.progress * 100) + "%";
+            yield return null;
+        }
+    }
+
+    /// <summary>
+    /// Pausing and unpausing drop any drag in progress, so it does not move the player afterwards.
+    /// </summary>
+    public virtual void DragControllerOn()
+    {
+        directionFound = 0;
+        controllerStart = controllerDrag;
+    }
+
+    public virtual void DragControllerOff()
+    {
+        directionFound = 0;
+        controllerStart = controllerDrag;
     }
 }

@@ -1,0 +1,94 @@
+// Scene "testLevel": a story or test level. The game controller, the level builder and its prefab
+// templates (one a tile piece), the camera and its target, the HUD, the music, the win/lose and
+// pause menus. Started on its own, it plays the part of the level select: it makes "levelData"
+// and reads the prefs' "currentLevel" (default "b01l01") into levelData.tileData.
+using UnityEngine;
+
+public static partial class Scenes
+{
+    [Scene("testLevel")]
+    public static void TestLevel()
+    {
+        if (GameObject.Find("levelData") == null) ReadLevel();
+
+        GameObject cam = Obj("Main Camera", null, 44, 28, -100);
+        cam.AddComponent<Camera>();
+        Script<cameraTarget>("cameraTarget", cam);
+        Obj("HUD_camera").AddComponent<Camera>();
+        Script<microphone>("microphone");
+        Obj("cursorGroup");
+        GameObject indicators = Obj("colorIndicatorGroup");
+        GameObject musicObject = Script<music>("music").gameObject;
+
+        touchInput input = Script<touchInput>("touchInput");
+        input.loadingText = Obj("loadingText");
+        input.loadingPercentText = Text("loadingPercentText", input.loadingText);
+
+        gc game = Script<gc>("gameController");
+        game.touchInput = input.gameObject;
+        game.robotGroup = Obj("robotGroup");
+        game.musicObject = musicObject;
+        game.colorIndicatorGroup = indicators;
+        game.loadingText = input.loadingText;
+        game.loadingPercentText = input.loadingPercentText;
+        game.lockedTextGroup = Obj("lockedTextGroup");
+        game.lockedText = Text("lockedText", game.lockedTextGroup);
+        game.winLoseMenu = Obj("winLoseMenu");
+        Blanks(game);
+        game.loadingText.SetActiveRecursively(false);
+        game.loadingMessage.active = false;
+        game.playbackMessage.active = false;
+
+        inGameMenu pause = Script<inGameMenu>("inGameMenu");
+        pause.touchInputScript = input;
+        pause.gc = game;
+        Blanks(pause);
+        pause.gameObject.SetActiveRecursively(false);
+
+        levelManager builder = Script<levelManager>("levelManager");
+        builder.playerObject = Prefab("player", g =>
+        {
+            g.AddComponent<Rigidbody>();
+            Solid(g, false, 2, 5);
+            playerController p = g.AddComponent<playerController>();
+            p.playerMoveDistance = 10;
+            Blanks(p);
+        });
+        builder.robotObject = Prefab("robot", g => { g.AddComponent<robotController>(); g.AddComponent<Rigidbody>(); Solid(g, false, 2, 5); });
+        builder.crateObject = Prefab("crateGroup", g => Solid(g, true, 2, 2));
+        builder.crateCageObject = Prefab("crateCage", g => { g.AddComponent<crateArms>(); Solid(g, true, 2, 2); });
+        builder.computerObject = Prefab("computer", g => { g.AddComponent<computer>(); Solid(g, true, 2, 5); });
+        builder.colorIndicatorObject = Prefab("colorIndicator", g => g.AddComponent<colorIndicator>());
+        builder.tubeObject = Prefab("tube", g => g.AddComponent<tubeBeam>());
+        builder.tubeBottomObject = Prefab("tubeBottom", g => g.AddComponent<tubeBeam>());
+        builder.tubeTopObject = Prefab("tubeTop", g => g.AddComponent<tubeBeam>());
+        builder.poleHalfObject = Prefab("poleHalf", g => { g.AddComponent<poleController>(); Solid(g); });
+        builder.poleMidwayObject = Prefab("poleMidway", g => g.AddComponent<poleController>());
+        builder.poleBottomObject = Prefab("poleBottom", g => g.AddComponent<poleController>());
+        // Pieces the player meets by contact: solid, or triggers for what it passes through.
+        foreach (string name in new[] { "floor", "ladderHalf", "floorPole", "floorTube", "tubeBaseUpper", "sideLeft", "sideRight", "wall", "door", "crusher" })
+            Set(builder, name, Prefab(name, g => Solid(g)));
+        foreach (string name in new[] { "coin", "trigger", "zapper", "treadmill", "powerUp", "hiding", "transporter", "meteor", "cradle" })
+            Set(builder, name, Prefab(name, g => Solid(g, true)));
+        foreach (string name in new[] { "gap", "ladder", "poleGap", "poleGapTop", "tubeBase", "floorTrigger", "floorDoor", "floorCrusher", "floorTreadmill" })
+            Set(builder, name, Prefab(name));
+    }
+
+    static void Set(levelManager builder, string name, GameObject prefab)
+    {
+        typeof(levelManager).GetField(name + "Object").SetValue(builder, prefab);
+    }
+
+    /// <summary>What the level select does before it loads a level: the level string of the
+    /// prefs' "currentLevel" into levelData.tileData (23 x 9 cells, x outer, 5 ints a cell).</summary>
+    static void ReadLevel()
+    {
+        Script<levelData>("levelData");
+        string level = PlayerPrefs.GetString("currentLevel", "b01l01");
+        PlayerPrefs.SetString("currentLevel", level);
+        levelData.currentLevel = level;
+        string[] ints = PlayerPrefs.GetString(level, "").Split(',');
+        if (ints.Length < 23 * 9 * 5) return;
+        for (int i = 0; i < 23 * 9 * 5; i++) levelData.tileData[i / 45, i / 5 % 9, i % 5] = int.Parse(ints[i]);
+    }
+}
