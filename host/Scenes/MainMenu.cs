@@ -1,5 +1,5 @@
 // Scene "mainMenu": the title menu, its options and credits, the quit prompt, the title-screen
-// player, the music and the camera.
+// player, the bouncing logo, the music and the camera.
 using UnityEngine;
 
 public static partial class Scenes
@@ -21,6 +21,9 @@ public static partial class Scenes
         menu.optionsButton = Obj("optionsButton", null, 0, -1);
         menu.player = Script<titlePlayer>("player", null, 3, 0).gameObject;
         menu.playerShadow = Obj("playerShadow", menu.player);
+        logo bouncing = Script<logo>("logo", null, 0, 20);
+        bouncing.initialDirection = 1;
+        menu.logo = bouncing.gameObject;
 
         optionsMenu options = Script<optionsMenu>("optionsMenu");
         options.musicObject = musicObject;
