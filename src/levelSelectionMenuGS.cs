@@ -145,7 +145,7 @@ public class levelSelectionMenuGS : MonoBehaviour {
 	
 	public void CountAllStars () {
 		for(int i=1; i <= 90; i++){
-			if(i <= 8)
+			if(i <= 9)
 				totalStars = totalStars + PlayerPrefs.GetInt("b01l0" + i + "stars", 0);
 			else
 				totalStars = totalStars + PlayerPrefs.GetInt("b01l" + i + "stars", 0);

@@ -51,4 +51,16 @@ public class TitleTests
             Assert.True(g.host.Ended);
         }
     }
+
+    [Fact]
+    public void PlayClimbsThenLoadsTheLevelSelect()
+    {
+        using (Game g = new Game().Start("mainMenu"))
+        {
+            g.Run("frames 60", "press JoystickButton0", "wait 1");
+            Assert.DoesNotContain("scene loaded: loader", g.Printed);
+            g.Run("wait 2");
+            Assert.Contains("scene loaded: loader", g.Printed);
+        }
+    }
 }
