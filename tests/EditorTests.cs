@@ -1,0 +1,88 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class EditorTests
+{
+    // Screen positions of the editor scene (host/Scenes/Editor.cs).
+    static string Cell(int x, int y) { return "tap " + (72 + 40 * x) + " " + (144 + 70 * y); }
+    const string TileSelect = "tap 672 44", Delete = "tap 552 44", Menu = "tap 192 44", Save = "tap 512 524", Ladder = "tap 412 574";
+
+    static Game Editor()
+    {
+        levelData.levelActive = false;
+        Array.Clear(levelData.tileData, 0, levelData.tileData.Length);
+        return new Game().Start("editor").Run("frames 2");
+    }
+
+    [Fact]
+    public void TapsPlaceALadderStackFromThePalette()
+    {
+        using (Game g = Editor())
+        {
+            g.Run(TileSelect, Ladder, Cell(2, 0), Cell(2, 1), Cell(2, 2), "frames 1");
+            Assert.Equal("tile2", Game.Find("tileSelectIcon").renderer.material.mainTexture.name);
+            Assert.False(Game.Find("editorSelectionMenu"));
+            for (int y = 0; y < 3; y++) Assert.Equal(2, levelData.tileData[2, y, 0]);
+            Assert.Equal(new[] { -1, 0, 1 }, new[] { levelData.tileData[2, 0, 2], levelData.tileData[2, 1, 2], levelData.tileData[2, 2, 2] });
+        }
+    }
+
+    [Fact]
+    public void DeleteModeErasesThePlayer()
+    {
+        using (Game g = Editor())
+        {
+            g.Run(Cell(5, 3), "frames 1");
+            Assert.Equal(501, levelData.tileData[5, 3, 0]);
+            Assert.True(editorController.playerAdded);
+            g.Run(Delete, Cell(5, 3), "frames 1");
+            Assert.Equal(0, levelData.tileData[5, 3, 0]);
+            Assert.False(editorController.playerAdded);
+            Assert.False(Game.Find("player"));
+        }
+    }
+
+    [Fact]
+    public void ASavedLevelComesBackWhenTheEditorReopens()
+    {
+        using (Game g = Editor())
+        {
+            g.Run(TileSelect, Ladder, Cell(2, 0), Cell(2, 1), Menu, Save, "frames 2", "type Tower", "send nameLevel SubmitName", "frames 1");
+            Assert.Equal("Tower", PlayerPrefs.GetString("userLevelName001"));
+            Assert.Equal(1, PlayerPrefs.GetInt("currentSaveSlot"));
+            Array.Clear(levelData.tileData, 0, levelData.tileData.Length);
+            g.Run("scene editor", "frames 2");
+            Assert.Equal(new[] { 2, -1, 2, 1 }, new[] { levelData.tileData[2, 0, 0], levelData.tileData[2, 0, 2], levelData.tileData[2, 1, 0], levelData.tileData[2, 1, 2] });
+            Assert.Equal("Level: Tower     Tested: No", Game.Find("levelNameText").GetComponent<SpriteText>().Text);
+        }
+    }
+
+    [Fact]
+    public void AnEmptyNameIsNotSaved()
+    {
+        using (Game g = Editor())
+        {
+            g.Run(Menu, Save, "frames 2", "send nameLevel SubmitName", "frames 1");
+            Assert.False(PlayerPrefs.HasKey("userLevelData001"));
+            Assert.True(Game.Find("nameLevel"));
+        }
+    }
+
+    [Fact]
+    public void ALevelStringWithoutItsLastCommaLoads()
+    {
+        levelData.levelActive = false;
+        using (Game g = new Game())
+        {
+            string rest = string.Concat(System.Linq.Enumerable.Repeat("0,", 1029)) + "0";
+            PlayerPrefs.SetString("workLevel", "1,0,0,0,0," + rest);
+            PlayerPrefs.SetString("userLevelData002", "2,0,2,0,0," + rest);
+            g.Start("editor").Run("frames 2");
+            Assert.Equal(1, levelData.tileData[0, 0, 0]);
+            g.Run("send editorTouchManager LoadSlot 2", "frames 2");
+            Assert.Equal(2, levelData.tileData[0, 0, 0]);
+            Assert.Equal(2, PlayerPrefs.GetInt("currentSaveSlot"));
+        }
+    }
+}
