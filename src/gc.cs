@@ -319,7 +319,7 @@ public class gc : MonoBehaviour
         // again.
         if (gc.cratesLocked >= gc.cratesToLock && this.gameStatus != -1)
         {
-            if (PlayerPrefs.GetString("editorInUse", "false") == "false")
+            if (PlayerPrefs.GetString("editorInUse", "false") == "false" && levelData.playingCustomLevel == false)
             {
                 // The stars already saved for this level are passed in, so only the improvement is
                 // added to totalStars.
@@ -373,6 +373,9 @@ public class gc : MonoBehaviour
                 totalStars += Mathf.Clamp(1 - oldStars, 0, 3);
             }
         }
+        // The level keeps its best stars: the ones held plus what was just gained.
+        PlayerPrefs.SetInt(currentLevelStr + "stars", oldStars + totalStars - PlayerPrefs.GetInt("totalStars", 0));
+        PlayerPrefs.SetInt("totalStars", totalStars);
         // Levels 20, 40, 60 and 80 are gates that need 30, 60, 90 and 120 total stars; any other
         // level unlocks the next one directly.
         if (temp == highestLevel)
@@ -542,6 +545,10 @@ public class gc : MonoBehaviour
                         intercept = true;
                         this.StartCoroutine(this.LoadLevel("loader"));
                     }
+                    else
+                    {
+                        goto default;
+                    }
                     break;
                 }
                 case "b01l40":
@@ -550,6 +557,10 @@ public class gc : MonoBehaviour
                     {
                         intercept = true;
                         this.StartCoroutine(this.LoadLevel("loader"));
+                    }
+                    else
+                    {
+                        goto default;
                     }
                     break;
                 }
@@ -560,6 +571,10 @@ public class gc : MonoBehaviour
                         intercept = true;
                         this.StartCoroutine(this.LoadLevel("loader"));
                     }
+                    else
+                    {
+                        goto default;
+                    }
                     break;
                 }
                 case "b01l80":
@@ -568,6 +583,10 @@ public class gc : MonoBehaviour
                     {
                         intercept = true;
                         this.StartCoroutine(this.LoadLevel("loader"));
+                    }
+                    else
+                    {
+                        goto default;
                     }
                     break;
                 }

@@ -12,8 +12,8 @@ public class music : MonoBehaviour
 		
 	void Start ()
 	{
-		// Integer Random.Range excludes the max, giving 1 to 5, so case 6 is never chosen.
-		int musicSelect = (int)Mathf.Round(Random.Range(1,6));
+		// Integer Random.Range excludes the max, giving 1 to 6.
+		int musicSelect = (int)Mathf.Round(Random.Range(1,7));
 		
 		AudioClip currentMusic = null;
 		

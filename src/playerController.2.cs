@@ -286,7 +286,6 @@ public partial class playerController : MonoBehaviour
                         {
                             touchingLeftEdge = false;
                         }
-                        touchingRightEdge = false;
                         return;
                     }
                     if (index == "floorSideRight")

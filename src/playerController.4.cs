@@ -303,7 +303,7 @@ public partial class playerController : MonoBehaviour {
 		// origin.
 		crateOwned.transform.parent = transform;
 		pickingUpCrate = true;
-		iTween.MoveTo (crateOwned, iTween.Hash("position", new Vector3 (0.0f, 0.0f, 0.0f), "time", 0.3f, "islocal", true, "delay", 0.1f, "oncomplete", "CratePickUpComplete"));
+		iTween.MoveTo (crateOwned, iTween.Hash("position", new Vector3 (0.0f, 0.0f, 0.0f), "time", 0.3f, "islocal", true, "delay", 0.1f, "oncomplete", "CratePickUpComplete", "oncompletetarget", gameObject));
 		crateOwned.transform.eulerAngles = gameObject.transform.eulerAngles;
 		
 		crateOwned.BroadcastMessage ("PlayerPickedUpCrate");

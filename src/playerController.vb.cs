@@ -418,7 +418,7 @@ public partial class playerController : MonoBehaviour
                     flag = false;
                     if (Mathf.Abs(playerStatus) == climbing)
                     {
-                        if (touchingLadderTop != 0)
+                        if (touchingLadderBottom != 0)
                         {
                             if (!leftPressed && !rightPressed)
                                 GoIdle();

@@ -3,13 +3,32 @@ using Xunit;
 
 public class LevelTests
 {
+    // A floor row: the player at cell 1, a pod at 2, holders at 3 (colour 0) and 5 (colour 1),
+    // a second pod at 4, coins at 6 and 7.
+    static readonly string TwoPods = Levels.Make(
+        new[] { 1, 1, 501 }, new[] { 2, 1, 1, 0, 0, 0, 10 }, new[] { 3, 1, 9, 0, 1, -1 }, new[] { 4, 1, 1, 0, 0, 0, 10 },
+        new[] { 5, 1, 9, 1, 1, -1 }, new[] { 6, 1, 1101 }, new[] { 7, 1, 1101 });
+    static readonly string OnePod = Levels.Make(new[] { 1, 1, 501 }, new[] { 2, 1, 1, 0, 0, 0, 10 }, new[] { 3, 1, 9, 0, 1, -1 });
+
+    /// <summary>Starts a saved level; the player is active after its one-second entry.</summary>
+    static Game Play(string level, string id = "b01l01")
+    {
+        Game g = new Game();
+        Levels.Save(id, level);
+        return g.Start("testLevel").Run("frames 60");
+    }
+
+    /// <summary>Picks up the first free pod and drops it at holder CAGE.</summary>
+    static void Carry(Game g, string cage)
+    {
+        g.Run("touch player crateGroup", "press JoystickButton0", "frames 20", "touch player " + cage, "press LeftAlt", "frames 2");
+    }
+
     [Fact]
     public void BuildLevelUnpacksTheGridAndPlacesEachPiece()
     {
-        using (Game g = new Game())
+        using (Game g = Play(Levels.Small))
         {
-            Levels.Save("b01l01", Levels.Small);
-            g.Start("testLevel").Run("frames 2");
             Assert.Equal(1, gc.tileData[1, 1, 0]);
             Assert.Equal(1, gc.tileData[7, 2, 0]);
             Assert.Equal(10, gc.tileData[3, 1, 4]);
@@ -24,6 +43,142 @@ public class LevelTests
             Assert.Equal(1, gc.totalRobots);
             Assert.Equal(1, gc.coins);
             Assert.Equal(1, gc.cratesToLock);
+        }
+    }
+
+    [Fact]
+    public void TheRightKeyRunsTheCameraAlong()
+    {
+        using (Game g = Play(Levels.Small))
+        {
+            g.Run("hold right", "frames 10", "release right", "frames 1");
+            Assert.Equal(6f, Game.Find("player").transform.position.x, 3);
+            Assert.True(Camera.main.transform.position.x > 4.5f);
+        }
+    }
+
+    [Fact]
+    public void TheStickClimbsTheLadderToItsTop()
+    {
+        using (Game g = Play(Levels.Small))
+        {
+            g.Run("axis Horizontal 1", "frames 100", "axis Horizontal 0", "axis Vertical 1", "frames 10");
+            Transform player = Game.Find("player").transform;
+            Assert.Equal(24f, player.position.x, 3);
+            Assert.True(player.position.y > 7.5f);
+            g.Run("frames 60", "touch player ladderHalf", "axis Vertical 0", "frames 2");
+            Assert.Equal(14f, player.position.y, 3);
+            g.Run("axis Vertical -1", "frames 10");
+            Assert.True(player.position.y < 13.5f);
+            g.Run("frames 60", "touch player floorLadder", "frames 5");
+            Assert.Equal(7f, player.position.y, 3);
+        }
+    }
+
+    [Fact]
+    public void APodLockedInTheLastHolderWinsWithStarsAndTheNextLevel()
+    {
+        using (Game g = Play(TwoPods))
+        {
+            Carry(g, "crateCage0");
+            Assert.Equal("1 TO GO", Game.Find("lockedText").GetComponent<SpriteText>().Text);
+            Assert.NotNull(Game.Find("crateLocked"));
+            Assert.DoesNotContain("SUCCESS", g.Printed);
+            Carry(g, "crateCage1");
+            Assert.Contains("SUCCESS!!!", g.Printed);
+            g.Run("wait 0.5");
+            Assert.NotNull(Game.Find("nextLevel"));
+            Assert.Equal(1, PlayerPrefs.GetInt("b01l01stars"));
+            Assert.Equal(1, PlayerPrefs.GetInt("totalStars"));
+            Assert.Equal(2, PlayerPrefs.GetInt("highestLevel"));
+            PlayerPrefs.SetString("b01l02", OnePod);
+            g.Run("press JoystickButton0", "wait 1", "press JoystickButton0", "frames 3");
+            Assert.Equal("b01l02", PlayerPrefs.GetString("currentLevel"));
+            Assert.Contains("scene loaded: testLevel", g.Printed.Substring(g.Printed.IndexOf("SUCCESS")));
+        }
+    }
+
+    [Theory]
+    [InlineData(0, 0, 1, 1)]
+    [InlineData(1, 0, 2, 2)]
+    [InlineData(2, 1, 3, 3)]
+    [InlineData(0, 2, 2, 2)]
+    public void StarsCountTheCoinsAndKeepTheBest(int coins, int oldStars, int stars, int total)
+    {
+        using (Game g = new Game())
+        {
+            PlayerPrefs.SetInt("b01l01stars", oldStars);
+            PlayerPrefs.SetInt("totalStars", oldStars);
+            Levels.Save("b01l01", TwoPods);
+            g.Start("testLevel").Run("frames 60");
+            for (int n = 0; n < coins; n++) g.Run("touch player coin");
+            Carry(g, "crateCage0");
+            Carry(g, "crateCage1");
+            Assert.Equal(stars, PlayerPrefs.GetInt("b01l01stars"));
+            Assert.Equal(total, PlayerPrefs.GetInt("totalStars"));
+        }
+    }
+
+    [Theory]
+    [InlineData(26, 20)]
+    [InlineData(27, 21)]
+    public void AGateLevelOpensTheNextOnlyWithEnoughStars(int starsBefore, int highest)
+    {
+        using (Game g = new Game())
+        {
+            PlayerPrefs.SetInt("totalStars", starsBefore);
+            PlayerPrefs.SetInt("highestLevel", 20);
+            PlayerPrefs.SetString("b01l21", OnePod);
+            Levels.Save("b01l20", OnePod);
+            g.Start("testLevel").Run("frames 60");
+            Carry(g, "crateCage0");
+            Assert.Equal(highest, PlayerPrefs.GetInt("highestLevel"));
+            if (highest == 21)
+            {
+                g.Run("wait 1.5", "press JoystickButton0", "frames 3");
+                Assert.Equal("b01l21", PlayerPrefs.GetString("currentLevel"));
+            }
+        }
+    }
+
+    [Fact]
+    public void ACustomLevelWinMarksItAndPlaysTheNextUserLevel()
+    {
+        using (Game g = new Game())
+        {
+            levelData.playingCustomLevel = true;
+            levelData.userLevels = new[] { new UserLevelFields(7, "a", 0, 0, 0, 0, OnePod, "one", 0, 0, ""), new UserLevelFields(8, "b", 0, 0, 0, 0, TwoPods, "two", 0, 0, "") };
+            levelData.totalUserLevels = 2;
+            levelData.customLevelNumber = 0;
+            try
+            {
+                Levels.Save("userLevel", OnePod);
+                g.Start("testLevel").Run("frames 60");
+                Carry(g, "crateCage0");
+                Assert.Contains("SUCCESS!!!", g.Printed);
+                Assert.Equal(1, PlayerPrefs.GetInt("7_completed"));
+                Assert.False(PlayerPrefs.HasKey("highestLevel"));
+                g.Run("wait 1.5", "press JoystickButton0", "frames 3");
+                Assert.Equal(1, PlayerPrefs.GetInt("8_played"));
+                Assert.Equal(2, gc.cratesToLock);
+            }
+            finally { levelData.playingCustomLevel = false; }
+        }
+    }
+
+    [Fact]
+    public void CaughtByARobotShowsTheLoseMenuOnceAndRetries()
+    {
+        using (Game g = Play(Levels.Small))
+        {
+            g.Run("touch player robot", "wait 3.2");
+            Assert.NotNull(Game.Find("retry"));
+            Assert.Null(Game.Find("nextLevel"));
+            g.Run("press down", "send gameController PlayerFailed", "wait 3.2");
+            Assert.Equal(2, Game.Find("winLoseMenu").GetComponent<winLoseMenu>().selection);
+            g.Run("press up", "frames 1", "press JoystickButton0", "frames 3");
+            Assert.Null(Game.Find("retry"));
+            Assert.Equal(1, g.Printed.Split("scene loaded").Length - 2);
         }
     }
 }
