@@ -186,7 +186,7 @@ public class newUser : MonoBehaviour
 		print("PROCESSED!");
 		
 		// check to see if anything went wrong
-		if( timeOut <= Time.time ) {
+		if( timeOut <= Time.time || w.error != null ) {
 			if( timeOut <= Time.time )
 				print("Timed out");
 			else
@@ -201,8 +201,6 @@ public class newUser : MonoBehaviour
 			yield break;
 		}
 		
-		// On a request error errorCode keeps its previous value, so the outcome falls back to
-		// whatever the last reply set (0 before any reply).
 		if(w.error == null){
 			formText = w.text;
 			w.Dispose();
