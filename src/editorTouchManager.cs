@@ -3,7 +3,8 @@ using System.Collections;
 
 // The editor's taps: a grid cell gets the tile in hand (add mode) or is erased (delete mode), the
 // mode buttons change the mode, the tile-select button opens the palette, the menu button the
-// editor's menu, whose save button asks for a name (nameLevel) and saves the level to a slot.
+// editor's menu, whose save button asks for a name (nameLevel) and saves the level to a slot, and
+// whose new-user button opens the sign-up form (newUser).
 [System.Serializable]
 public class editorTouchManager : MonoBehaviour
 {
@@ -11,6 +12,7 @@ public class editorTouchManager : MonoBehaviour
     public editorSelectionMenu selectionMenuScript;
     public nameLevel nameLevelScript;
     public GameObject editorMenu;
+    public GameObject newUserForm;
 
     public virtual void OnEnable()
     {
@@ -58,6 +60,10 @@ public class editorTouchManager : MonoBehaviour
             case "saveButton":
                 nameLevelScript.gameObject.SetActiveRecursively(true);
                 nameLevelScript.SendMessage("StartNaming");
+                break;
+            case "newUserButton":
+                newUserForm.active = true;
+                newUserForm.SendMessage("StartNewUser");
                 break;
             default: TapCell(GetWorldPos(fingerPos)); break;
         }

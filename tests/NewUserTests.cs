@@ -1,0 +1,91 @@
+// The sign-up form in the editor against the game-server stand-in, started on a free port and
+// reached through HTTP_PROXY (newUser.cs keeps its own address).
+using System;
+using UnityEngine;
+using Xunit;
+
+public class NewUserTests
+{
+    static Game SignUp(GameServer server, string name, string email, string repeat)
+    {
+        Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + server.Port);
+        return new Game().Start("editor").Run("tap 192 44", "tap 512 424", "frames 2", "type " + name, "send newUser SwitchToEmail", "frames 1", "type " + email,
+            "send newUser SwitchToRepeatEmail", "frames 1", "type " + repeat, "send newUser AcceptNewUserInput");
+    }
+
+    static string Text(string name) { return GameObject.Find(name).GetComponent<SpriteText>().Text; }
+
+    [Fact]
+    public void RegistersANewNameAndLogsIn()
+    {
+        using (GameServer server = new GameServer(0))
+        using (Game g = SignUp(server, "ann", "ann@mail.org", "ann@mail.org"))
+        {
+            g.Run("wait 1");
+            Assert.Equal("Registered!", Text("newUserStatusText"));
+            g.Run("wait 2");
+            Assert.Equal(1, PlayerPrefs.GetInt("loggedIn"));
+            Assert.Equal("ann", PlayerPrefs.GetString("userName"));
+            Assert.Equal("ann@mail.org", PlayerPrefs.GetString("userEmail"));
+            Assert.Equal("LOG OUT", Text("loginText"));
+            Assert.Null(GameObject.Find("newUser"));
+        }
+    }
+
+    [Fact]
+    public void ATakenNameIsRefusedAndTheFormComesBackToBeCleared()
+    {
+        using (GameServer server = new GameServer(0))
+        {
+            using (Game first = SignUp(server, "bob", "b@mail.org", "b@mail.org")) first.Run("wait 3");
+            using (Game g = SignUp(server, "bob", "other@mail.org", "other@mail.org"))
+            {
+                g.Run("wait 1");
+                Assert.Equal("That user name has already been taken.", Text("newUserStatusText"));
+                Assert.Equal(0, PlayerPrefs.GetInt("loggedIn"));
+                g.Run("wait 2", "send newUser StartNewUser", "frames 1");
+                Assert.Equal("", Text("newUserName"));
+                Assert.Equal("", Text("newUserEmail"));
+            }
+        }
+    }
+
+    [Fact]
+    public void EmailsThatDifferShowTheMismatchAndSendNothing()
+    {
+        using (GameServer server = new GameServer(0))
+        using (Game g = SignUp(server, "cy", "c@mail.org", "c@mail.com"))
+        {
+            g.Run("wait 1");
+            Assert.NotNull(GameObject.Find("emailsDontMatch"));
+            Assert.Equal("", Text("newUserStatusText"));
+        }
+    }
+
+    [Fact]
+    public void AnEmptyNameSendsNothingAndTypingGoesBackToTheName()
+    {
+        using (GameServer server = new GameServer(0))
+        using (Game g = SignUp(server, "", "d@mail.org", "d@mail.org"))
+        {
+            g.Run("frames 1", "type dee", "wait 1");
+            Assert.Equal("", Text("newUserStatusText"));
+            Assert.Equal("dee", Text("newUserName"));
+        }
+    }
+
+    [Fact]
+    public void NoServerShowsCantConnect()
+    {
+        GameServer gone = new GameServer(0);
+        gone.Dispose();
+        using (Game g = SignUp(gone, "eve", "e@mail.org", "e@mail.org"))
+        {
+            g.Run("wait 1");
+            Assert.Equal("Can't connect to database.", Text("newUserStatusText"));
+            g.Run("wait 2");
+            Assert.NotNull(GameObject.Find("newUserMenuItems"));
+            Assert.Equal(0, PlayerPrefs.GetInt("loggedIn"));
+        }
+    }
+}
