@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -6,6 +7,7 @@ public class EditorTests
 {
     // Screen positions of the editor scene (host/Scenes/Editor.cs).
     static string Cell(int x, int y) { return "tap " + (72 + 40 * x) + " " + (144 + 70 * y); }
+    const string Play = "tap 912 44", Retry = "tap 112 684", BackToEditor = "tap 912 684";
     const string TileSelect = "tap 672 44", Delete = "tap 552 44", Menu = "tap 192 44", Save = "tap 512 524", Ladder = "tap 412 574";
 
     static Game Editor()
@@ -75,7 +77,7 @@ public class EditorTests
         levelData.levelActive = false;
         using (Game g = new Game())
         {
-            string rest = string.Concat(System.Linq.Enumerable.Repeat("0,", 1029)) + "0";
+            string rest = string.Concat(Enumerable.Repeat("0,", 1029)) + "0";
             PlayerPrefs.SetString("workLevel", "1,0,0,0,0," + rest);
             PlayerPrefs.SetString("userLevelData002", "2,0,2,0,0," + rest);
             g.Start("editor").Run("frames 2");
@@ -83,6 +85,37 @@ public class EditorTests
             g.Run("send editorTouchManager LoadSlot 2", "frames 2");
             Assert.Equal(2, levelData.tileData[0, 0, 0]);
             Assert.Equal(2, PlayerPrefs.GetInt("currentSaveSlot"));
+        }
+    }
+
+    [Fact]
+    public void TestPlayGoesToTheLevelAndBackToTheRedrawnEditor()
+    {
+        using (Game g = Editor())
+        {
+            g.Run(Play, "frames 2");
+            Assert.True(Game.Find("editorController"));
+            g.Run(Cell(1, 0), Play, "frames 3");
+            Assert.Equal("true", PlayerPrefs.GetString("editorInUse"));
+            Assert.Equal(new Vector3(4, 0, 0), Game.Find("player").GetComponent<playerController>().transform.position);
+            g.Run(Retry, "frames 3", BackToEditor, "frames 3");
+            Assert.Equal(new[] { "editor", "testLevel", "testLevel", "editor" },
+                g.Printed.Split('\n').Where(l => l.StartsWith("scene loaded: ")).Select(l => l.Substring(14).Trim()));
+            Assert.Equal(501, levelData.tileData[1, 0, 0]);
+            Assert.Equal(editorController.tileObject[1, 0, 0], Game.Find("player"));
+            Assert.True(editorController.playerAdded);
+        }
+    }
+
+    [Fact]
+    public void WinningATestPlayMarksTheLevelTested()
+    {
+        using (Game g = Editor())
+        {
+            g.Run(Cell(1, 0), TileSelect, "tap 312 474", Cell(2, 0), TileSelect, "tap 412 474", Cell(3, 0), Play, "frames 3");
+            Assert.Equal(1, gc.cratesToLock);
+            g.Run("send gameController LockCrate", "wait 3", BackToEditor, "frames 3");
+            Assert.Equal("Level: [unsaved]     Tested: Yes", Game.Find("levelNameText").GetComponent<SpriteText>().Text);
         }
     }
 }

@@ -14,7 +14,13 @@ public static partial class Scenes
         GameObject cam = Obj("Main Camera", null, 44, 28, -100);
         cam.AddComponent<Camera>();
         Script<cameraTarget>("cameraTarget", cam);
-        Obj("HUD_camera").AddComponent<Camera>();
+        // The HUD camera, away from the level, shows the editor's test-play buttons at 10 pixels a
+        // unit: retryButton1 at screen (112, 684), pauseButton1 at (912, 684).
+        Camera hud = Obj("HUD_camera", null, -1000, 0, -10).AddComponent<Camera>();
+        hud.orthographicSize = 38.4f;
+        Script<inGameEditorMenu>("inGameEditorMenu", hud.gameObject).HUDcamera = hud;
+        Solid(Obj("retryButton1", hud.gameObject, -40, 30, 10), false, 8, 6);
+        Solid(Obj("pauseButton1", hud.gameObject, 40, 30, 10), false, 8, 6);
         Script<microphone>("microphone");
         Obj("cursorGroup");
         GameObject indicators = Obj("colorIndicatorGroup");
