@@ -63,7 +63,7 @@ public partial class playerController : MonoBehaviour
                 if (!flag)
                 {
                     // Only on a ladder tile, and only when the robot is more than 0.5 units above
-                    // or below. Then failOnLadder records the side: 1 when the robot is above, -1
+                    // or below. Then failOnLadder records the side: 1 when the robot is above, 2
                     // when it is below.
                     if (gc.tileData[playerX, playerY, 0] == ladder
                         && Mathf.Abs(collision.gameObject.transform.position.y - base.transform.position.y) > 0.5f)
@@ -74,13 +74,13 @@ public partial class playerController : MonoBehaviour
                         }
                         else
                         {
-                            gc.failOnLadder = -1;
+                            gc.failOnLadder = 2;
                         }
                     }
                     // The order matters here. The collider is destroyed right after the failure is
                     // recorded, so no further collisions reach this handler. Only then are the
                     // robot and the game controller told.
-                    PlayerFailed(base.transform.position);
+                    PlayerFailed(collision.gameObject.transform.position);
                     Destroy(base.gameObject.collider);
                     collision.gameObject.SendMessage("CaughtPlayer", base.transform.position);
                     gc.PlayerFailed();

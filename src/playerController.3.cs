@@ -533,7 +533,7 @@ public partial class playerController : MonoBehaviour
                     this.audio.PlayOneShot(playerCaughtFromAboveSound);
                 }
                 else
-                    if (gc.failOnLadder == 1)
+                    if (gc.failOnLadder == 2)
                     {
                         iTween.MoveTo(this.gameObject, iTween.Hash("position", new Vector3(playerX * 4, this.transform.position.y, 0f), "time", 0.3f, "islocal", true));
                         this.animation.CrossFade("playerCaughtOnLadderFromBelow", 0.3f);
