@@ -25,11 +25,9 @@ public class robotController : MonoBehaviour
         {
             return;
         }
-        int x = (int)Mathf.Round(this.transform.position.x / 4);
-        int y = (int)Mathf.Round(this.transform.position.y / 7);
-        // The stored tile's sign is the facing: -601 faces left, 601 right.
-        this.Face(levelData.tileData[x, y, 0] < 0 ? -1 : 1);
-        if (gc.tileData[x, y, 0] == 19)
+        // The builder turns the robot as its stored tile says (-601 faces left at 90 degrees).
+        this.Face(Mathf.Abs(this.transform.eulerAngles.y - 90) < 1 ? -1 : 1);
+        if (gc.tileData[(int)Mathf.Round(this.transform.position.x / 4), (int)Mathf.Round(this.transform.position.y / 7), 0] == 19)
         {
             this.animation.Play("cradleIdle");
         }
@@ -66,13 +64,16 @@ public class robotController : MonoBehaviour
         // From the middle of its cell on, the robot looks at the next cell it walks into.
         if ((position.x - x * 4) * this.direction >= 0 && !this.Walkable(x + this.direction, y))
         {
+            position.x = x * 4;
             if (!drawn)
             {
                 this.Face(-this.direction);
             }
-            return;
         }
-        position.x = position.x + this.direction * this.robotSpeed * Time.deltaTime;
+        else
+        {
+            position.x = position.x + this.direction * this.robotSpeed * Time.deltaTime;
+        }
         this.transform.position = position;
     }
     public virtual bool Walkable(int x, int y)
