@@ -274,9 +274,13 @@ public class levelManager : MonoBehaviour
 			}
 			if (tile == cradle)
 			{
-				// The cradle holds a robot model playing its idle, as in the editor.
-				AddPiece(robotObject, x, y, "robot").animation.Play("cradleIdle");
-				piece = AddPiece(cradleObject, x, y, "cradle");
+				// The cradle holds a robot playing its idle, as in the editor; it is the cell's
+				// piece, so gc's LaunchRobot sets it walking.
+				piece = AddPiece(robotObject, x, y, "robot");
+				piece.animation.Play("cradleIdle");
+				piece.transform.parent = gc.robotGroup.transform;
+				gc.totalRobots++;
+				AddPiece(cradleObject, x, y, "cradle");
 			}
 			if (tile == transporter)
 			{

@@ -35,7 +35,7 @@ public class LevelTests
             Assert.Equal(new Vector3(4, 7, 0), Game.Find("player").transform.position);
             GameObject robot = Game.Find("robot");
             Assert.Equal("robotGroup", robot.transform.parent.name);
-            Assert.Equal(90f, robot.transform.eulerAngles.y);
+            Assert.Equal(14f, robot.transform.position.y); // it walks off: RobotTests check its facing
             Assert.Equal(new Vector3(12, 7, -3), Game.Find("crateGroup").transform.position);
             Assert.Equal(gc.tileObject[5, 1], Game.Find("crateCage0"));
             Assert.Equal(new Vector3(24, 7, 0), Game.Find("floorLadder").transform.position);

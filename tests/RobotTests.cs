@@ -5,25 +5,13 @@ using Xunit;
 
 public class RobotTests
 {
-    /// <summary>
-    /// Plays a level with floor on row 1 from x 1 to 10 and the given cells, four ints each:
-    /// x, y, tile, layer 3 (a robot -601 faces left, 601 right; a door 15 in group 1).
-    /// </summary>
-    static Game Play(params int[] cells)
+    /// <summary>Plays a floor on row 1 from x 1 to 10 with the player at 2 and the given cells
+    /// ({ x, y, tile, colour, stack, state }; a robot -601 faces left, 601 right).</summary>
+    static Game Play(params int[][] cells)
     {
-        int[,,] t = new int[23, 9, 5];
-        for (int x = 1; x <= 10; x++) t[x, 1, 0] = 1;
-        for (int i = 0; i < cells.Length; i += 4)
-        {
-            t[cells[i], cells[i + 1], 0] = cells[i + 2];
-            t[cells[i], cells[i + 1], 1] = cells[i + 2] == 15 ? 1 : 0;
-            t[cells[i], cells[i + 1], 3] = cells[i + 3];
-        }
-        string level = "";
-        foreach (int v in t) level += v + ",";
+        List<int[]> all = Enumerable.Range(1, 10).Select(x => new[] { x, 1, x == 2 ? 501 : 1 }).ToList();
         Game g = new Game();
-        PlayerPrefs.SetString("currentLevel", "b01l01");
-        PlayerPrefs.SetString("b01l01", level);
+        Levels.Save("b01l01", Levels.Make(all.Concat(cells).ToArray()));
         return g.Start("testLevel").Run("frames 2");
     }
 
@@ -33,7 +21,7 @@ public class RobotTests
     [Fact]
     public void ARobotWalksToThePlayerAndCatchesIt()
     {
-        using (Game g = Play(2, 1, 501, 0, 8, 1, -601, 0))
+        using (Game g = Play(new[] { 8, 1, -601 }))
         {
             GameObject robot = Game.Find("robot");
             g.Run("frames 50");
@@ -45,14 +33,14 @@ public class RobotTests
             float x = X(robot);
             g.Run("wait 2.5");
             Assert.Equal(x, X(robot));
-            Assert.Contains("ShowLoseMenu", g.Printed);
+            Assert.NotNull(Game.Find("retry"));
         }
     }
 
     [Fact]
     public void AScaredRobotWalksAwayAndDoesNotCatch()
     {
-        using (Game g = Play(2, 1, 501, 0, 6, 1, -601, 0))
+        using (Game g = Play(new[] { 6, 1, -601 }))
         {
             GameObject robot = Game.Find("robot");
             Controller().ScareRobots(Controller().gameObject);
@@ -67,7 +55,7 @@ public class RobotTests
     [Fact]
     public void ASleepingRobotStandsUntilItWakes()
     {
-        using (Game g = Play(2, 1, 501, 0, 6, 1, -601, 0))
+        using (Game g = Play(new[] { 6, 1, -601 }))
         {
             GameObject robot = Game.Find("robot");
             Controller().EnterSleep(Controller().gameObject);
@@ -83,7 +71,7 @@ public class RobotTests
     [Fact]
     public void AZappedRobotIsGoneAndCountedOut()
     {
-        using (Game g = Play(2, 1, 501, 0, 6, 1, -601, 0, 9, 1, 601, 0))
+        using (Game g = Play(new[] { 6, 1, -601 }, new[] { 9, 1, 601 }))
         {
             Assert.Equal(2, gc.totalRobots);
             Controller().CheckForCollision(14, 6, 1);
@@ -99,7 +87,7 @@ public class RobotTests
     [Fact]
     public void ARobotTurnsAtTheFloorsEndAndAtAClosedDoorOnly()
     {
-        using (Game g = Play(2, 1, 501, 0, 5, 1, 15, 1, 8, 1, 601, 0))
+        using (Game g = Play(new[] { 5, 1, 15, 1, 0, 1 }, new[] { 8, 1, 601 }))
         {
             GameObject robot = Game.Find("robot");
             float low = 100, high = 0;
@@ -111,9 +99,22 @@ public class RobotTests
             }
             Assert.Equal(40, high, 1);
             Assert.Equal(24, low, 1);
-            Controller().ProcessComputerPress(1);
-            g.Run("frames 450");
+            g.Run("send gameController ProcessComputerPress 1", "frames 450");
             Assert.True(X(robot) < 20);
+        }
+    }
+
+    [Fact]
+    public void ACradleRobotWaitsForItsLaunch()
+    {
+        using (Game g = Play(new[] { 8, 1, 19, 1 }))
+        {
+            GameObject robot = Game.Find("robot");
+            g.Run("frames 50");
+            Assert.Equal(32f, X(robot));
+            Assert.Equal(1, gc.totalRobots);
+            g.Run("send gameController ProcessComputerPress 1", "frames 25");
+            Assert.Equal(34f, X(robot), 1);
         }
     }
 }

@@ -70,7 +70,7 @@ public static partial class Scenes
             p.playerMoveDistance = 10;
             Blanks(p);
         });
-        builder.robotObject = Prefab("robot", g => { g.AddComponent<robotController>(); g.AddComponent<Rigidbody>(); Solid(g, false, 2, 5); });
+        builder.robotObject = Prefab("robot", g => { g.AddComponent<robotController>().robotExplosion = Prefab("robotExplosion", e => Blanks(e.AddComponent<robotExplosion>())); g.AddComponent<Rigidbody>(); Solid(g, false, 2, 5); });
         builder.crateObject = Prefab("crateGroup", g => { Blanks(g.AddComponent<crate>()); Solid(g, true, 2, 2); });
         builder.crateCageObject = Prefab("crateCage", g => { Blanks(g.AddComponent<crateArms>()); Solid(g, true, 2, 2); });
         builder.computerObject = Prefab("computer", g => { g.AddComponent<computer>(); Solid(g, true, 2, 5); });
