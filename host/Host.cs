@@ -96,7 +96,8 @@ public class Host
     void Show(GameObject go)
     {
         string scripts = string.Join(", ", go.GetComponents(typeof(MonoBehaviour)).Select(c => c.GetType().Name));
-        output.WriteLine(go.name + ": active " + go.activeInHierarchy + ", position " + go.transform.position + ", scripts " + (scripts == "" ? "none" : scripts));
+        string collider = go.collider ? ", collider " + (go.collider.enabled ? "on" : "off") : "";
+        output.WriteLine(go.name + ": active " + go.activeInHierarchy + ", position " + go.transform.position + ", scripts " + (scripts == "" ? "none" : scripts) + collider);
         foreach (SpriteText t in go.GetComponentsInChildren<SpriteText>(true))
             output.WriteLine("  " + t.name + (t.gameObject.activeInHierarchy ? "" : " (inactive)") + ": \"" + t.Text + "\"");
     }

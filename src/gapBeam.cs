@@ -4,4 +4,17 @@ using System.Collections;
 [System.Serializable]
 public class gapBeam : MonoBehaviour
 {
+    public GameObject beam;
+    public int contacts;
+    // The beam across the gap shows while someone is on it.
+    public virtual void AddContact()
+    {
+        this.contacts++;
+        this.beam.active = true;
+    }
+    public virtual void RemoveContact()
+    {
+        this.contacts = Mathf.Max(this.contacts - 1, 0);
+        this.beam.active = this.contacts > 0;
+    }
 }

@@ -66,16 +66,9 @@ public virtual IEnumerator EnterTransporter () {
 public virtual IEnumerator ExitTransporter() {
 	int transpX;
 	int transpY;
-	// Picks the first list entry unless its tile (x/4, y/7 rounded) is the player's own, in which
-	// case the second is used. The list needs at least two entries.
-	if (Mathf.Round(gc.transporterList[0].transform.position.x/4)!=playerX || Mathf.Round(gc.transporterList[0].transform.position.y/7)!=playerY) {
-		transpX= (int)gc.transporterList[0].transform.position.x;
-		transpY= (int)gc.transporterList[0].transform.position.y;
-	}
-	else {
-		transpX= (int)gc.transporterList[1].transform.position.x;
-		transpY= (int)gc.transporterList[1].transform.position.y;
-	}
+	// Arrives at the transporter chosen while the button was held.
+	transpX= (int)gc.destinationTransporter.transform.position.x;
+	transpY= (int)gc.destinationTransporter.transform.position.y;
 	// The player's tile is updated at once, before the walk out starts.
 	playerX=Mathf.RoundToInt(transpX/4);
 	playerY=Mathf.RoundToInt(transpY/7);

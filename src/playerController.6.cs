@@ -195,7 +195,7 @@ public partial class playerController : MonoBehaviour
 	{
 		int tempIn;
 		tempIn=touchInput.directionFound;
-		switch (tempIn)
+		switch (removeDir)
 		{
 		case 0:
 			break;

@@ -879,7 +879,10 @@ public partial class playerController : MonoBehaviour
                         }
                         else if (num20 == 20)
                         {
-                            StartCoroutine_Auto(EnterTransporter());
+                            // The destination is chosen with the directions while the button is
+                            // held, starting from this transporter; the release goes.
+                            selectingTransporter = true;
+                            gc.destinationTransporter = gc.tileObject[playerX, playerY];
                         }
                         else
                         {
