@@ -14,10 +14,10 @@ public class crusher : MonoBehaviour
             this.gc = (gc)gcObject.GetComponent("gc");
         }
     }
-    // While crushing, whoever is in the crusher's cell is crushed (16 is the crusher's tile code).
+    // While crushing, whoever is in the crusher's cell is crushed, until the level is over (16 is the crusher's tile code).
     public virtual void FixedUpdate()
     {
-        if ((this.crushing && this.gc) && !gc.gameplayPaused && gc.playerObject)
+        if ((this.crushing && this.gc) && !gc.gameplayPaused && gc.playerObject && this.gc.gameStatus == 0)
         {
             this.gc.CheckForCollision(16, (int)Mathf.Round(this.transform.position.x / 4), (int)Mathf.Round(this.transform.position.y / 7));
         }

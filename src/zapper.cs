@@ -15,10 +15,10 @@ public class zapper : MonoBehaviour
             this.gc = (gc)gcObject.GetComponent("gc");
         }
     }
-    // While on, whoever is in the zapper's cell is zapped (14 is the zapper's tile code).
+    // While on, whoever is in the zapper's cell is zapped, until the level is over (14 is the zapper's tile code).
     public virtual void FixedUpdate()
     {
-        if ((this.zapperOn && this.gc) && !gc.gameplayPaused && gc.playerObject)
+        if ((this.zapperOn && this.gc) && !gc.gameplayPaused && gc.playerObject && this.gc.gameStatus == 0)
         {
             this.gc.CheckForCollision(14, (int)Mathf.Round(this.transform.position.x / 4), (int)Mathf.Round(this.transform.position.y / 7));
         }

@@ -73,7 +73,7 @@ public static partial class Scenes
         builder.robotObject = Prefab("robot", g => { g.AddComponent<robotController>().robotExplosion = Prefab("robotExplosion", e => Blanks(e.AddComponent<robotExplosion>())); g.AddComponent<Rigidbody>(); Solid(g, false, 2, 5); });
         builder.crateObject = Prefab("crateGroup", g => { Blanks(g.AddComponent<crate>()); Solid(g, true, 2, 2); });
         builder.crateCageObject = Prefab("crateCage", g => { Blanks(g.AddComponent<crateArms>()); Solid(g, true, 2, 2); });
-        builder.computerObject = Prefab("computer", g => { g.AddComponent<computer>(); Solid(g, true, 2, 5); });
+        builder.computerObject = Prefab("computer", g => { Blanks(g.AddComponent<computer>()).timerIcon = TimerIcon(); Solid(g, true, 2, 5); });
         builder.colorIndicatorObject = Prefab("colorIndicator", g => g.AddComponent<colorIndicator>());
         builder.tubeObject = Prefab("tube", g => g.AddComponent<tubeBeam>());
         builder.tubeBottomObject = Prefab("tubeBottom", g => g.AddComponent<tubeBeam>());
@@ -82,12 +82,50 @@ public static partial class Scenes
         builder.poleMidwayObject = Prefab("poleMidway", g => g.AddComponent<poleController>());
         builder.poleBottomObject = Prefab("poleBottom", g => g.AddComponent<poleController>());
         // Pieces the player meets by contact: solid, or triggers for what it passes through.
-        foreach (string name in new[] { "floor", "ladderHalf", "floorPole", "floorTube", "tubeBaseUpper", "sideLeft", "sideRight", "wall", "door", "crusher" })
+        foreach (string name in new[] { "floor", "ladderHalf", "floorPole", "floorTube", "tubeBaseUpper", "sideLeft", "sideRight" })
             Set(builder, name, Prefab(name, g => Solid(g)));
-        foreach (string name in new[] { "coin", "trigger", "zapper", "treadmill", "powerUp", "hiding", "transporter", "meteor", "cradle" })
+        foreach (string name in new[] { "hiding", "transporter", "cradle" })
             Set(builder, name, Prefab(name, g => Solid(g, true)));
-        foreach (string name in new[] { "gap", "ladder", "poleGap", "poleGapTop", "tubeBase", "floorTrigger", "floorDoor", "floorCrusher", "floorTreadmill" })
+        foreach (string name in new[] { "ladder", "poleGap", "poleGapTop", "tubeBase", "floorTrigger", "floorDoor", "floorCrusher", "floorTreadmill" })
             Set(builder, name, Prefab(name));
+        Devices(builder);
+    }
+
+    /// <summary>The devices' pieces with their scripts: those that block are solid, the others
+    /// triggers; the tool station holds the hammer and the magnet; a gap has its beam.</summary>
+    static void Devices(levelManager builder)
+    {
+        builder.wallObject = Prefab("wall", g => { g.AddComponent<wall>(); Solid(g); });
+        builder.doorObject = Prefab("door", g => { g.AddComponent<door>(); Solid(g); });
+        builder.crusherObject = Prefab("crusher", g => { g.AddComponent<crusher>(); Solid(g); });
+        builder.coinObject = Prefab("coin", g => { g.AddComponent<coin>(); Solid(g, true); });
+        builder.triggerObject = Prefab("trigger", g => { Blanks(g.AddComponent<trigger>()); Solid(g, true); });
+        builder.zapperObject = Prefab("zapper", g => { Blanks(g.AddComponent<zapper>()); Solid(g, true); });
+        builder.treadmillObject = Prefab("treadmill", g => { Blanks(g.AddComponent<movingFloor>()); Solid(g, true); });
+        builder.meteorObject = Prefab("meteor", g => { Blanks(g.AddComponent<meteor>()); Solid(g); });
+        builder.gapObject = Prefab("gap", g => { gapBeam beam = Script<gapBeam>("gapBeam", g); Solid(beam.gameObject, true); Blanks(beam).beam.active = false; });
+        builder.powerUpObject = Prefab("powerUp", g =>
+        {
+            Blanks(g.AddComponent<powerUp>());
+            Solid(g, true);
+            hammer h = Blanks(Script<hammer>("hammer", g));
+            magnet m = Blanks(Script<magnet>("magnet", g));
+            foreach (GameObject part in new[] { h.hi, h.hammerBase, m.ki, m.magnetBase }) part.active = false;
+            Solid(h.gameObject, true).collider.enabled = false;
+            Solid(m.gameObject, true).collider.enabled = false;
+        });
+    }
+
+    /// <summary>A computer's timer icon (timerGroup): its screen material is a colour indicator.</summary>
+    static GameObject TimerIcon()
+    {
+        return Prefab("timerGroup", g =>
+        {
+            timerGroup t = g.AddComponent<timerGroup>();
+            t.groupColor = Obj("groupColor", g);
+            t.groupColor.renderer.material = new Material { name = "colorIndicatorTimer" };
+            Blanks(t);
+        });
     }
 
     static void Set(levelManager builder, string name, GameObject prefab)
