@@ -60,7 +60,7 @@ public virtual IEnumerator EnterTransporter () {
 }
 
 /// <summary>
-/// Coroutine that places the player at the paired transporter and walks it back along -z to z 0,
+/// Coroutine that places the player at the chosen transporter and walks it back along -z to z 0,
 /// then returns it to idle.
 /// </summary>
 public virtual IEnumerator ExitTransporter() {
