@@ -14,11 +14,9 @@ public class crate : MonoBehaviour
     public GameObject crateGeo;
     public int color;
     public bool playerInRange;
-    public gc gc;
 
     public virtual void Awake()
     {
-        gc = (gc)GameObject.Find("gameController").GetComponent("gc");
         flare.active = false;
     }
 
@@ -50,7 +48,7 @@ public class crate : MonoBehaviour
             name = "crateLocked";
             thePlayer.SendMessage("DropCrateInHolderAnim");
             thePlayer.SendMessage("RemoveCrateAvailable", gameObject);
-            gc.LockCrate();
+            ((gc)GameObject.Find("gameController").GetComponent("gc")).LockCrate();
         }
         else
         {
