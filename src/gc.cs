@@ -189,6 +189,15 @@ public class gc : MonoBehaviour
         // The player object may not exist until the level build spawns it, so it is searched for
         // each frame rather than found once here.
         this.StartCoroutine(this.FindPlayer());
+        // The first story level teaches the controls; elsewhere the tutorial panel is not shown.
+        if (PlayerPrefs.GetString("currentLevel") == "b01l01" && PlayerPrefs.GetString("editorInUse", "false") == "false")
+        {
+            this.inGameTutorialMenu.SendMessage("SetLevel", 1);
+        }
+        else
+        {
+            this.inGameTutorialMenu.SetActiveRecursively(false);
+        }
         AudioListener.volume = 0.5f;
         this.failOnLadder = 0;
         this.robotOnLadder = 0;

@@ -17,7 +17,7 @@ public class iTween
         public GameObject target;
         public Hashtable args;
         public float delay, time, elapsed;
-        public bool started, local;
+        public bool started, local, paused;
         public Vector3 from, to;
         public float fromValue, toValue, fromPitch, toPitch;
         public Vector3[] path;
@@ -25,7 +25,6 @@ public class iTween
     }
 
     static readonly List<Tween> tweens = new List<Tween>();
-    static bool paused;
     static Action hooked;
 
     public static Hashtable Hash(params object[] args)
@@ -173,8 +172,9 @@ public class iTween
     {
         tweens.RemoveAll(t => type.ToLowerInvariant() == "camera" ? t.kind == Kind.Fade : t.kind.ToString().ToLowerInvariant().StartsWith(type.ToLowerInvariant()));
     }
-    public static void Pause() { paused = true; }
-    public static void Resume() { paused = false; }
+    // As in iTween, Pause and Resume act on the tweens running now; later tweens are not paused.
+    public static void Pause() { foreach (Tween t in tweens) t.paused = true; }
+    public static void Resume() { foreach (Tween t in tweens) t.paused = false; }
     public static void Destructor() { CameraFadeDestroy(); }
     /// <summary>Tweens still running on the object (for the host's show).</summary>
     public static int Count(GameObject target) { return tweens.FindAll(t => t.target == target).Count; }
@@ -192,12 +192,11 @@ public class iTween
 
     static void Tick()
     {
-        if (paused) return;
         foreach (Tween t in tweens.ToArray())
         {
             if (!tweens.Contains(t)) continue;
             if (!t.target) { tweens.Remove(t); continue; }
-            if (!t.target.activeInHierarchy) continue;
+            if (!t.target.activeInHierarchy || t.paused) continue;
             t.elapsed += Time.deltaTime;
             if (!t.started) { if (t.elapsed + 1e-4f < t.delay) continue; Begin(t); }
             float p = t.time <= 0f ? 1f : Mathf.Clamp01((t.elapsed - t.delay) / t.time);
