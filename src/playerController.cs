@@ -274,7 +274,9 @@ public partial class playerController : MonoBehaviour
 
 	public virtual void Awake() {
 		
-		// Reset player
+		// Reset player; the static status is cleared here, before the tutorial reads it, so the
+		// last level's status does not carry over.
+		playerStatus = 0;
 		playerIsActive = false;
 		playerIsStarting = true;
 		playingSolution = false;

@@ -14,6 +14,21 @@ public class touchInput : MonoBehaviour
 
     public GameObject loadingText;
     public SpriteText loadingPercentText;
+    public gc gc;
+    public GameObject inGameMenu;
+
+    /// <summary>
+    /// Escape during play pauses the level and opens the pause menu; the menu's button 1 resumes.
+    /// </summary>
+    public virtual void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape) && !gc.gameplayPaused && this.gc.gameStatus == 0)
+        {
+            this.gc.PauseGameplay();
+            inGameMenu.SetActiveRecursively(true);
+            inGameMenu.SendMessage("StartMenu");
+        }
+    }
 
     public virtual IEnumerator LoadLevel(string scene)
     {

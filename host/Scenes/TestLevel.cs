@@ -30,7 +30,15 @@ public static partial class Scenes
         input.loadingText = Obj("loadingText");
         input.loadingPercentText = Text("loadingPercentText", input.loadingText);
 
+        inGameTutorialMenu tutorial = Script<inGameTutorialMenu>("inGameTutorialMenu");
+        tutorial.tutorialMenu = Obj("tutorialMenu", tutorial.gameObject);
+        tutorial.tutorialTextObject = Obj("tutorialTextObject", tutorial.gameObject);
+        tutorial.tutorialText = Text("tutorialText", tutorial.tutorialTextObject);
+        tutorial.flarePrefab = Prefab("flare");
+        tutorial.arrowPrefab = Prefab("arrow");
+
         gc game = Script<gc>("gameController");
+        game.inGameTutorialMenu = tutorial.gameObject;
         game.touchInput = input.gameObject;
         game.robotGroup = Obj("robotGroup");
         game.musicObject = musicObject;
@@ -60,6 +68,8 @@ public static partial class Scenes
         pause.gc = game;
         Blanks(pause);
         pause.gameObject.SetActiveRecursively(false);
+        input.gc = game;
+        input.inGameMenu = pause.gameObject;
 
         levelManager builder = Script<levelManager>("levelManager");
         builder.playerObject = Prefab("player", g =>

@@ -1,0 +1,59 @@
+using UnityEngine;
+using Xunit;
+
+public class PauseTests
+{
+    static Game Play(string id = "b01l02")
+    {
+        Game g = new Game();
+        Levels.Save(id, Levels.Small);
+        return g.Start("testLevel").Run("frames 60");
+    }
+
+    [Fact]
+    public void EscapePausesThePlayUntilButtonOneResumes()
+    {
+        using (Game g = Play())
+        {
+            Transform player = Game.Find("player").transform;
+            g.Run("hold right", "frames 5", "press Escape", "frames 1");
+            float x = player.position.x;
+            Assert.True(gc.gameplayPaused);
+            Assert.NotNull(Game.Find("inGameMenu"));
+            g.Run("frames 20");
+            Assert.Equal(x, player.position.x);
+            g.Run("press JoystickButton1", "frames 5");
+            Assert.False(gc.gameplayPaused);
+            Assert.Null(Game.Find("inGameMenu"));
+            Assert.True(player.position.x > x);
+        }
+    }
+
+    [Fact]
+    public void RestartReloadsTheLevelUnpaused()
+    {
+        using (Game g = Play())
+        {
+            g.Run("hold right", "frames 10", "release right", "press Escape", "press JoystickButton0", "frames 5");
+            Assert.Equal(2, g.Printed.Split("scene loaded: testLevel").Length - 1);
+            Assert.False(gc.gameplayPaused);
+            Assert.Equal(4f, Game.Find("player").transform.position.x);
+            g.Run("frames 60", "hold right", "frames 5");
+            Assert.True(Game.Find("player").transform.position.x > 4f);
+        }
+    }
+
+    [Fact]
+    public void TheFirstLevelsTutorialFollowsThePlayer()
+    {
+        using (Game g = Play("b01l01"))
+        {
+            SpriteText text = Game.Find("tutorialText").GetComponent<SpriteText>();
+            Assert.Equal("To move: use the analog stick or the D-pad.", text.Text);
+            g.Run("hold right", "frames 5");
+            Assert.Equal("Move to the pod.", text.Text);
+            g.Run("touch player crateGroup", "frames 2");
+            Assert.Equal("Press the A button to pick up the pod when it's lit up.", text.Text);
+        }
+    }
+}
