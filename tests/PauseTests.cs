@@ -54,6 +54,45 @@ public class PauseTests
             Assert.Equal("Move to the pod.", text.Text);
             g.Run("touch player crateGroup", "frames 2");
             Assert.Equal("Press the A button to pick up the pod when it's lit up.", text.Text);
+            g.Run("press JoystickButton0", "frames 20");
+            Assert.Equal("Move to the pod holder.", text.Text);
+            g.Run("touch player crateCage0", "frames 2");
+            Assert.Equal("Press the A button to place the pod.", text.Text);
+            g.Run("press LeftAlt", "frames 2");
+            Assert.NotNull(Game.Find("inGameTutorialMenu"));
+            g.Run("wait 0.5");
+            Assert.Null(Game.Find("inGameTutorialMenu"));
+        }
+    }
+
+    [Fact]
+    public void ShowSolutionReplaysTheRecordedRunToTheSameWin()
+    {
+        string solution;
+        using (Game g = new Game())
+        {
+            Levels.Save("b01l01", Levels.Small);
+            PlayerPrefs.SetString("editorInUse", "true");
+            g.Start("testLevel").Run("frames 60", "hold right", "frames 25", "release right", "touch player crateGroup",
+                "press JoystickButton0", "frames 20", "hold right", "frames 10", "release right", "touch player crateCage0", "press LeftAlt", "frames 2");
+            Assert.Contains("SUCCESS!!!", g.Printed);
+            solution = PlayerPrefs.GetString("solution");
+            Assert.StartsWith("-9,0,-25,8,0,16,", solution);
+        }
+        using (Game g = new Game())
+        {
+            PlayerPrefs.SetString("b01l01", Levels.Small);
+            PlayerPrefs.SetString("s_b01l01", solution);
+            g.Start("loader").Run("frames 10", "press JoystickButton0", "frames 2", "frames 60", "press Escape", "press down", "press JoystickButton0");
+            while (g.Printed.Split("scene loaded: testLevel").Length < 3) g.Run("frames 1");
+            g.Run("frames 85");
+            Assert.NotNull(Game.Find("playbackMessage"));
+            Transform player = Game.Find("player").transform;
+            Assert.Equal(9f, player.position.x, 3);
+            g.Run("touch player crateGroup", "frames 21", "frames 10");
+            Assert.Equal(11f, player.position.x, 3);
+            g.Run("touch player crateCage0", "frames 3");
+            Assert.Contains("SUCCESS!!!", g.Printed);
         }
     }
 }
