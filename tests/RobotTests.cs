@@ -117,4 +117,17 @@ public class RobotTests
             Assert.Equal(34f, X(robot), 1);
         }
     }
+
+    [Fact]
+    public void ARobotFromBelowCatchesAClimberOnTheLadder()
+    {
+        using (Game g = Play(new[] { 4, 1, 2, 0, -1 }, new[] { 4, 2, 2, 0, 1 }, new[] { 9, 1, -601 }))
+        {
+            g.Run("frames 58", "hold right", "frames 40", "release right", "hold up", "frames 6", "release up");
+            g.Run("touch player robot", "wait 1.2");
+            // Held at the ladder's column, the lose menu a second later (not two).
+            Assert.Equal(16f, X(Game.Find("player")));
+            Assert.NotNull(Game.Find("retry"));
+        }
+    }
 }
