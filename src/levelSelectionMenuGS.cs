@@ -728,6 +728,7 @@ public class levelSelectionMenuGS : MonoBehaviour {
 		PlayerPrefs.SetFloat("currentZoom", 0.1f);
 
 		PlayerPrefs.SetString("editorInUse", "false");
+		levelData.playingCustomLevel = false;
 
 		// Runs before the scene change is started below.
 		iTween.Destructor();
