@@ -15,13 +15,19 @@ public class NewUserTests
 
     static string Text(string name) { return GameObject.Find(name).GetComponent<SpriteText>().Text; }
 
+    /// <summary>Runs frames until the request in flight is answered (bounded by the game's own time-out).</summary>
+    public static void Answered(Game g, string name, string waiting)
+    {
+        for (int i = 0; i < 300 && Text(name) == waiting; i++) g.Run("frames 1");
+    }
+
     [Fact]
     public void RegistersANewNameAndLogsIn()
     {
         using (GameServer server = new GameServer(0))
         using (Game g = SignUp(server, "ann", "ann@mail.org", "ann@mail.org"))
         {
-            g.Run("wait 1");
+            Answered(g, "newUserStatusText", "Registering user...");
             Assert.Equal("Registered!", Text("newUserStatusText"));
             g.Run("wait 2");
             Assert.Equal(1, PlayerPrefs.GetInt("loggedIn"));
@@ -37,10 +43,10 @@ public class NewUserTests
     {
         using (GameServer server = new GameServer(0))
         {
-            using (Game first = SignUp(server, "bob", "b@mail.org", "b@mail.org")) first.Run("wait 3");
+            using (Game first = SignUp(server, "bob", "b@mail.org", "b@mail.org")) Answered(first, "newUserStatusText", "Registering user...");
             using (Game g = SignUp(server, "bob", "other@mail.org", "other@mail.org"))
             {
-                g.Run("wait 1");
+                Answered(g, "newUserStatusText", "Registering user...");
                 Assert.Equal("That user name has already been taken.", Text("newUserStatusText"));
                 Assert.Equal(0, PlayerPrefs.GetInt("loggedIn"));
                 g.Run("wait 2", "send newUser StartNewUser", "frames 1");
@@ -81,7 +87,7 @@ public class NewUserTests
         gone.Dispose();
         using (Game g = SignUp(gone, "eve", "e@mail.org", "e@mail.org"))
         {
-            g.Run("wait 1");
+            Answered(g, "newUserStatusText", "Registering user...");
             Assert.Equal("Can't connect to database.", Text("newUserStatusText"));
             g.Run("wait 2");
             Assert.NotNull(GameObject.Find("newUserMenuItems"));

@@ -16,7 +16,10 @@ public class UserLevelTests
         for (int i = 0; i < levels.Length; i += 2)
             server.levels.Add(levels[i] + "|author" + levels[i] + "|1|2|3|0|" + levels[i + 1] + "|level" + levels[i] + "|" + (40 + i) + "|5|2026-12-13");
         Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + server.Port);
-        return new Game().Start("editor").Run("tap 192 44", "frames 1", "send userLevelMenu StartUserLevels", "wait 0.5");
+        levelData.totalUserLevels = 0;
+        Game g = new Game().Start("editor").Run("tap 192 44", "frames 1", "send userLevelMenu StartUserLevels");
+        NewUserTests.Answered(g, "userLevelStatusText", "Loading levels...");
+        return g;
     }
 
     static string Text(string name) { return GameObject.Find(name).GetComponent<SpriteText>().Text; }
