@@ -130,4 +130,19 @@ public class RobotTests
             Assert.NotNull(Game.Find("retry"));
         }
     }
+
+    [Fact]
+    public void ARobotMeetingAReadyMagnetIsHeld()
+    {
+        using (Game g = Play(new[] { 3, 1, 25 }, new[] { 10, 1, -601 }))
+        {
+            GameObject robot = Game.Find("robot");
+            g.Run("frames 58", "hold right", "frames 25", "release right", "press LeftAlt", "frames 40");
+            g.Run("touch robot magnet", "frames 1");
+            float x = X(robot);
+            g.Run("frames 50");
+            Assert.Equal(x, X(robot));
+            Assert.NotNull(Game.Find("magnetFull"));
+        }
+    }
 }
