@@ -52,6 +52,13 @@ public static partial class Scenes
         ed.tubeBottomObject = Prefab<tubeBeam>("tubeBottom");
         ed.tubeTopObject = Prefab<tubeBeam>("tubeTop");
         ed.meteorObject = Prefab("meteor", g => Blanks(Solid(g).AddComponent<meteor>()));
+        // The pieces the editor sends their state to (colour, flicker, on/off, open/closed, screen).
+        ed.crateObject = Prefab<crate>("crateGroup");
+        ed.triggerObject = Prefab<trigger>("trigger");
+        ed.zapperObject = Prefab<zapper>("zapper");
+        ed.doorObject = Prefab<door>("door");
+        ed.crusherObject = Prefab<crusher>("crusher");
+        ed.powerUpObject = Prefab<powerUp>("powerUp");
         ed.treadmillObject = Prefab<movingFloor>("treadmill");
         foreach (System.Reflection.FieldInfo f in typeof(editorController).GetFields())
             if (f.Name.EndsWith("Object") && f.FieldType == typeof(GameObject) && f.GetValue(ed) == null)
