@@ -30,13 +30,16 @@ public class CutsceneTests
         }
     }
 
-    [Fact]
-    public void IntroSkipsToTheLoaderOnButton11()
+    [Theory]
+    [InlineData("intro", 0)]
+    [InlineData("outro", 1)]
+    public void Button11SkipsToTheLoader(string scene, int outroPlayed)
     {
-        using (Game g = new Game().Start("intro"))
+        using (Game g = new Game().Start(scene))
         {
             g.Run("frames 2", "press JoystickButton11", "frames 1");
             Assert.Equal("loader", Application.loadedLevelName);
+            Assert.Equal(outroPlayed, PlayerPrefs.GetInt("outroPlayed", 0));
         }
     }
 

@@ -46,6 +46,33 @@ public class EditorTests
     }
 
     [Fact]
+    public void ARobotOnARobotTurnsItAndAPodOnAPodStepsItsColour()
+    {
+        using (Game g = Editor())
+        {
+            g.Run(TileSelect, "tap 812 574", Cell(4, 0), Cell(4, 0), "frames 1");
+            Assert.Equal(601, levelData.tileData[4, 0, 0]);
+            Assert.Equal(270f, editorController.tileObject[4, 0, 0].transform.eulerAngles.y, 2);
+            g.Run(Cell(4, 0), TileSelect, "tap 312 474", Cell(6, 0), Cell(6, 0), "frames 1");
+            Assert.Equal(-601, levelData.tileData[4, 0, 0]);
+            Assert.Equal(11, levelData.tileData[6, 0, 4]);
+        }
+    }
+
+    [Fact]
+    public void CopyPutsTheLevelAndTheSolutionOnTheClipboardAndAPastedSolutionIsImported()
+    {
+        using (Game g = Editor())
+        {
+            g.Run(Cell(1, 0), "send editorController CopyLevelData");
+            Assert.Equal(Levels.Make(new[] { 1, 0, 501 }), TextEditor.clipboard);
+            g.Run("send textField2 ShowField", "type r,u,", "frames 1", "send textField2 ImportNow", "send editorController CopySolutionData");
+            Assert.Equal("r,u,", PlayerPrefs.GetString("solution"));
+            Assert.Equal("r,u,", TextEditor.clipboard);
+        }
+    }
+
+    [Fact]
     public void ASavedLevelComesBackWhenTheEditorReopens()
     {
         using (Game g = Editor())

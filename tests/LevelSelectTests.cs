@@ -88,18 +88,24 @@ public class LevelSelectTests
     }
 
     [Fact]
-    public void TheOutroTileStaysLockedUntilLevel90IsPassed()
+    public void TheIntroTilePlaysAndTheOutroTileOnlyOnceLevel90IsPassed()
     {
+        string[] toOutro = { "frames 10", "axis Horizontal -1", "frames 1", "axis Horizontal 0", "press JoystickButton0", "frames 1",
+            "axis Horizontal 1", "frames 1", "axis Horizontal 0", "frames 1", "axis Horizontal 1", "frames 1", "axis Horizontal 0" };
         using (Game g = new Game())
         {
             PlayerPrefs.SetInt("highestLevel", 90);
-            g.Start("loader").Run("frames 10", "axis Horizontal -1", "frames 1", "axis Horizontal 0", "press JoystickButton0", "frames 1");
+            g.Start("loader").Run(toOutro);
             Assert.Null(Game.Find("levelGroup"));
             Assert.True(Game.Find("winningVidLock").active);
-            g.Run("axis Horizontal 1", "frames 1", "axis Horizontal 0", "frames 1", "axis Horizontal 1", "frames 1", "axis Horizontal 0");
             Assert.True(Tile("winningCutsceneTile").flashing);
             g.Run("press JoystickButton0", "frames 2");
             Assert.DoesNotContain("scene loaded: outro", g.Printed);
+            g.Run("axis Horizontal -1", "frames 1", "axis Horizontal 0", "press JoystickButton0", "frames 2");
+            Assert.Contains("scene loaded: intro", g.Printed);
+            PlayerPrefs.SetInt("highestLevel", 91);
+            g.Run("scene loader").Run(toOutro).Run("press JoystickButton0", "frames 2");
+            Assert.Contains("scene loaded: outro", g.Printed);
         }
     }
 

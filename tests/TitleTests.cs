@@ -20,6 +20,23 @@ public class TitleTests
     }
 
     [Fact]
+    public void OptionsGoBackOnButton1AndOpenTheCredits()
+    {
+        using (Game g = new Game().Start("mainMenu"))
+        {
+            mainMenu menu = GameObject.Find("mainMenu").GetComponent<mainMenu>();
+            string[] down = { "axis Vertical -1", "frames 2", "axis Vertical 0", "frames 1" };
+            g.Run("frames 60").Run(down).Run("press JoystickButton0", "frames 2", "press JoystickButton1", "frames 1");
+            Assert.False(menu.optionsMenu.active);
+            g.Run(down);
+            Assert.Equal("play", menu.selection);
+            g.Run(down).Run("press JoystickButton0", "frames 2").Run(down).Run("press JoystickButton0", "frames 1");
+            Assert.True(GameObject.Find("creditsMenu").active);
+            Assert.False(menu.optionsMenu.active);
+        }
+    }
+
+    [Fact]
     public void InputIsIgnoredForTheFirstThreeQuarterSeconds()
     {
         using (Game g = new Game().Start("mainMenu"))
