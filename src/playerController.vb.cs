@@ -357,7 +357,7 @@ public partial class playerController : MonoBehaviour
                             else
                                 RunRight();
                         }
-                        else if (num6 == pole && gc.tileData[playerX, playerY, 3] == goingUp && Mathf.Abs(playerStatus) != sliding)
+                        else if ((num6 == pole || num6 == tube) && gc.tileData[playerX, playerY, 3] == goingUp && Mathf.Abs(playerStatus) != sliding)
                         {
                             if (!(Mathf.Abs(transform.position.x - climbingLocationX) >=
                                   0.40000000596046448))
@@ -449,7 +449,7 @@ public partial class playerController : MonoBehaviour
                             else
                                 RunRight();
                         }
-                        else if (num8 == pole && gc.tileData[playerX, playerY, 3] == goingDown &&
+                        else if ((num8 == pole || num8 == tube) && gc.tileData[playerX, playerY, 3] == goingDown &&
                                  Mathf.Abs(playerStatus) != sliding)
                         {
                             flag = true;

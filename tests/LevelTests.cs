@@ -181,4 +181,84 @@ public class LevelTests
             Assert.Equal(1, g.Printed.Split("scene loaded").Length - 2);
         }
     }
+
+    [Theory]
+    [InlineData(3, "floorPole")]
+    [InlineData(4, "floorTube")]
+    public void APoleOrATubeSlidesThePlayerDownToItsFoot(int tile, string foot)
+    {
+        using (Game g = Play(Levels.Make(new[] { 1, 2, 501 }, new[] { 2, 2, tile, 0, 1, -1 }, new[] { 2, 1, tile, 0, -1, -1 }, new[] { 1, 1, 1 }, new[] { 3, 1, 1 })))
+        {
+            Transform player = Game.Find("player").transform;
+            g.Run("axis Horizontal 1", "frames 20", "axis Horizontal 0", "axis Vertical -1", "frames 10", "axis Vertical 0", "frames 30");
+            Assert.Equal(8f, player.position.x, 3);
+            Assert.InRange(player.position.y, 8f, 12f);
+            g.Run("touch player " + foot, "frames 30");
+            Assert.Equal(7f, player.position.y, 3);
+        }
+    }
+
+    [Fact]
+    public void AnEdgeStopsTheRunAfterAWallBehindIsLeft()
+    {
+        using (Game g = Play(Levels.Make(new[] { 0, 1, 10 }, new[] { 1, 1, 501 })))
+        {
+            g.Run("touch player floorSideRight", "touch player wall", "untouch player wall", "hold right", "frames 10");
+            Assert.Equal(4f, Game.Find("player").transform.position.x);
+        }
+    }
+
+    [Fact]
+    public void APickedUpPodEndsInThePlayersHands()
+    {
+        using (Game g = Play(OnePod))
+        {
+            g.Run("touch player crateGroup", "press JoystickButton0", "frames 30");
+            GameObject player = Game.Find("player");
+            Assert.Equal(player.transform, Game.Find("crateGroup").transform.parent);
+            Assert.False(player.GetComponent<playerController>().pickingUpCrate);
+        }
+    }
+
+    [Theory]
+    [InlineData(true, 1, "testLevel")]
+    [InlineData(true, 2, "loader")]
+    [InlineData(false, 1, "loader")]
+    public void TheEndMenusReplayOrGoToTheLevelMenu(bool win, int downs, string scene)
+    {
+        using (Game g = Play(win ? OnePod : Levels.Small))
+        {
+            if (win) Carry(g, "crateCage0"); else g.Run("touch player robot");
+            g.Run("wait 3.2");
+            for (int n = 0; n < downs; n++) g.Run("press down", "frames 1");
+            g.Run("press JoystickButton0", "frames 3");
+            Assert.StartsWith("scene loaded: " + scene, g.Printed.Substring(g.Printed.LastIndexOf("scene loaded")));
+            Assert.Equal(2, g.Printed.Split("scene loaded").Length - 1);
+        }
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void TheLevelMusicPlaysAtTheSavedVolumeMutesOnPauseAndEndsWithAJingle(bool win)
+    {
+        using (Game g = new Game())
+        {
+            PlayerPrefs.SetFloat("musicVolume", 0.3f);
+            Levels.Save("b01l02", OnePod);
+            g.Start("testLevel").Run("frames 60");
+            AudioSource music = Game.Find("music").audio;
+            Assert.StartsWith("music/stage", music.clip.name);
+            Assert.True(music.isPlaying && music.loop);
+            Assert.Equal(0.3f, music.volume);
+            g.Run("press Escape", "frames 1");
+            Assert.Equal(0f, music.volume);
+            g.Run("press JoystickButton1", "frames 5");
+            Assert.Equal(0.3f, music.volume);
+            if (win) Carry(g, "crateCage0"); else g.Run("send gameController PlayerFailed", "frames 1");
+            Assert.Equal(win ? "music/winMusic" : "music/failMusic", music.clip.name);
+            Assert.True(music.isPlaying && !music.loop);
+            Assert.Equal(0.5f, music.volume);
+        }
+    }
 }
