@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using UnityScript.Lang;
+using System.Linq;
 
 // The user levels from the game's server: one shown at a time (name, author, ranking and its
 // preview); a level with DLC tiles (levelTileIcons sets usingDLC) is not played.
@@ -81,9 +82,22 @@ public class userLevelMenu : MonoBehaviour
         ShowLevel();
     }
 
-    // Plays the level shown as gc.PlayNextCustomLevel and gc.PlayNewLevel do.
+    // A level is checked for DLC tiles as levelTileIcons does: a cell of type 12 to 25.
+    public static bool NeedsDLC(string level)
+    {
+        foreach (string cell in level.Split(',').Where((v, i) => i % 5 == 0))
+        {
+            int tile;
+            if (int.TryParse(cell, out tile) && tile >= 12 && tile <= 25) return true;
+        }
+        return false;
+    }
+
+    // Plays the level shown as gc.PlayNextCustomLevel and gc.PlayNewLevel do. The level is shown
+    // again first, so its own DLC check is the one that counts.
     public virtual void PlayLevel()
     {
+        ShowLevel();
         if (levelData.totalUserLevels == 0 || usingDLC)
         {
             return;

@@ -96,7 +96,17 @@ public class winLoseMenu : MonoBehaviour {
 		gc.inputActive = false;
 		GameObject choice = Options()[selection - 1];
 		if (choice == nextLevelObject) {
-			if (levelData.playingCustomLevel) gc.PlayNextCustomLevel();
+			if (levelData.playingCustomLevel) {
+				// PlayNextCustomLevel plays the level after customLevelNumber: levels that need
+				// the DLC are passed over (the one just won is played again if all others do).
+				int total = levelData.totalUserLevels;
+				int from = levelData.customLevelNumber;
+				for (int n = 1; n <= total; n++) {
+					levelData.customLevelNumber = (from + n - 1) % total;
+					if (!userLevelMenu.NeedsDLC(levelData.userLevels[(from + n) % total].levelData)) break;
+				}
+				gc.PlayNextCustomLevel();
+			}
 			else gc.PlayNewLevel();
 		} else if (choice == levelMenuObject || choice == loseLevelMenuObject) {
 			gc.StartCoroutine(gc.LoadLevel("loader"));

@@ -61,14 +61,18 @@ public class UserLevelTests
             Assert.False(PlayerPrefs.HasKey("9_played"));
             g.Run("send userLevelMenu NextLevel");
             Assert.False(menu.usingDLC);
+            // A menu made anew, its level not yet shown, checks the level it is asked to play.
+            g.Run("send userLevelMenu NextLevel", "scene editor", "tap 192 44", "frames 1", "send userLevelMenu PlayLevel", "frames 2");
+            Assert.Equal("editor", Application.loadedLevelName);
+            Assert.False(PlayerPrefs.HasKey("9_played"));
         }
     }
 
     [Fact]
-    public void PlaysALevelAWinMarksItCompletedAndNextPlaysTheNextUserLevel()
+    public void PlaysALevelAWinMarksItCompletedAndNextPlaysTheNextUserLevelWithoutDlc()
     {
         using (GameServer server = new GameServer(0))
-        using (Game g = Menu(server, 7, OnePod, 8, TwoPods))
+        using (Game g = Menu(server, 7, OnePod, 9, Hiding, 8, TwoPods))
         {
             try
             {
@@ -80,6 +84,7 @@ public class UserLevelTests
                 Assert.Equal(1, PlayerPrefs.GetInt("7_completed"));
                 g.Run("wait 1.5", "press JoystickButton0", "frames 3");
                 Assert.Equal(1, PlayerPrefs.GetInt("8_played"));
+                Assert.False(PlayerPrefs.HasKey("9_played"));
                 Assert.Equal(2, gc.cratesToLock);
             }
             finally { levelData.playingCustomLevel = false; }

@@ -1,7 +1,7 @@
 // Stand-in for the game's web server (its PHP pages): a small HTTP server on 127.0.0.1 that keeps
 // the users signed up (newUser.php) and serves the user-level list (userLevels.php). The game
 // reaches it through HTTP_PROXY=http://127.0.0.1:PORT; it answers by the request's path.
-// Run: dotnet run --project stubs/server -- PORT [LEVELS_FILE]
+// Run: dotnet run --project stubs/server [-- PORT [LEVELS_FILE]] (PORT 8931 by default)
 // A levels file holds one level a line: UserLevelFields' fields in its constructor's order, "|"
 // between them (lid|author|difficulty|difficultyVotes|downloads|flag|levelData|name|ranking|rankingVotes|created).
 using System;
@@ -32,7 +32,7 @@ public class GameServer : IDisposable
 
     public static void Main(string[] args)
     {
-        GameServer s = new GameServer(int.Parse(args[0]));
+        GameServer s = new GameServer(args.Length > 0 ? int.Parse(args[0]) : 8931);
         if (args.Length > 1) foreach (string line in File.ReadAllLines(args[1])) if (line.Trim() != "") s.levels.Add(line.Trim());
         Console.WriteLine("game server on 127.0.0.1:" + s.Port + ", " + s.levels.Count + " user levels");
         Thread.Sleep(Timeout.Infinite);
