@@ -135,4 +135,112 @@ public class DeviceTests
             Assert.Equal(19f, meteor.position.x, 3);
         }
     }
+
+    static Renderer Indicator(float x)
+    {
+        foreach (Transform t in Game.Find("colorIndicatorGroup").transform) if (t.position.x == x) return t.renderer;
+        return null;
+    }
+
+    /// <summary>Whether the indicator at X goes dark within 20 frames.</summary>
+    static bool Flashes(Game g, float x)
+    {
+        bool off = false;
+        for (int n = 0; n < 20; n++)
+        {
+            g.Run("frames 1");
+            off |= !Indicator(x).enabled;
+        }
+        return off;
+    }
+
+    [Fact]
+    public void AtAComputerItsGroupsIndicatorsFlash()
+    {
+        using (Game g = Play(new[] { 1, 1, 1 }, new[] { 2, 1, 507, 1 }, new[] { 3, 1, 15, 1, 0, 1 }, new[] { 4, 1, 15, 2, 0, 1 }, new[] { 5, 1, 1 }))
+        {
+            g.Run("touch player computer");
+            Assert.True(Flashes(g, 12));
+            Assert.False(Flashes(g, 16));
+            g.Run("untouch player computer");
+            Assert.False(Flashes(g, 12));
+        }
+    }
+
+    [Fact]
+    public void AMeteorBreaksAWallAndADoorWithItsIndicator()
+    {
+        using (Game g = Play(new[] { 0, 1, 501 }, new[] { 2, 1, 15, 2, 0, 1 }, new[] { 4, 1, 10 }, new[] { 5, 1, 17, 1, 0, -1 }))
+        {
+            g.Run("send gameController ProcessComputerPress 1", "frames 5", "touch meteor wall", "frames 1");
+            Assert.False(Game.Find("wall"));
+            Assert.Equal(1, gc.tileData[4, 1, 0]);
+            Assert.NotNull(Indicator(8));
+            g.Run("touch meteor door", "frames 1");
+            Assert.Null(Indicator(8));
+            Assert.NotNull(Indicator(20));
+        }
+    }
+
+    [Fact]
+    public void AGroupPressReversesATreadmill()
+    {
+        using (Game g = Play(new[] { 1, 1, 501 }, new[] { 2, 1, 18, 1, 0, 1 }))
+        {
+            Transform gear = Game.Find("treadmill").GetComponent<movingFloor>().gear.transform;
+            float z = gear.eulerAngles.z;
+            g.Run("frames 5");
+            Assert.Equal(-15f, (gear.eulerAngles.z - z + 540) % 360 - 180, 3);
+            g.Run("send gameController ProcessComputerPress 1", "frames 1");
+            z = gear.eulerAngles.z;
+            g.Run("frames 5");
+            Assert.Equal(15f, (gear.eulerAngles.z - z + 540) % 360 - 180, 3);
+        }
+    }
+
+    [Theory]
+    [InlineData(3, "poleBottom")]
+    [InlineData(4, "tubeBottom")]
+    public void AGroupPressReversesAPoleOrATube(int tile, string bottom)
+    {
+        using (Game g = Play(new[] { 1, 1, 501 }, new[] { 2, 2, tile, 1, 1, -1 }, new[] { 2, 1, tile, 1, -1, -1 }))
+        {
+            GameObject piece = Game.Find(bottom);
+            System.Func<int> direction = () => tile == 3 ? piece.GetComponent<poleController>().direction : piece.GetComponent<tubeBeam>().direction;
+            Assert.Equal(-1, direction());
+            g.Run("send gameController ProcessComputerPress 1", "frames 1");
+            Assert.Equal(1, direction());
+            Assert.Equal(1, gc.tileData[2, 2, 3]);
+        }
+    }
+
+    [Theory]
+    [InlineData(24)]
+    [InlineData(26)]
+    public void ASleepOrDecoyStationHoldsForItsTimeThenEnds(int tool)
+    {
+        using (Game g = Play(new[] { 1, 1, 1 }, new[] { 2, 1, 500 + tool, 0, 2 }, new[] { 3, 1, 1 }, new[] { 4, 1, -601 }))
+        {
+            System.Func<GameObject> source = () => tool == 24 ? gc.robotsSleeping : gc.decoyActive;
+            GameObject decoy = Game.Find("powerUp").GetComponent<powerUp>().decoy;
+            g.Run("press LeftAlt", "frames 2");
+            Assert.Equal(Game.Find("powerUp"), source());
+            Assert.Equal(tool == 26, decoy.active);
+            g.Run("wait 2");
+            Assert.Null(source());
+            Assert.False(decoy.active);
+        }
+    }
+
+    [Fact]
+    public void AHammerStationPutsOutItsHammer()
+    {
+        using (Game g = Play(new[] { 1, 1, 1 }, new[] { 2, 1, 522 }, new[] { 3, 1, 1 }))
+        {
+            hammer tool = Game.Find("hammer").GetComponent<hammer>();
+            g.Run("press LeftAlt", "wait 1");
+            Assert.True(tool.hi.active && tool.hammerBase.active);
+            Assert.True(tool.collider.enabled);
+        }
+    }
 }
