@@ -65,6 +65,8 @@ public class NewUserTests
             g.Run("wait 1");
             Assert.NotNull(GameObject.Find("emailsDontMatch"));
             Assert.Equal("", Text("newUserStatusText"));
+            g.Run("send newUser SwitchToUserName", "frames 1", "type z");
+            Assert.Equal("cyz", Text("newUserName"));
         }
     }
 

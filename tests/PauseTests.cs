@@ -30,7 +30,7 @@ public class PauseTests
     }
 
     [Fact]
-    public void RestartReloadsTheLevelUnpaused()
+    public void RestartReloadsTheLevelUnpausedAndLevelMenuLoadsTheLoader()
     {
         using (Game g = Play())
         {
@@ -40,6 +40,8 @@ public class PauseTests
             Assert.Equal(4f, Game.Find("player").transform.position.x);
             g.Run("frames 60", "hold right", "frames 5");
             Assert.True(Game.Find("player").transform.position.x > 4f);
+            g.Run("press Escape", "press down", "frames 1", "press down", "press JoystickButton0", "frames 5");
+            Assert.Contains("scene loaded: loader", g.Printed);
         }
     }
 
@@ -93,6 +95,44 @@ public class PauseTests
             Assert.Equal(11f, player.position.x, 3);
             g.Run("touch player crateCage0", "frames 3");
             Assert.Contains("SUCCESS!!!", g.Printed);
+        }
+    }
+
+    [Fact]
+    public void WhilePausedTheMusicIsMutedAndAMeteorAndAPodsTweenHoldStill()
+    {
+        using (Game g = new Game())
+        {
+            Levels.Save("b01l02", Levels.Make(new[] { 1, 1, 501 }, new[] { 2, 1, 1, 0, 0, 0, 10 }, new[] { 3, 1, 1 }, new[] { 9, 1, 17, 1, 0, -1 }));
+            g.Start("testLevel").Run("frames 60", "send gameController ProcessComputerPress 1", "touch player crateGroup", "press JoystickButton0", "frames 5", "press Escape");
+            Transform meteor = Game.Find("meteor").transform, pod = Game.Find("crateGroup").transform;
+            Vector3 m = meteor.position, p = pod.position;
+            g.Run("frames 20");
+            Assert.Equal(0f, Game.Find("music").audio.volume);
+            Assert.Equal(m, meteor.position);
+            Assert.Equal(p, pod.position);
+            g.Run("press JoystickButton1", "frames 20");
+            Assert.Equal(0.5f, Game.Find("music").audio.volume);
+            Assert.True(meteor.position.x < m.x);
+            Assert.Equal(Game.Find("player").transform.position, pod.position);
+        }
+    }
+
+    [Fact]
+    public void RealInputStopsTheSolutionReplay()
+    {
+        using (Game g = new Game())
+        {
+            Levels.Save("b01l02", Levels.Small);
+            PlayerPrefs.SetInt("playSolution", 1);
+            PlayerPrefs.SetString("solution", "-200,8,");
+            g.Start("testLevel").Run("frames 80");
+            Transform player = Game.Find("player").transform;
+            Assert.NotNull(Game.Find("playbackMessage"));
+            float x = player.position.x;
+            g.Run("axis DPadLR -1", "frames 10", "axis DPadLR 0", "frames 20");
+            Assert.Null(Game.Find("playbackMessage"));
+            Assert.True(player.position.x < x);
         }
     }
 }

@@ -143,6 +143,38 @@ public class RobotTests
             g.Run("frames 50");
             Assert.Equal(x, X(robot));
             Assert.NotNull(Game.Find("magnetFull"));
+            // A robot meeting the full magnet frees the one it holds.
+            g.Run("touch robot magnetFull", "frames 25");
+            Assert.Equal(x - 2, X(robot), 1);
+        }
+    }
+
+    [Fact]
+    public void AMeteorHittingARobotCountsItOut()
+    {
+        using (Game g = Play(new[] { 6, 1, -601 }, new[] { 9, 1, 17, 1, 0, -1 }))
+        {
+            g.Run("send gameController ProcessComputerPress 1", "frames 1", "touch meteor robot", "frames 1");
+            Assert.False(Game.Find("robot"));
+            Assert.Equal(0, gc.totalRobots);
+            Assert.Equal(0, Controller().gameStatus);
+        }
+    }
+
+    [Fact]
+    public void AnArmedPodBlowsUpTheRobotAndTheOthersCelebrate()
+    {
+        using (Game g = Play(new[] { 3, 1, 21, 0, 0, 0, 10 }, new[] { 7, 1, -601 }, new[] { 10, 1, 601 }))
+        {
+            g.Run("frames 58", "touch player crateGroup", "press JoystickButton0", "frames 20", "hold right", "frames 25", "release right", "press LeftAlt", "frames 5");
+            g.Run("touch player robot", "frames 1");
+            List<GameObject> robots = Engine.AllObjects().Where(o => o.name == "robot").ToList();
+            Assert.Single(robots);
+            Assert.Equal(1, gc.totalRobots);
+            Assert.Equal(-1, Controller().gameStatus);
+            float x = X(robots[0]);
+            g.Run("frames 50");
+            Assert.Equal(x, X(robots[0]));
         }
     }
 }
