@@ -23,7 +23,7 @@ public class crate : MonoBehaviour
     public virtual void UpdateColor(int newColor)
     {
         color = newColor;
-        crateGeo.renderer.material.color = crateArms.groupColors[color];
+        crateGeo.renderer.material.color = colorIndicator.groupColors[color];
     }
 
     public virtual void PlayerWantsToOwn()

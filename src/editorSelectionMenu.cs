@@ -24,10 +24,7 @@ public class editorSelectionMenu : MonoBehaviour
     public virtual void UpdateTileIcon(int tile)
     {
         Transform icon = transform.Find("tile" + tile);
-        if (icon)
-        {
-            editorScript.tileSelectIcon.renderer.material.mainTexture = icon.renderer.material.mainTexture;
-        }
+        editorScript.tileSelectIcon.renderer.material.mainTexture = icon.renderer.material.mainTexture;
     }
 
     public virtual void HideMenu()

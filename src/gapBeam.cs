@@ -14,7 +14,7 @@ public class gapBeam : MonoBehaviour
     }
     public virtual void RemoveContact()
     {
-        this.contacts = Mathf.Max(this.contacts - 1, 0);
+        this.contacts = this.contacts - 1;
         this.beam.active = this.contacts > 0;
     }
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityScript.Lang;
-using System.Linq;
 
 // The user levels from the game's server: one shown at a time (name, author, ranking and its
 // preview); a level with DLC tiles (levelTileIcons sets usingDLC) is not played.
@@ -85,10 +84,11 @@ public class userLevelMenu : MonoBehaviour
     // A level is checked for DLC tiles as levelTileIcons does: a cell of type 12 to 25.
     public static bool NeedsDLC(string level)
     {
-        foreach (string cell in level.Split(',').Where((v, i) => i % 5 == 0))
+        string[] f = level.Split(',');
+        for (int i = 0; i < f.Length; i += 5)
         {
-            int tile;
-            if (int.TryParse(cell, out tile) && tile >= 12 && tile <= 25) return true;
+            int tile = UnityBuiltins.parseInt(f[i]);
+            if (tile >= 12 && tile <= 25) return true;
         }
         return false;
     }

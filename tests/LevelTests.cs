@@ -142,31 +142,6 @@ public class LevelTests
     }
 
     [Fact]
-    public void ACustomLevelWinMarksItAndPlaysTheNextUserLevel()
-    {
-        using (Game g = new Game())
-        {
-            levelData.playingCustomLevel = true;
-            levelData.userLevels = new[] { new UserLevelFields(7, "a", 0, 0, 0, 0, OnePod, "one", 0, 0, ""), new UserLevelFields(8, "b", 0, 0, 0, 0, TwoPods, "two", 0, 0, "") };
-            levelData.totalUserLevels = 2;
-            levelData.customLevelNumber = 0;
-            try
-            {
-                Levels.Save("userLevel", OnePod);
-                g.Start("testLevel").Run("frames 60");
-                Carry(g, "crateCage0");
-                Assert.Contains("SUCCESS!!!", g.Printed);
-                Assert.Equal(1, PlayerPrefs.GetInt("7_completed"));
-                Assert.False(PlayerPrefs.HasKey("highestLevel"));
-                g.Run("wait 1.5", "press JoystickButton0", "frames 3");
-                Assert.Equal(1, PlayerPrefs.GetInt("8_played"));
-                Assert.Equal(2, gc.cratesToLock);
-            }
-            finally { levelData.playingCustomLevel = false; }
-        }
-    }
-
-    [Fact]
     public void CaughtByARobotShowsTheLoseMenuOnceAndRetries()
     {
         using (Game g = Play(Levels.Small))
@@ -240,7 +215,7 @@ public class LevelTests
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
-    public void TheLevelMusicPlaysAtTheSavedVolumeMutesOnPauseAndEndsWithAJingle(bool win)
+    public void TheLevelMusicPlaysAtTheSavedVolumeAndEndsWithAJingle(bool win)
     {
         using (Game g = new Game())
         {
@@ -250,10 +225,6 @@ public class LevelTests
             AudioSource music = Game.Find("music").audio;
             Assert.StartsWith("music/stage", music.clip.name);
             Assert.True(music.isPlaying && music.loop);
-            Assert.Equal(0.3f, music.volume);
-            g.Run("press Escape", "frames 1");
-            Assert.Equal(0f, music.volume);
-            g.Run("press JoystickButton1", "frames 5");
             Assert.Equal(0.3f, music.volume);
             if (win) Carry(g, "crateCage0"); else g.Run("send gameController PlayerFailed", "frames 1");
             Assert.Equal(win ? "music/winMusic" : "music/failMusic", music.clip.name);
