@@ -108,18 +108,7 @@ public class userLevelMenu : MonoBehaviour
         PlayerPrefs.SetInt(level.lid + "_played", 1);
         PlayerPrefs.SetString("userLevel", level.levelData);
         PlayerPrefs.SetString("currentLevel", "userLevel");
-        string[] f = level.levelData.Split(',');
-        int i = 0;
-        for (int x = 0; x < 23; x++)
-        {
-            for (int y = 0; y < 9; y++)
-            {
-                for (int n = 0; n < 5; n++)
-                {
-                    levelData.tileData[x, y, n] = UnityBuiltins.parseInt(f[i++]);
-                }
-            }
-        }
+        levelData.ReadLevel(level.levelData);
         iTween.Destructor();
         Application.LoadLevel("testLevel");
     }

@@ -151,8 +151,7 @@ public static partial class Scenes
         string level = PlayerPrefs.GetString("currentLevel", "b01l01");
         PlayerPrefs.SetString("currentLevel", level);
         levelData.currentLevel = level;
-        string[] ints = PlayerPrefs.GetString(level, "").Split(',');
-        if (ints.Length < 23 * 9 * 5) return;
-        for (int i = 0; i < 23 * 9 * 5; i++) levelData.tileData[i / 45, i / 5 % 9, i % 5] = int.Parse(ints[i]);
+        string saved = PlayerPrefs.GetString(level, "");
+        if (saved.Split(',').Length >= 23 * 9 * 5) levelData.ReadLevel(saved);
     }
 }
