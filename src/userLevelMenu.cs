@@ -3,7 +3,7 @@ using System.Collections;
 using UnityScript.Lang;
 
 // The user levels from the game's server: one shown at a time (name, author, ranking and its
-// preview); a level with DLC tiles (levelTileIcons sets usingDLC) is not played.
+// preview); a level with DLC tiles (usingDLC) is not played.
 [System.Serializable]
 public class userLevelMenu : MonoBehaviour
 {
@@ -58,7 +58,7 @@ public class userLevelMenu : MonoBehaviour
         levelNameText.Text = level.name;
         levelAuthorText.Text = "BY " + level.author;
         levelRankingText.Text = "RANKING " + level.ranking;
-        usingDLC = false;
+        usingDLC = NeedsDLC(level.levelData);
         levelTileIconsScript.UpdateTiles(level.levelData);
         statusText.Text = usingDLC ? "DLC NEEDED" : "";
     }
@@ -81,13 +81,14 @@ public class userLevelMenu : MonoBehaviour
         ShowLevel();
     }
 
-    // A level is checked for DLC tiles as levelTileIcons does: a cell of type 12 to 25.
+    // A level needs the DLC when a cell's tile is 12 to 25; the tile is read as levelManager
+    // reads it, without the actor in the hundreds and the robot's facing in the sign.
     public static bool NeedsDLC(string level)
     {
         string[] f = level.Split(',');
         for (int i = 0; i < f.Length; i += 5)
         {
-            int tile = UnityBuiltins.parseInt(f[i]);
+            int tile = Mathf.Abs(UnityBuiltins.parseInt(f[i])) % 100;
             if (tile >= 12 && tile <= 25) return true;
         }
         return false;

@@ -8,7 +8,9 @@ public class UserLevelTests
     static readonly string OnePod = Levels.Make(new[] { 1, 1, 501 }, new[] { 2, 1, 1, 0, 0, 0, 10 }, new[] { 3, 1, 9, 0, 1, -1 });
     static readonly string TwoPods = Levels.Make(new[] { 1, 1, 501 }, new[] { 2, 1, 1, 0, 0, 0, 10 }, new[] { 3, 1, 9, 0, 1, -1 },
         new[] { 4, 1, 1, 0, 0, 0, 10 }, new[] { 5, 1, 9, 1, 1, -1 });
-    static readonly string Hiding = Levels.Make(new[] { 1, 1, 501 }, new[] { 2, 1, 12 });
+    // DLC tiles under an actor: the player on a hiding cell (12), a robot facing left in a cradle (19).
+    static readonly string Hiding = Levels.Make(new[] { 1, 1, 512 });
+    static readonly string Cradle = Levels.Make(new[] { 1, 1, 501 }, new[] { 2, 1, -619 });
 
     /// <summary>Opens the editor's menu and fetches the list of the levels given as (lid, level).</summary>
     static Game Menu(GameServer server, params object[] levels)
@@ -51,14 +53,18 @@ public class UserLevelTests
     public void ALevelWithDlcTilesIsNotPlayed()
     {
         using (GameServer server = new GameServer(0))
-        using (Game g = Menu(server, 7, OnePod, 9, Hiding))
+        using (Game g = Menu(server, 7, OnePod, 9, Hiding, 10, Cradle))
         {
             userLevelMenu menu = GameObject.Find("userLevelMenu").GetComponent<userLevelMenu>();
             Assert.False(menu.usingDLC);
-            g.Run("send userLevelMenu NextLevel", "send userLevelMenu PlayLevel", "frames 2");
-            Assert.True(menu.usingDLC);
-            Assert.Equal("editor", Application.loadedLevelName);
-            Assert.False(PlayerPrefs.HasKey("9_played"));
+            for (int lid = 9; lid <= 10; lid++)
+            {
+                g.Run("send userLevelMenu NextLevel", "send userLevelMenu PlayLevel", "frames 2");
+                Assert.True(menu.usingDLC);
+                Assert.Equal("DLC NEEDED", Text("userLevelStatusText"));
+                Assert.Equal("editor", Application.loadedLevelName);
+                Assert.False(PlayerPrefs.HasKey(lid + "_played"));
+            }
             g.Run("send userLevelMenu NextLevel");
             Assert.False(menu.usingDLC);
             // A menu made anew, its level not yet shown, checks the level it is asked to play.
@@ -72,7 +78,7 @@ public class UserLevelTests
     public void PlaysALevelAWinMarksItCompletedAndNextPlaysTheNextUserLevelWithoutDlc()
     {
         using (GameServer server = new GameServer(0))
-        using (Game g = Menu(server, 7, OnePod, 9, Hiding, 8, TwoPods))
+        using (Game g = Menu(server, 7, OnePod, 9, Hiding, 10, Cradle, 8, TwoPods))
         {
             try
             {
@@ -84,7 +90,7 @@ public class UserLevelTests
                 Assert.Equal(1, PlayerPrefs.GetInt("7_completed"));
                 g.Run("wait 1.5", "press JoystickButton0", "frames 3");
                 Assert.Equal(1, PlayerPrefs.GetInt("8_played"));
-                Assert.False(PlayerPrefs.HasKey("9_played"));
+                Assert.False(PlayerPrefs.HasKey("9_played") || PlayerPrefs.HasKey("10_played"));
                 Assert.Equal(2, gc.cratesToLock);
             }
             finally { levelData.playingCustomLevel = false; }
