@@ -22,7 +22,8 @@ public class crusher : MonoBehaviour
             this.gc.CheckForCollision(16, (int)Mathf.Round(this.transform.position.x / 4), (int)Mathf.Round(this.transform.position.y / 7));
         }
     }
-    // A crushing crusher blocks like a wall; a stopped one lets the player by.
+    // A crushing crusher blocks like a wall; a stopped one lets the player by (its switched-off
+    // collider sends no exit, so the player is told).
     public virtual void CrushNow()
     {
         this.CrushNowEditor();
@@ -43,6 +44,10 @@ public class crusher : MonoBehaviour
         if (this.collider)
         {
             this.collider.enabled = false;
+            if (gc.playerObject)
+            {
+                gc.playerObject.SendMessage("CollisionCleared", (int)this.transform.position.x);
+            }
         }
     }
 }

@@ -21,11 +21,16 @@ public class door : MonoBehaviour
             this.collider.enabled = true;
         }
     }
+    // The switched-off collider sends no exit, so the player it held is told to run on.
     public virtual void OpenDoor()
     {
         if (this.collider)
         {
             this.collider.enabled = false;
+            if (gc.playerObject)
+            {
+                gc.playerObject.SendMessage("CollisionCleared", (int)this.transform.position.x);
+            }
         }
     }
     /// <summary>
@@ -38,7 +43,7 @@ public class door : MonoBehaviour
         int y = (int)Mathf.Round(this.transform.position.y / 7);
         gc.tileData[x, y, 0] = 1;
         this.gc.DestroyColorIndicator(this.transform.position);
-        this.collider.enabled = false;
+        this.OpenDoor();
         this.gameObject.SetActiveRecursively(false);
     }
 }

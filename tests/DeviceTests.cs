@@ -27,6 +27,18 @@ public class DeviceTests
     }
 
     [Fact]
+    public void APlayerHeldAtAClosedDoorRunsOnOnceItsComputerOpensIt()
+    {
+        using (Game g = Play(new[] { 1, 1, 501 }, new[] { 2, 1, 15, 2, 0, 1 }, new[] { 3, 1, 1 }, new[] { 4, 1, 7, 2 }))
+        {
+            g.Run("touch player door", "hold right", "wait 0.5");
+            Assert.True(Game.Find("player").transform.position.x < 8);
+            g.Run("send gameController ProcessComputerPress 2", "wait 1");
+            Assert.True(Game.Find("player").transform.position.x > 8);
+        }
+    }
+
+    [Fact]
     public void ATimerComputerSwitchesItsGroupUntilItsTimeRunsOutHeldWhilePaused()
     {
         using (Game g = Play(new[] { 1, 1, 1 }, new[] { 2, 1, 507, 1, 3 }, new[] { 3, 1, 15, 1, 0, 1 }, new[] { 4, 1, 1 }))
