@@ -20,7 +20,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void OptionsGoBackOnButton1AndOpenTheCredits()
+    public void OptionsGoBackOnButton1AndOpenTheCreditsWhichGoBackToTheOptions()
     {
         using (Game g = new Game().Start("mainMenu"))
         {
@@ -31,8 +31,14 @@ public class TitleTests
             g.Run(down);
             Assert.Equal("play", menu.selection);
             g.Run(down).Run("press JoystickButton0", "frames 2").Run(down).Run("press JoystickButton0", "frames 1");
-            Assert.True(GameObject.Find("creditsMenu").active);
+            GameObject credits = GameObject.Find("creditsMenu");
+            Assert.True(credits.active);
             Assert.False(menu.optionsMenu.active);
+            g.Run("press JoystickButton1", "frames 1");
+            Assert.False(credits.active);
+            Assert.True(menu.optionsMenu.active);
+            g.Run("press JoystickButton0", "frames 1");
+            Assert.Equal("MUSIC OFF", GameObject.Find("musicOnOffText").GetComponent<SpriteText>().Text);
         }
     }
 

@@ -32,7 +32,9 @@ public static partial class Scenes
         options.musicOnOffText = Text("musicOnOffText", options.musicOnOffObject, "MUSIC ON");
         options.musicText = Text("musicText", options.gameObject, "MUSIC");
         options.creditsObject = Obj("credits", options.gameObject);
-        options.creditsMenu = Obj("creditsMenu");
+        creditsMenu credits = Script<creditsMenu>("creditsMenu");
+        credits.optionsMenu = options.gameObject;
+        options.creditsMenu = credits.gameObject;
         menu.optionsMenu = options.gameObject;
 
         quitMenu quitScript = Script<quitMenu>("quitMenu");
@@ -43,6 +45,7 @@ public static partial class Scenes
         Blanks(menu);
         Blanks(options);
         Blanks(quitScript);
+        Blanks(credits);
         options.gameObject.SetActiveRecursively(false);
         options.creditsMenu.SetActiveRecursively(false);
         quit.SetActiveRecursively(false);
