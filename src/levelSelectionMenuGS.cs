@@ -766,8 +766,10 @@ public class levelSelectionMenuGS : MonoBehaviour {
 			}
 			StartCoroutine(LoadLevel("testLevel"));
 		}
-		else
+		else {
 			print("LOAD FAILED!");
+			inputActive = true;
+		}
 	}
 
 	public IEnumerator LoadLevel (string scene) {

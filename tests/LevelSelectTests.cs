@@ -67,7 +67,7 @@ public class LevelSelectTests
     }
 
     [Fact]
-    public void ALockedTileIsRefusedAndALevelNeverSavedFailsToLoad()
+    public void ALockedTileIsRefusedAndALevelNeverSavedFailsToLoadThenAnotherPlays()
     {
         using (Game g = new Game())
         {
@@ -84,6 +84,10 @@ public class LevelSelectTests
             Assert.Contains("curr level:b01l01", g.Printed);
             Assert.Contains("LOAD FAILED!", g.Printed);
             Assert.DoesNotContain("scene loaded: testLevel", g.Printed);
+            // The menu takes input again: a saved level plays.
+            PlayerPrefs.SetString("b01l02", Levels.Small);
+            g.Run("axis Horizontal 1", "frames 1", "axis Horizontal 0", "press JoystickButton0", "frames 2");
+            Assert.Contains("scene loaded: testLevel", g.Printed);
         }
     }
 
