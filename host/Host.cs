@@ -78,7 +78,7 @@ public class Host
     void Type(string text)
     {
         UITextField field = UIManager.instance.FocusObject as UITextField;
-        if (field) field.Text = field.Text + text;
+        if (field && field.gameObject.activeInHierarchy) field.Text = field.Text + text;
         else GUI.typed = text;
     }
 

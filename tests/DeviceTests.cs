@@ -88,6 +88,8 @@ public class DeviceTests
         {
             g.Run("hold LeftAlt", "frames 2", "press right", "frames 2", "press right", "frames 2", "release LeftAlt", "wait 1");
             Assert.Equal(32f, Game.Find("player").transform.position.x);
+            g.Run("touch player cursorGroup", "frames 1");
+            Assert.False(Game.Find("cursorGroup"));
         }
     }
 

@@ -60,12 +60,14 @@ public class EditorTests
     }
 
     [Fact]
-    public void CopyPutsTheLevelAndTheSolutionOnTheClipboardAndAPastedSolutionIsImported()
+    public void CopyPutsTheLevelAndTheSolutionOnTheClipboardAndAPastedSolutionIsImportedAfterASave()
     {
         using (Game g = Editor())
         {
             g.Run(Cell(1, 0), "send editorController CopyLevelData");
             Assert.Equal(Levels.Make(new[] { 1, 0, 501 }), TextEditor.clipboard);
+            // After a level is named and saved, typing goes to the solution field, not the closed name field.
+            g.Run(Menu, Save, "frames 2", "type Tower", "send nameLevel SubmitName", "frames 1");
             g.Run("send textField2 ShowField", "type r,u,", "frames 1", "send textField2 ImportNow", "send editorController CopySolutionData");
             Assert.Equal("r,u,", PlayerPrefs.GetString("solution"));
             Assert.Equal("r,u,", TextEditor.clipboard);

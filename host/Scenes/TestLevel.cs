@@ -22,7 +22,7 @@ public static partial class Scenes
         Solid(Obj("retryButton1", hud.gameObject, -40, 30, 10), false, 8, 6);
         Solid(Obj("pauseButton1", hud.gameObject, 40, 30, 10), false, 8, 6);
         Script<microphone>("microphone");
-        Obj("cursorGroup");
+        Solid(Obj("cursorGroup"), true);
         GameObject indicators = Obj("colorIndicatorGroup");
         GameObject musicObject = Script<music>("music").gameObject;
 
