@@ -265,7 +265,7 @@ public class levelSelectionMenuGS : MonoBehaviour {
 			else
 				buttonPressed = false;
 		
-			if( Input.GetAxis("Vertical") > 0 || (Input.GetAxis("DPadUD") > 0) && !(Time.time <= delay))
+			if( (Input.GetAxis("Vertical") > 0 || Input.GetAxis("DPadUD") > 0) && !(Time.time <= delay))
 			{
 				// Edge flags make a held stick or D-pad move the cursor only once per push.
 				if(!upPressed)
@@ -277,7 +277,7 @@ public class levelSelectionMenuGS : MonoBehaviour {
 			else
 				upPressed = false;
 
-			if( Input.GetAxis("Vertical") < 0 || (Input.GetAxis("DPadUD") < 0) && !(Time.time <= delay))
+			if( (Input.GetAxis("Vertical") < 0 || Input.GetAxis("DPadUD") < 0) && !(Time.time <= delay))
 			{
 				if( !downPressed)
 				{
@@ -288,7 +288,7 @@ public class levelSelectionMenuGS : MonoBehaviour {
 			else
 				downPressed = false;
 
-			if( Input.GetAxis("Horizontal") < 0 || (Input.GetAxis("DPadLR") < 0) && !(Time.time <= delay))
+			if( (Input.GetAxis("Horizontal") < 0 || Input.GetAxis("DPadLR") < 0) && !(Time.time <= delay))
 			{
 				if( !leftPressed)
 				{
@@ -299,7 +299,7 @@ public class levelSelectionMenuGS : MonoBehaviour {
 			else
 				leftPressed = false;
 
-			if( Input.GetAxis("Horizontal") > 0 || (Input.GetAxis("DPadLR") > 0) && !(Time.time <= delay))
+			if( (Input.GetAxis("Horizontal") > 0 || Input.GetAxis("DPadLR") > 0) && !(Time.time <= delay))
 			{
 				if(!rightPressed)
 				{
@@ -317,7 +317,7 @@ public class levelSelectionMenuGS : MonoBehaviour {
 
 		switch(direction){
 		case 1:
-			if(previousGroupTileActive || nextGroupTileActive)
+			if(previousGroupTileActive || nextGroupTileActive || startingCutsceneTileActive || winningCutsceneTileActive)
 				break;
 			previousActiveTile = currentActiveTile;
 			currentActiveTile = currentActiveTile - 5;
@@ -333,7 +333,7 @@ public class levelSelectionMenuGS : MonoBehaviour {
 			UpdateActiveTile();
 			break;
 		case 2:
-			if(previousGroupTileActive || nextGroupTileActive)
+			if(previousGroupTileActive || nextGroupTileActive || startingCutsceneTileActive || winningCutsceneTileActive)
 				break;
 			previousActiveTile = currentActiveTile;
 			currentActiveTile = currentActiveTile + 5;
@@ -704,6 +704,7 @@ public class levelSelectionMenuGS : MonoBehaviour {
 		else if(winningCutsceneTileActive){	
 			// Without the unlock, selecting this tile does nothing.
 			if(highestLevel > 90){
+				inputActive = false;
 				StartCoroutine(LoadLevel("outro"));
 			}
 		}

@@ -114,6 +114,19 @@ public class LevelSelectTests
     }
 
     [Fact]
+    public void UpOnTheCutscenePageKeepsTheWayBackToTheLevels()
+    {
+        using (Game g = new Game().Start("loader"))
+        {
+            g.Run("frames 10", "axis Horizontal -1", "frames 1", "axis Horizontal 0", "press JoystickButton0", "frames 1", "axis Horizontal 1", "frames 1",
+                "axis Horizontal 0", "axis Vertical 1", "frames 1", "axis Vertical 0", "frames 1", "axis Horizontal 1", "frames 1", "axis Horizontal 0",
+                "frames 1", "axis Horizontal 1", "frames 1", "axis Horizontal 0", "press JoystickButton0", "frames 1");
+            Assert.DoesNotContain("Exception", g.Printed);
+            Assert.NotNull(Game.Find("section1Pointer"));
+        }
+    }
+
+    [Fact]
     public void QuitPromptGoesBackThenButton1ReturnsToTheMainMenu()
     {
         using (Game g = new Game().Start("loader"))
