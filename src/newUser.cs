@@ -192,6 +192,7 @@ public class newUser : MonoBehaviour
 			else
 				print("failed to connect");
 
+			w.Dispose();
 			newUserStatusText.Text = "Can't connect to database.";
 			yield return new WaitForSeconds(2);
 			
@@ -206,9 +207,8 @@ public class newUser : MonoBehaviour
 			w.Dispose();
 			print("Error code from login verification: " + formText);
 		
-			// The reply body must be a plain integer; anything else makes int.Parse throw and ends
-			// the coroutine.
-			errorCode = int.Parse(formText);
+			// The reply body is a plain integer; anything else counts as code 0, not registered.
+			int.TryParse(formText, out errorCode);
 			
 		}
 		

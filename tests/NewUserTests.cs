@@ -1,14 +1,18 @@
 // The sign-up form in the editor against the game-server stand-in, started on a free port and
 // reached through HTTP_PROXY (newUser.cs keeps its own address).
 using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
 public class NewUserTests
 {
-    static Game SignUp(GameServer server, string name, string email, string repeat)
+    static Game SignUp(int port, string name, string email, string repeat)
     {
-        Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + server.Port);
+        Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + port);
         return new Game().Start("editor").Run("tap 192 44", "tap 512 424", "frames 2", "type " + name, "send newUser SwitchToEmail", "frames 1", "type " + email,
             "send newUser SwitchToRepeatEmail", "frames 1", "type " + repeat, "send newUser AcceptNewUserInput");
     }
@@ -25,7 +29,7 @@ public class NewUserTests
     public void RegistersANewNameAndLogsIn()
     {
         using (GameServer server = new GameServer(0))
-        using (Game g = SignUp(server, "ann", "ann@mail.org", "ann@mail.org"))
+        using (Game g = SignUp(server.Port, "ann", "ann@mail.org", "ann@mail.org"))
         {
             Answered(g, "newUserStatusText", "Registering user...");
             Assert.Equal("Registered!", Text("newUserStatusText"));
@@ -43,8 +47,8 @@ public class NewUserTests
     {
         using (GameServer server = new GameServer(0))
         {
-            using (Game first = SignUp(server, "bob", "b@mail.org", "b@mail.org")) Answered(first, "newUserStatusText", "Registering user...");
-            using (Game g = SignUp(server, "bob", "other@mail.org", "other@mail.org"))
+            using (Game first = SignUp(server.Port, "bob", "b@mail.org", "b@mail.org")) Answered(first, "newUserStatusText", "Registering user...");
+            using (Game g = SignUp(server.Port, "bob", "other@mail.org", "other@mail.org"))
             {
                 Answered(g, "newUserStatusText", "Registering user...");
                 Assert.Equal("That user name has already been taken.", Text("newUserStatusText"));
@@ -60,7 +64,7 @@ public class NewUserTests
     public void EmailsThatDifferShowTheMismatchAndSendNothing()
     {
         using (GameServer server = new GameServer(0))
-        using (Game g = SignUp(server, "cy", "c@mail.org", "c@mail.com"))
+        using (Game g = SignUp(server.Port, "cy", "c@mail.org", "c@mail.com"))
         {
             g.Run("wait 1");
             Assert.NotNull(GameObject.Find("emailsDontMatch"));
@@ -74,11 +78,47 @@ public class NewUserTests
     public void AnEmptyNameSendsNothingAndTypingGoesBackToTheName()
     {
         using (GameServer server = new GameServer(0))
-        using (Game g = SignUp(server, "", "d@mail.org", "d@mail.org"))
+        using (Game g = SignUp(server.Port, "", "d@mail.org", "d@mail.org"))
         {
             g.Run("frames 1", "type dee", "wait 1");
             Assert.Equal("", Text("newUserStatusText"));
             Assert.Equal("dee", Text("newUserName"));
+        }
+    }
+
+    /// <summary>A server that answers one request with TEXT (status 200); returns its port.</summary>
+    static int Answering(string text)
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        Task.Run(() =>
+        {
+            using (TcpClient c = listener.AcceptTcpClient())
+            {
+                StreamReader r = new StreamReader(c.GetStream());
+                int length = 0;
+                for (string line; (line = r.ReadLine()) != "";)
+                    if (line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)) length = int.Parse(line.Substring(15));
+                r.ReadBlock(new char[length], 0, length);
+                StreamWriter w = new StreamWriter(c.GetStream());
+                w.Write("HTTP/1.1 200 OK\r\nContent-Length: " + text.Length + "\r\nConnection: close\r\n\r\n" + text);
+                w.Flush();
+            }
+            listener.Stop();
+        });
+        return ((IPEndPoint)listener.LocalEndpoint).Port;
+    }
+
+    [Fact]
+    public void AReplyThatIsNoCodeIsRefusedAndTheFormComesBack()
+    {
+        using (Game g = SignUp(Answering("<html>Service unavailable</html>"), "fay", "f@mail.org", "f@mail.org"))
+        {
+            Answered(g, "newUserStatusText", "Registering user...");
+            Assert.Equal("That user name has already been taken.", Text("newUserStatusText"));
+            g.Run("wait 2");
+            Assert.NotNull(GameObject.Find("newUserMenuItems"));
+            Assert.Equal(0, PlayerPrefs.GetInt("loggedIn"));
         }
     }
 
@@ -87,7 +127,7 @@ public class NewUserTests
     {
         GameServer gone = new GameServer(0);
         gone.Dispose();
-        using (Game g = SignUp(gone, "eve", "e@mail.org", "e@mail.org"))
+        using (Game g = SignUp(gone.Port, "eve", "e@mail.org", "e@mail.org"))
         {
             Answered(g, "newUserStatusText", "Registering user...");
             Assert.Equal("Can't connect to database.", Text("newUserStatusText"));
