@@ -77,19 +77,18 @@ public class outro : MonoBehaviour {
 				audio.PlayOneShot (menuSelect);
 				StartCoroutine(ReturnToLoader());
 			}
+			// canAdvance is false until a menu has finished scaling in, so a button press during a
+			// transition is ignored. A key press is read here, once a frame, not in a physics step.
+			if( Input.GetKeyDown(KeyCode.JoystickButton0) && canAdvance) {
+				audio.PlayOneShot(menuSelect);
+				NextScene();
+			}
 		}
 	}
 	
 	public virtual void FixedUpdate (  ) 
 	{
 		if (menuActive) {
-			// canAdvance is false until a menu has finished scaling in, so a button press during a
-			// transition is ignored.
-			if( Input.GetKeyDown(KeyCode.JoystickButton0) && canAdvance) {
-				audio.PlayOneShot(menuSelect);
-				NextScene();
-			}
-			
 			switch(currentScene) {
 				case 2: // scene 2
 					// Scrolls the sky texture horizontally; % 10 keeps the offset small, e.g. at
