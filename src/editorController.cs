@@ -653,7 +653,8 @@ public class editorController : MonoBehaviour
                                 }
                             }
                             // Every occupied cell keeps a wall collider in slot 14. The robot path
-                            // recreates it after the base work above.
+                            // replaces it after the base work above.
+                            Destroy(tileObject[x, y, 14]);
                             tileObject[x, y, 14] = (GameObject)Instantiate(wallColliderObject, new Vector3(4 * x, 7 * y, 0), Quaternion.identity);
                             selectedTile = tileObject[x, y, 14];
                             selectedTile.name = "wallCollider";
@@ -2221,7 +2222,7 @@ public class editorController : MonoBehaviour
         int position = global::levelData.tileData[x, y, 2];
         if (position == ladderSingle)
         {
-            if (addEdgeBelow == true)
+            if (addEdgeBelow == true && addEdgeAbove == false)
             {
                 global::levelData.tileData[x, y, 2] = 1;
                 int activeTile = currentTile;
@@ -3173,6 +3174,8 @@ public class editorController : MonoBehaviour
     {
         print("here");
         int item = replaceItem;
+        // The designer's selection is borrowed to drive AddObject and restored after it.
+        int currentTileType = currentTile;
         if (item == player)
         {
             currentTile = player;
@@ -3186,15 +3189,16 @@ public class editorController : MonoBehaviour
         {
             robotDirection = 1;
             currentTile = robot;
+            // A robot added anew faces left; AddObject turns one already on the cell around, so
+            // the cell first holds it facing left and it ends facing right again.
+            global::levelData.tileData[x, y, 0] = -(robot * 100 + global::levelData.tileData[x, y, 0]);
         }
         else if (item == coin)
         {
             currentTile = coin;
         }
-        // currentTile is left changed after this call. The pole and tube paths that call here run
-        // only while rebuildingLevel is false, so nothing afterwards restores the designer's
-        // selection.
         AddObject(tileObject[x, y, 0], x, y);
+        currentTile = currentTileType;
     }
 
     /// <summary>

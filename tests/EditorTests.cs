@@ -60,6 +60,17 @@ public class EditorTests
     }
 
     [Fact]
+    public void APoleAddedUnderARobotLeavesThePoleSelected()
+    {
+        using (Game g = Editor())
+        {
+            g.Run(TileSelect, "tap 512 574", Cell(4, 1), TileSelect, "tap 812 574", Cell(4, 1), TileSelect, "tap 512 574", Cell(4, 0), Cell(8, 0), "frames 1");
+            Assert.Equal(-603, levelData.tileData[4, 1, 0]);
+            Assert.Equal(3, levelData.tileData[8, 0, 0]);
+        }
+    }
+
+    [Fact]
     public void CopyPutsTheLevelAndTheSolutionOnTheClipboardAndAPastedSolutionIsImportedAfterASave()
     {
         using (Game g = Editor())
