@@ -42,8 +42,8 @@ public class introInput : MonoBehaviour {
 	// Update is called once per frame
 	public virtual void Update () {
 		if(menuActive){
-			// Each press of button 11 starts another StartLoad coroutine, since nothing here
-			// clears menuActive.
+			// Button 11 skips to the loader. StartLoad clears menuActive, so no further press
+			// starts another load.
 			if (Input.GetKeyDown (KeyCode.JoystickButton11) ){
 				StartCoroutine(StartLoad());
 			}
@@ -100,6 +100,7 @@ public class introInput : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator StartLoad(){
+		menuActive=false;
 		AsyncOperation async = Application.LoadLevelAsync("loader");
 		loadingText.SetActiveRecursively(true);
         while (!async.isDone) {

@@ -189,7 +189,7 @@ public class levelTileIcons : MonoBehaviour
                         break;
 
                     case 10:
-                        this.transform.localScale = new Vector3(0.42f, 0.42f, 0.42f);
+                        this.transform.localScale = new Vector3(0.47f, 0.47f, 0.47f);
                         break;
 
                     case 11:
@@ -543,6 +543,9 @@ public class levelTileIcons : MonoBehaviour
                     // column.
                     if (this.tileData[num] == "0")
                     {
+                        // Full scale first, so an edge icon's 0.25 width from an earlier preview
+                        // does not stay on a cell that is no edge now.
+                        this.icons[num10, num12].renderer.material.SetTextureScale("_MainTex", new Vector2(0.5f, 0.5f));
                         // The first and last columns check only their one inward neighbour, so num
                         // - 45 and num + 45 never index outside the array.
                         if (num10 == 0)
@@ -660,6 +663,7 @@ public class levelTileIcons : MonoBehaviour
                 while (num13 < 9)
                 {
                     this.icons[num10, num13].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.37467f, 0.172f));
+                    this.icons[num10, num13].renderer.material.SetTextureScale("_MainTex", new Vector2(0.5f, 0.5f));
                     this.iconExtras[num10, num13].active = false;
                     num13++;
                 }

@@ -50,7 +50,7 @@ public class nameLevel : MonoBehaviour
 		nameLevelDisplayedText.Text = "";
 		nameLevelField.Text = "";
 		
-		// Each call starts another blink chain next to the one from Start.
+		// CursorOn stops the blink chain already running, so only one chain runs.
 		StartCoroutine(CursorOn());
 	}
 	
@@ -59,7 +59,8 @@ public class nameLevel : MonoBehaviour
 	{
 		cursorOn = true;
 		// Cursor shows for 0.3 seconds, then CursorOff hides it for 0.3; the two callbacks
-		// alternate indefinitely.
+		// alternate indefinitely. A chain started earlier (by Start or StartNaming) ends here.
+		iTween.Stop(gameObject);
 		iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", 1, "time", 0.3f, "onupdate","CycleUpdate", "oncomplete", "CursorOff"));
 			
 		yield return null;
