@@ -189,16 +189,17 @@ public class meteor : MonoBehaviour
 
 			DestroyMeteor();
 		}
-		else if(otherName=="meteor")
+		else if(otherName=="meteor" && collider.enabled)
 		{
 			audio.PlayOneShot(hitDoorSound);
 		
 			gc.ShakeCamera(1, 1);
 			
 			collider.enabled=false;
+			collision.collider.enabled=false;
 			
-			// Both meteors in a head-on hit are destroyed; each one's own collider is disabled
-			// first so the pair's handlers do not retrigger.
+			// Both meteors in a head-on hit are destroyed by the first of the pair's two handlers;
+			// both colliders are disabled first, so the other meteor's handler does nothing.
 			collision.gameObject.SendMessage("DestroyMeteor");
 
 			DestroyMeteor();
