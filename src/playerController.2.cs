@@ -45,7 +45,7 @@ public partial class playerController : MonoBehaviour
                 {
                     crateOwned.SendMessage("PlayerSetOffCrate");
                     flag = true;
-                    if (collision.gameObject.transform.position.x < base.transform.position.x)
+                    if (collision.gameObject.transform.position.x > base.transform.position.x)
                     {
                         Vector3 vector3 = base.transform.eulerAngles;
                         vector3.y = (float)270;
@@ -160,7 +160,7 @@ public partial class playerController : MonoBehaviour
                 {
                     GoIdle();
                 }
-                else if (targetX == playerX && playerX == targetX)
+                else if (targetX == playerX && targetY == playerY)
                 {
                     GoIdle();
                 }
@@ -459,11 +459,11 @@ public partial class playerController : MonoBehaviour
         else if (name == "treadmill")
         {
             onTreadmill--;
-            // With one treadmill still touched, slot 1 is copied into slot 0, because RunRight
-            // reads slot 0 when the count is 1.
+            // With one treadmill still touched, slot 1 is copied into slot 0 when slot 0 held the
+            // one left, because RunRight reads slot 0 when the count is 1.
             if (onTreadmill != 0)
             {
-                treadmillLocation[0] = treadmillLocation[1];
+                if (treadmillLocation[0] == other.gameObject.transform.position) treadmillLocation[0] = treadmillLocation[1];
             }
             else
             {

@@ -280,10 +280,10 @@ public partial class playerController : MonoBehaviour
     public virtual void ChooseUpDown()
     {
         float braceLine = playerY * 7;
-        // Adjusts the row line by one row height (7 units) when the position sits far from
-        // playerY, so the comparison below uses the nearer row.
-        if (!(this.rigidbody.transform.position.y - playerY < 3.5f)) braceLine += 7;
-        if (!(playerY - this.rigidbody.transform.position.y > -3.5f)) braceLine -= 7;
+        // Adjusts the row line by one row height (7 units) when the position sits half a row or
+        // more from it, so the comparison below uses the nearer row.
+        if (!(this.rigidbody.transform.position.y - braceLine < 3.5f)) braceLine += 7;
+        else if (!(braceLine - this.rigidbody.transform.position.y < 3.5f)) braceLine -= 7;
         // More than 2 above the line climbs up and 0 to 2 above climbs down. More than 5 below
         // climbs down and within 5 below climbs up. A ladder end flag blocks the move toward that
         // end.
@@ -297,9 +297,9 @@ public partial class playerController : MonoBehaviour
         }
         else if (!(braceLine - this.rigidbody.transform.position.y <= 5))
         {
-            if (touchingLadderTop == 0) ClimbDown();
+            if (touchingLadderBottom == 0) ClimbDown();
         }
-        else if (touchingLadderBottom == 0) ClimbUp();
+        else if (touchingLadderTop == 0) ClimbUp();
     }
 
     public virtual void PlayFootStepSound()

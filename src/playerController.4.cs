@@ -525,7 +525,7 @@ public partial class playerController : MonoBehaviour {
 				if (crateOwned && !animation.IsPlaying ("runningWithCrate")) {
 					animation.Play ("runningWithCrate");
 					if (crateOwned != null) {
-						crateOwned.BroadcastMessage ("PlayerIdleAnim");
+						crateOwned.BroadcastMessage ("RunWithCrate");
 					}
 				}
 				if (!crateOwned && !animation.IsPlaying ("running")) {

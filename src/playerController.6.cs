@@ -311,7 +311,7 @@ public partial class playerController : MonoBehaviour
 		playerPaused=true;
 		// Saved speeds are wiped first. Calling this twice without an unpause in between records
 		// only zeros, because the clips are already stopped, and the real speeds are lost.
-		for (int i=0; i<26; i++) animSpeed[i]=0;
+		for (int i=0; i<28; i++) animSpeed[i]=0;
 		if (animation["idle"].speed !=0) {animSpeed[0]=animation["idle"].speed; animation["idle"].speed=0;}
 		if (animation["running"].speed !=0) {animSpeed[1]=animation["running"].speed; animation["running"].speed=0;}
 		if (animation["climbing"].speed !=0) {animSpeed[2]=animation["climbing"].speed; animation["climbing"].speed=0;}
@@ -368,8 +368,7 @@ public partial class playerController : MonoBehaviour
 		if (animSpeed[16]!=0) animation["idleButtonPressWithCrate"].speed=animSpeed[16];
 		if (animSpeed[17]!=0) animation["placingCrateInHolder"].speed=animSpeed[17];
 		if (animSpeed[18]!=0) animation["playerSlammedAndKickedAway"].speed=animSpeed[18];
-		// This clip is restarted with Play rather than having its saved speed written back.
-		if (animSpeed[19]!=0) {animation.Play("playerSlammedAndKickedAway_freeFalling");}
+		if (animSpeed[19]!=0) animation["playerSlammedAndKickedAway_freeFalling"].speed=animSpeed[19];
 		if (animSpeed[20]!=0) animation["upTube"].speed=animSpeed[20];
 		if (animSpeed[21]!=0) animation["upTubeWithCrate"].speed=animSpeed[21];
 		if (animSpeed[22]!=0) animation["downTube"].speed=animSpeed[22];

@@ -75,7 +75,7 @@ public partial class playerController : MonoBehaviour
                             for (i = gameplaySolutionCursor; i < (int)Extensions.get_length(gameplaySolution); i++)
                                 if (gameplaySolution.Substring(i, 1) == ",")
                                 {
-                                    if (int.Parse(gameplaySolution.Substring(gameplaySolutionCursor, i - gameplaySolutionCursor)) < 0)
+                                    if (i > gameplaySolutionCursor && int.Parse(gameplaySolution.Substring(gameplaySolutionCursor, i - gameplaySolutionCursor)) < 0)
                                     {
                                         // For a repeat pair the cursor moves past both numbers, so
                                         // it points at the next entry after the repeated mask.
@@ -87,7 +87,7 @@ public partial class playerController : MonoBehaviour
                                                 break;
                                             }
                                         print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("gameplayCursor:", i), " replaycursor:"), num3));
-                                        repeatValue = int.Parse(gameplaySolution.Substring(i + 1, num3 - i - 1));
+                                        repeatValue = num3 > i + 1 ? int.Parse(gameplaySolution.Substring(i + 1, num3 - i - 1)) : 0;
                                         print(RuntimeServices.op_Addition("repeatValue:", repeatValue));
                                         currentRepeat = 0;
                                         i = num3;

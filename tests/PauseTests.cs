@@ -26,6 +26,9 @@ public class PauseTests
             Assert.False(gc.gameplayPaused);
             Assert.Null(Game.Find("inGameMenu"));
             Assert.True(player.position.x > x);
+            // Every clip runs again at its speed; none is started by the resume.
+            Assert.Equal(1f, player.animation["playerSlammedAndKickedAway_freeFalling"].speed);
+            Assert.False(player.animation.IsPlaying("playerSlammedAndKickedAway_freeFalling"));
         }
     }
 
@@ -115,6 +118,20 @@ public class PauseTests
             Assert.Equal(0.5f, Game.Find("music").audio.volume);
             Assert.True(meteor.position.x < m.x);
             Assert.Equal(Game.Find("player").transform.position, pod.position);
+        }
+    }
+
+    [Fact]
+    public void AnEmptyStepInASolutionPressesNothingAndTheReplayGoesOn()
+    {
+        using (Game g = new Game())
+        {
+            Levels.Save("b01l02", Levels.Small);
+            PlayerPrefs.SetInt("playSolution", 1);
+            PlayerPrefs.SetString("solution", "0,,-200,8,");
+            g.Start("testLevel").Run("frames 80");
+            Assert.DoesNotContain("Exception", g.Printed);
+            Assert.True(Game.Find("player").transform.position.x > 5f);
         }
     }
 
