@@ -404,6 +404,7 @@ public class levelSelectionMenuGS : MonoBehaviour {
 				case 21:
 					currentActiveTile = previousActiveTile;
 					nextGroupTileActive = false;
+					previousGroupTileActive = false;
 					UpdateActiveTile();
 					break;
 				default:
@@ -455,6 +456,7 @@ public class levelSelectionMenuGS : MonoBehaviour {
 				case 0:
 					currentActiveTile = previousActiveTile;
 					previousGroupTileActive = false;
+					nextGroupTileActive = false;
 					UpdateActiveTile();
 					break;
 				// Mirror of the left move: 10 saved at tile 21 becomes 6, so leaving tile 0 to the

@@ -114,7 +114,7 @@ public class LevelSelectTests
     }
 
     [Fact]
-    public void UpOnTheCutscenePageKeepsTheWayBackToTheLevels()
+    public void MovesOnTheCutscenePageKeepTheWayBackToTheLevelsAndToTheIntro()
     {
         using (Game g = new Game().Start("loader"))
         {
@@ -123,6 +123,10 @@ public class LevelSelectTests
                 "frames 1", "axis Horizontal 1", "frames 1", "axis Horizontal 0", "press JoystickButton0", "frames 1");
             Assert.DoesNotContain("Exception", g.Printed);
             Assert.NotNull(Game.Find("section1Pointer"));
+            // Right then left from the next-group tile, back to the cutscene page: the intro tile plays.
+            g.Run("axis Horizontal 1", "frames 1", "axis Horizontal 0", "frames 1", "axis Horizontal -1", "frames 1", "axis Horizontal 0", "press JoystickButton0",
+                "frames 1", "axis Horizontal 1", "frames 1", "axis Horizontal 0", "press JoystickButton0", "frames 2");
+            Assert.Contains("scene loaded: intro", g.Printed);
         }
     }
 
