@@ -355,6 +355,8 @@ public class outro : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator ReturnToLoader (  ) 
 	{
+		// No further press skips or advances while the loader loads.
+		menuActive = false;
 		AsyncOperation async = Application.LoadLevelAsync ("loader");
 		loadingObject.SetActiveRecursively(true);
 		
