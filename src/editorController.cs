@@ -3154,8 +3154,11 @@ public class editorController : MonoBehaviour
                 }
             }
 
-            // BuildLevel hides the loading message when it finishes. The not-found branch below
-            // hides it itself.
+            // The loaded level brings its own player, if it has one: BuildLevel lights the Play
+            // button again for it. BuildLevel hides the loading message when it finishes. The
+            // not-found branch below hides it itself.
+            playerAdded = false;
+            playButton.renderer.material.SetColor("_Emission", new Color(.125f, .125f, .125f, 0f));
             BuildLevel();
         }
         else

@@ -112,7 +112,7 @@ public class EditorTests
     }
 
     [Fact]
-    public void ALevelStringWithoutItsLastCommaLoads()
+    public void ALevelStringWithoutItsLastCommaLoadsAndWithoutAPlayerIsNotPlayed()
     {
         levelData.levelActive = false;
         using (Game g = new Game())
@@ -120,11 +120,12 @@ public class EditorTests
             string rest = string.Concat(Enumerable.Repeat("0,", 1029)) + "0";
             PlayerPrefs.SetString("workLevel", "1,0,0,0,0," + rest);
             PlayerPrefs.SetString("userLevelData002", "2,0,2,0,0," + rest);
-            g.Start("editor").Run("frames 2");
+            g.Start("editor").Run("frames 2", Cell(1, 0));
             Assert.Equal(1, levelData.tileData[0, 0, 0]);
-            g.Run("send editorTouchManager LoadSlot 2", "frames 2");
+            g.Run("send editorTouchManager LoadSlot 2", "frames 2", Play, "frames 2");
             Assert.Equal(2, levelData.tileData[0, 0, 0]);
             Assert.Equal(2, PlayerPrefs.GetInt("currentSaveSlot"));
+            Assert.DoesNotContain("scene loaded: testLevel", g.Printed);
         }
     }
 
