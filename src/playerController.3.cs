@@ -418,6 +418,8 @@ public partial class playerController : MonoBehaviour
     {
         currentAnim = "failed";
         if (leavingTransporter) leavingTransporter = false;
+        // A pod dropped by a failed player falls where it is; it is not put in a holder.
+        crateCageObject = null;
         // Each hazard branch requires playerIsActive and clears it. Only the first matching hazard
         // in this order applies, and a repeat call skips all of them.
         if ((crated ? playerIsActive : false))

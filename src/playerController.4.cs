@@ -317,6 +317,12 @@ public partial class playerController : MonoBehaviour {
 	
 	
 	public virtual void DropCrate () {
+		// A pick-up tween still running is stopped, so the dropped crate is not carried on to
+		// its local target once it has no parent.
+		if (pickingUpCrate) {
+			iTween.Stop (crateOwned);
+			crateOwned.transform.position = transform.position;
+		}
 		// With another crate available, the owned one is released to fall and is no longer
 		// tracked.
 		if (crateAvailable) {

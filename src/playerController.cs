@@ -275,8 +275,9 @@ public partial class playerController : MonoBehaviour
 	public virtual void Awake() {
 		
 		// Reset player; the static status is cleared here, before the tutorial reads it, so the
-		// last level's status does not carry over.
+		// last level's status and an unfinished transporter choice do not carry over.
 		playerStatus = 0;
+		selectingTransporter = false;
 		playerIsActive = false;
 		playerIsStarting = true;
 		playingSolution = false;

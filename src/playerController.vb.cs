@@ -386,9 +386,9 @@ public partial class playerController : MonoBehaviour
                     }
 
                     // When up could not start a climb, up together with a sideways key still moves
-                    // the player sideways, stopping at edges.
+                    // the player sideways, stopping at edges; a hidden player stays hidden.
                     if (!flag3 && Mathf.Abs(playerStatus) != climbing &&
-                        Mathf.Abs(playerStatus) != sliding)
+                        Mathf.Abs(playerStatus) != sliding && Mathf.Abs(playerStatus) != hiding)
                     {
                         if (requestedHoriz == 3)
                         {
@@ -473,7 +473,7 @@ public partial class playerController : MonoBehaviour
                     }
 
                     if (!flag && Mathf.Abs(playerStatus) != climbing &&
-                        Mathf.Abs(playerStatus) != sliding)
+                        Mathf.Abs(playerStatus) != sliding && Mathf.Abs(playerStatus) != hiding)
                     {
                         if (requestedHoriz == 3)
                         {

@@ -90,6 +90,9 @@ public class DeviceTests
             Assert.Equal(32f, Game.Find("player").transform.position.x);
             g.Run("touch player cursorGroup", "frames 1");
             Assert.False(Game.Find("cursorGroup"));
+            // A choice cut short by a restart is forgotten: the player stays at the start.
+            g.Run("hold LeftAlt", "frames 2", "press Escape", "release LeftAlt", "press JoystickButton0", "wait 2.5");
+            Assert.Equal(new Vector3(8, 7, 0), Game.Find("player").transform.position);
         }
     }
 
@@ -102,6 +105,9 @@ public class DeviceTests
             g.Run("press LeftAlt", "wait 1");
             Assert.True(player.transform.position.z >= 4.5f);
             Assert.False(player.playerGeo.renderer.enabled);
+            // Up with a sideways key does not run a hidden player out.
+            g.Run("hold left", "frames 3", "hold up", "frames 10", "release up", "release left", "frames 1");
+            Assert.Equal(8f, player.transform.position.x);
             g.Run("press LeftAlt", "wait 1");
             Assert.Equal(0f, player.transform.position.z);
             Assert.True(player.playerGeo.renderer.enabled);

@@ -142,11 +142,12 @@ public class LevelTests
     }
 
     [Fact]
-    public void CaughtByARobotShowsTheLoseMenuOnceAndRetries()
+    public void CaughtByARobotAtAHolderShowsTheLoseMenuOnceAndRetries()
     {
         using (Game g = Play(Levels.Small))
         {
-            g.Run("touch player robot", "wait 3.2");
+            g.Run("touch player crateGroup", "press JoystickButton0", "frames 20", "touch player crateCage0", "touch player robot", "wait 3.2");
+            Assert.DoesNotContain("SUCCESS", g.Printed);
             Assert.NotNull(Game.Find("retry"));
             Assert.Null(Game.Find("nextLevel"));
             g.Run("press down", "send gameController PlayerFailed", "wait 3.2");
@@ -192,6 +193,16 @@ public class LevelTests
             GameObject player = Game.Find("player");
             Assert.Equal(player.transform, Game.Find("crateGroup").transform.parent);
             Assert.False(player.GetComponent<playerController>().pickingUpCrate);
+        }
+    }
+
+    [Fact]
+    public void APodDroppedByAClimbDuringItsPickUpStaysInItsCell()
+    {
+        using (Game g = Play(Levels.Make(new[] { 3, 1, 502, 0, -1, 0, 10 }, new[] { 3, 2, 2, 0, 1 })))
+        {
+            g.Run("touch player crateGroup", "press JoystickButton0", "frames 3", "hold up", "frames 10", "release up", "frames 30");
+            Assert.Equal(new Vector3(12, 7, -3), Game.Find("crateGroup").transform.position);
         }
     }
 
