@@ -121,15 +121,21 @@ public class PauseTests
         }
     }
 
+    /// <summary>Plays the small level replaying SOLUTION for 80 frames.</summary>
+    static Game Replay(string solution)
+    {
+        Game g = new Game();
+        Levels.Save("b01l02", Levels.Small);
+        PlayerPrefs.SetInt("playSolution", 1);
+        PlayerPrefs.SetString("solution", solution);
+        return g.Start("testLevel").Run("frames 80");
+    }
+
     [Fact]
     public void AnEmptyStepInASolutionPressesNothingAndTheReplayGoesOn()
     {
-        using (Game g = new Game())
+        using (Game g = Replay("0,,-200,8,"))
         {
-            Levels.Save("b01l02", Levels.Small);
-            PlayerPrefs.SetInt("playSolution", 1);
-            PlayerPrefs.SetString("solution", "0,,-200,8,");
-            g.Start("testLevel").Run("frames 80");
             Assert.DoesNotContain("Exception", g.Printed);
             Assert.True(Game.Find("player").transform.position.x > 5f);
         }
@@ -138,12 +144,8 @@ public class PauseTests
     [Fact]
     public void RealInputStopsTheSolutionReplay()
     {
-        using (Game g = new Game())
+        using (Game g = Replay("-200,8,"))
         {
-            Levels.Save("b01l02", Levels.Small);
-            PlayerPrefs.SetInt("playSolution", 1);
-            PlayerPrefs.SetString("solution", "-200,8,");
-            g.Start("testLevel").Run("frames 80");
             Transform player = Game.Find("player").transform;
             Assert.NotNull(Game.Find("playbackMessage"));
             float x = player.position.x;
