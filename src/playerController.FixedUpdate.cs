@@ -1,6 +1,4 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 public partial class playerController : MonoBehaviour
 {
@@ -11,7 +9,7 @@ public partial class playerController : MonoBehaviour
     /// </summary>
     public virtual void FixedUpdate()
     {
-        int i = default(int);
+        int i = 0;
         if (gc.gameplayPaused)
         {
             if (!playerPaused)
@@ -20,9 +18,8 @@ public partial class playerController : MonoBehaviour
         else
         {
             GameObject smokeObject = null;
-            int num = 0;
-            int num2 = 0;
-            num2 = default(int);
+            int inputMask = 0;
+            int playbackMask = 0;
             if (playerPaused)
                 UnpausePlayer();
             if (playerIsActive)
@@ -72,7 +69,7 @@ public partial class playerController : MonoBehaviour
                         {
                             // This scans from the cursor to the next comma. If no comma is found,
                             // i ends at the string length and no mask is read.
-                            for (i = gameplaySolutionCursor; i < (int)Extensions.get_length(gameplaySolution); i++)
+                            for (i = gameplaySolutionCursor; i < gameplaySolution.Length; i++)
                                 if (gameplaySolution.Substring(i, 1) == ",")
                                 {
                                     if (i > gameplaySolutionCursor && int.Parse(gameplaySolution.Substring(gameplaySolutionCursor, i - gameplaySolutionCursor)) < 0)
@@ -80,17 +77,17 @@ public partial class playerController : MonoBehaviour
                                         // For a repeat pair the cursor moves past both numbers, so
                                         // it points at the next entry after the repeated mask.
                                         repeatPlayback = -int.Parse(gameplaySolution.Substring(gameplaySolutionCursor, i - gameplaySolutionCursor));
-                                        int num3 = i + 1;
-                                        for (; num3 < (int)Extensions.get_length(gameplaySolution); num3++)
-                                            if (gameplaySolution.Substring(num3, 1) == ",")
+                                        int valueEnd = i + 1;
+                                        for (; valueEnd < gameplaySolution.Length; valueEnd++)
+                                            if (gameplaySolution.Substring(valueEnd, 1) == ",")
                                             {
                                                 break;
                                             }
-                                        print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("gameplayCursor:", i), " replaycursor:"), num3));
-                                        repeatValue = num3 > i + 1 ? int.Parse(gameplaySolution.Substring(i + 1, num3 - i - 1)) : 0;
-                                        print(RuntimeServices.op_Addition("repeatValue:", repeatValue));
+                                        print("gameplayCursor:" + i + " replaycursor:" + valueEnd);
+                                        repeatValue = valueEnd > i + 1 ? int.Parse(gameplaySolution.Substring(i + 1, valueEnd - i - 1)) : 0;
+                                        print("repeatValue:" + repeatValue);
                                         currentRepeat = 0;
-                                        i = num3;
+                                        i = valueEnd;
                                         gameplaySolutionCursor = i + 1;
                                         break;
                                     }
@@ -106,20 +103,20 @@ public partial class playerController : MonoBehaviour
                             // for that step, but the cursor still advances past the comma.
                             if (i > gameplaySolutionCursor)
                             {
-                                num2 = int.Parse(gameplaySolution.Substring(gameplaySolutionCursor, i - gameplaySolutionCursor));
+                                playbackMask = int.Parse(gameplaySolution.Substring(gameplaySolutionCursor, i - gameplaySolutionCursor));
                                 // Mask bits are up=1, down=2, left=4, right=8, and button=16 or
                                 // more. For example, 21 (16+4+1) means button, left and up
-                                // together. These are the same values added to num below, so a
+                                // together. These are the same values added to inputMask below, so a
                                 // recording plays back as the same input.
-                                if (num2 % 2 == 1)
+                                if (playbackMask % 2 == 1)
                                     upPB = true;
-                                if (num2 % 4 > 1)
+                                if (playbackMask % 4 > 1)
                                     downPB = true;
-                                if (num2 % 8 > 3)
+                                if (playbackMask % 8 > 3)
                                     leftPB = true;
-                                if (num2 % 16 > 7)
+                                if (playbackMask % 16 > 7)
                                     rightPB = true;
-                                if (num2 > 15)
+                                if (playbackMask > 15)
                                     buttonPB = true;
                             }
                             gameplaySolutionCursor = i + 1;
@@ -147,11 +144,11 @@ public partial class playerController : MonoBehaviour
                         }
                     }
                 }
-                // num collects this step's input mask, which is appended to playbackRecording. The
+                // inputMask collects this step's input, which is appended to playbackRecording. The
                 // bit values must stay in step with the decoder above.
                 if (joystickUp || upPB || Input.GetKey("up"))
                 {
-                    num = 1;
+                    inputMask = 1;
                     // On the first step of a press, requestedDirection is negative, meaning a
                     // fresh press. It is made positive later by Mathf.Abs. A direction held from
                     // the previous step is only re-requested if it was the one acted on last step.
@@ -172,7 +169,7 @@ public partial class playerController : MonoBehaviour
                     previousUp = false;
                 if (joystickDown || downPB || Input.GetKey("down"))
                 {
-                    num += 2;
+                    inputMask += 2;
                     ProcessDown();
                     if (!previousDown)
                     {
@@ -191,7 +188,7 @@ public partial class playerController : MonoBehaviour
                     previousDown = false;
                 if (joystickLeft || leftPB || Input.GetKey("left"))
                 {
-                    num += 4;
+                    inputMask += 4;
                     // Only the second assignment decides controllerVisible. The first result is
                     // always overwritten.
                     if (upPressed || autoPilotVert == 1)
@@ -219,7 +216,7 @@ public partial class playerController : MonoBehaviour
                     previousLeft = false;
                 if (joystickRight || rightPB || Input.GetKey("right"))
                 {
-                    num += 8;
+                    inputMask += 8;
                     if (upPressed || autoPilotVert == 1)
                         gc.controllerVisible = true;
                     else
@@ -643,7 +640,7 @@ public partial class playerController : MonoBehaviour
                 // (buttonDown latch). Holding it does nothing more.
                 if (joystickButton || buttonPB || Input.GetKey(KeyCode.LeftAlt))
                 {
-                    num += 16;
+                    inputMask += 16;
                     buttonPressed = false;
                     if (!buttonDown)
                     {
@@ -709,10 +706,9 @@ public partial class playerController : MonoBehaviour
                 }
 
                 // The mask is recorded after all input checks, so the recording also includes the
-                // button bit. Each step appends "num," which is the same format the playback
+                // button bit. Each step appends "inputMask," which is the same format the playback
                 // parser reads.
-                playbackRecording = RuntimeServices.op_Addition(playbackRecording,
-                    RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, num), ","));
+                playbackRecording = playbackRecording + inputMask + ",";
                 if (crateButtonPressed)
                 {
                     crateButtonPressed = false;
