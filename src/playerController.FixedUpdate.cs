@@ -246,8 +246,8 @@ public partial class playerController : MonoBehaviour
                 previousDirection = requestedDirection;
                 // playerStatus may be negative. The magnitude picks the state, and the sign is
                 // ignored in these checks.
-                int num4 = Mathf.Abs(playerStatus);
-                if (num4 == running)
+                int state = Mathf.Abs(playerStatus);
+                if (state == running)
                 {
                     // A running player snaps into climbing only when within 0.4 units of the
                     // cell's center x (playerX*4). Poles also need their tileData[,,3] direction
@@ -270,7 +270,7 @@ public partial class playerController : MonoBehaviour
                             requestedDirection = 2;
                     }
                 }
-                else if (num4 == climbing)
+                else if (state == climbing)
                 {
                     if (leftPressed || rightPressed)
                     {
@@ -292,19 +292,19 @@ public partial class playerController : MonoBehaviour
                         }
                     }
                 }
-                else if (num4 == sliding && (leftPressed || rightPressed) && !(Mathf.Abs(transform.position.y - playerY * 7) >= 0.20000000298023224))
+                else if (state == sliding && (leftPressed || rightPressed) && !(Mathf.Abs(transform.position.y - playerY * 7) >= 0.20000000298023224))
                 {
                     if (leftPressed)
                         requestedDirection = 3;
                     if (rightPressed)
                         requestedDirection = 4;
                 }
-                int num5 = requestedDirection;
-                bool flag3;
-                bool flag;
+                int direction = requestedDirection;
+                bool upHandled;
+                bool downHandled;
                 // With no direction held, every held and transporter flag is cleared, so the next
                 // press counts as fresh.
-                if (num5 == 0)
+                if (direction == 0)
                 {
                     previousUp = false;
                     previousDown = false;
@@ -316,9 +316,9 @@ public partial class playerController : MonoBehaviour
                     transporterRight = false;
                     GoIdle();
                 }
-                else if (num5 == 1)
+                else if (direction == 1)
                 {
-                    flag3 = false;
+                    upHandled = false;
                     if (Mathf.Abs(playerStatus) == climbing)
                     {
                         // At the top of a ladder, up has no effect. The player stays climbing
@@ -331,17 +331,17 @@ public partial class playerController : MonoBehaviour
                         }
                         else
                         {
-                            flag3 = true;
+                            upHandled = true;
                             ClimbUp();
                         }
                     }
                     else if (gc.tileData[playerX, playerY, 2] != atTop)
                     {
                         climbingLocationX = playerX * 4;
-                        int num6 = gc.tileData[playerX, playerY, 0];
-                        if (num6 == ladder)
+                        int tile = gc.tileData[playerX, playerY, 0];
+                        if (tile == ladder)
                         {
-                            flag3 = true;
+                            upHandled = true;
                             // Too far from the ladder center, the player first runs toward it.
                             // Climbing starts on a later step once within 0.4 units.
                             if (!(Mathf.Abs(transform.position.x - climbingLocationX) >= 0.40000000596046448))
@@ -354,12 +354,12 @@ public partial class playerController : MonoBehaviour
                             else
                                 RunRight();
                         }
-                        else if ((num6 == pole || num6 == tube) && gc.tileData[playerX, playerY, 3] == goingUp && Mathf.Abs(playerStatus) != sliding)
+                        else if ((tile == pole || tile == tube) && gc.tileData[playerX, playerY, 3] == goingUp && Mathf.Abs(playerStatus) != sliding)
                         {
                             if (!(Mathf.Abs(transform.position.x - climbingLocationX) >=
                                   0.40000000596046448))
                             {
-                                flag3 = true;
+                                upHandled = true;
                                 // Entering a pole freezes X at the cell center and lets the tube
                                 // movement carry the player vertically.
                                 playerStatus = sliding;
@@ -373,7 +373,7 @@ public partial class playerController : MonoBehaviour
                             }
                             else
                             {
-                                flag3 = true;
+                                upHandled = true;
                                 if (!(transform.position.x <= climbingLocationX))
                                     RunLeft();
                                 else
@@ -384,7 +384,7 @@ public partial class playerController : MonoBehaviour
 
                     // When up could not start a climb, up together with a sideways key still moves
                     // the player sideways, stopping at edges; a hidden player stays hidden.
-                    if (!flag3 && Mathf.Abs(playerStatus) != climbing &&
+                    if (!upHandled && Mathf.Abs(playerStatus) != climbing &&
                         Mathf.Abs(playerStatus) != sliding && Mathf.Abs(playerStatus) != hiding)
                     {
                         if (requestedHoriz == 3)
@@ -410,9 +410,9 @@ public partial class playerController : MonoBehaviour
                     if (selectingTransporter && !transporterUp)
                         CheckUpForTransporter();
                 }
-                else if (num5 == 2)
+                else if (direction == 2)
                 {
-                    flag = false;
+                    downHandled = false;
                     if (Mathf.Abs(playerStatus) == climbing)
                     {
                         if (touchingLadderBottom != 0)
@@ -422,7 +422,7 @@ public partial class playerController : MonoBehaviour
                         }
                         else
                         {
-                            flag = true;
+                            downHandled = true;
                             // crateLocationY == -1 blocks climbing down. The player stays in the
                             // climbing state without moving.
                             if (crateLocationY != -1)
@@ -432,10 +432,10 @@ public partial class playerController : MonoBehaviour
                     else if (gc.tileData[playerX, playerY, 2] != atBottom)
                     {
                         climbingLocationX = playerX * 4;
-                        int num8 = gc.tileData[playerX, playerY, 0];
-                        if (num8 == ladder)
+                        int tile = gc.tileData[playerX, playerY, 0];
+                        if (tile == ladder)
                         {
-                            flag = true;
+                            downHandled = true;
                             if (!(Mathf.Abs(transform.position.x - climbingLocationX) >= 0.40000000596046448))
                             {
                                 UpdateDirectionFound(2);
@@ -446,10 +446,10 @@ public partial class playerController : MonoBehaviour
                             else
                                 RunRight();
                         }
-                        else if ((num8 == pole || num8 == tube) && gc.tileData[playerX, playerY, 3] == goingDown &&
+                        else if ((tile == pole || tile == tube) && gc.tileData[playerX, playerY, 3] == goingDown &&
                                  Mathf.Abs(playerStatus) != sliding)
                         {
-                            flag = true;
+                            downHandled = true;
                             if (!(Mathf.Abs(transform.position.x - climbingLocationX) >=
                                   0.40000000596046448))
                             {
@@ -469,7 +469,7 @@ public partial class playerController : MonoBehaviour
                         }
                     }
 
-                    if (!flag && Mathf.Abs(playerStatus) != climbing &&
+                    if (!downHandled && Mathf.Abs(playerStatus) != climbing &&
                         Mathf.Abs(playerStatus) != sliding && Mathf.Abs(playerStatus) != hiding)
                     {
                         if (requestedHoriz == 3)
@@ -495,7 +495,7 @@ public partial class playerController : MonoBehaviour
                     if (selectingTransporter && !transporterDown)
                         CheckDownForTransporter();
                 }
-                else if (num5 == 3)
+                else if (direction == 3)
                 {
                     if (playerStatus == idle || Mathf.Abs(playerStatus) == running)
                     {
@@ -568,7 +568,7 @@ public partial class playerController : MonoBehaviour
                     if (selectingTransporter && !transporterLeft)
                         CheckLeftForTransporter();
                 }
-                else if (num5 == 4)
+                else if (direction == 4)
                 {
                     if (playerStatus == idle || Mathf.Abs(playerStatus) == running)
                     {
@@ -651,7 +651,7 @@ public partial class playerController : MonoBehaviour
                         if ((bool)crateAvailable && crateOwned == null &&
                             gc.tileData[playerX, playerY, 0] != 20)
                             crateButtonPressed = true;
-                        else if (gc.tileData[playerX, playerY, 0] == 7)
+                        else if (gc.tileData[playerX, playerY, 0] == computer)
                             actionButtonPressed = true;
                         else if (gc.tileData[playerX, playerY, 0] == 12)
                             actionButtonPressed = true;
@@ -785,20 +785,20 @@ public partial class playerController : MonoBehaviour
                     actionButtonPressed = false;
                     if (!actionButtonDown)
                     {
-                        int num20 = gc.tileData[playerX, playerY, 0];
-                        if (num20 == 7)
+                        int tile = gc.tileData[playerX, playerY, 0];
+                        if (tile == computer)
                         {
-                            float num21 = 0f;
-                            bool flag4 = false;
+                            float offsetX = 0f;
+                            bool inReach = false;
                             // The press only counts when within 2 units of the computer cell's
                             // center x.
                             if (!(playerX * 4 >= transform.position.x))
-                                num21 = transform.position.x - playerX * 4;
+                                offsetX = transform.position.x - playerX * 4;
                             else
-                                num21 = playerX * 4 - transform.position.x;
-                            if (!(Mathf.Abs(num21) >= 2f))
-                                flag4 = true;
-                            if (flag4)
+                                offsetX = playerX * 4 - transform.position.x;
+                            if (!(Mathf.Abs(offsetX) >= 2f))
+                                inReach = true;
+                            if (inReach)
                             {
                                 // A positive tileData[,,2] starts a timer on whichever of the two
                                 // computer contacts sits in this cell, with the first one winning.
@@ -806,15 +806,15 @@ public partial class playerController : MonoBehaviour
                                 // cell's tileData[,,1].
                                 if (gc.tileData[playerX, playerY, 2] > 0)
                                 {
-                                    bool flag5 = false;
+                                    bool timerStarted = false;
                                     if (computerContact1 != null && Mathf.Round(computerContact1.transform.position.x / 4f) == playerX &&
                                         Mathf.Round(computerContact1.transform.position.y / 7f) == playerY)
                                     {
-                                        flag5 = true;
+                                        timerStarted = true;
                                         computerContact1.BroadcastMessage("StartTimer", gc.tileData[playerX, playerY, 2]);
                                     }
 
-                                    if (computerContact2 != null && !flag5 && Mathf.Round(computerContact2.transform.position.x / 4f) == playerX &&
+                                    if (computerContact2 != null && !timerStarted && Mathf.Round(computerContact2.transform.position.x / 4f) == playerX &&
                                         Mathf.Round(computerContact2.transform.position.y / 7f) == playerY)
                                         computerContact2.BroadcastMessage("StartTimer", gc.tileData[playerX, playerY, 2]);
                                 }
@@ -866,14 +866,14 @@ public partial class playerController : MonoBehaviour
                                 }
                             }
                         }
-                        else if (num20 == 12)
+                        else if (tile == 12)
                         {
                             if (playerStatus != hiding)
                                 StartCoroutine_Auto(EnterHiding(playerX));
                             else
                                 StartCoroutine_Auto(ExitHiding());
                         }
-                        else if (num20 == 20)
+                        else if (tile == 20)
                         {
                             // The destination is chosen with the directions while the button is
                             // held, starting from this transporter; the release goes.
@@ -882,7 +882,7 @@ public partial class playerController : MonoBehaviour
                         }
                         else
                         {
-                            switch (num20)
+                            switch (tile)
                             {
                                 case 21:
                                 case 22:
@@ -892,28 +892,28 @@ public partial class playerController : MonoBehaviour
                                 case 26:
                                 case 27:
                                 {
-                                    bool flag6 = false;
+                                    bool toolUsable = false;
                                     // Tile 21 needs an owned crate, which it arms. The other tool
                                     // tiles always activate.
                                     if (gc.tileData[playerX, playerY, 0] == 21)
                                     {
                                         if ((bool) crateOwned)
-                                            flag6 = true;
+                                            toolUsable = true;
                                         crateOwned.SendMessage("ArmCrate");
                                     }
                                     else
                                     {
-                                        flag6 = true;
+                                        toolUsable = true;
                                     }
 
-                                    if (flag6)
+                                    if (toolUsable)
                                     {
-                                        int num19 = gc.tileData[playerX, playerY, 0];
-                                        if (num19 == 22)
+                                        int toolTile = gc.tileData[playerX, playerY, 0];
+                                        if (toolTile == 22)
                                             gc.tileObject[playerX, playerY].BroadcastMessage("ShowHammer");
-                                        else if (num19 == 25)
+                                        else if (toolTile == 25)
                                             gc.tileObject[playerX, playerY].BroadcastMessage("ShowMagnet");
-                                        else if (num19 == 26)
+                                        else if (toolTile == 26)
                                             gc.tileObject[playerX, playerY].BroadcastMessage("ShowDecoy", transform.position.x);
                                         actionButtonDown = true;
                                         smokeObject = CFX_SpawnSystem.GetNextObject(keyboardSmoke, true);
@@ -945,7 +945,7 @@ public partial class playerController : MonoBehaviour
                                         gc.tileObject[playerX, playerY].SendMessage("PlayAnim");
                                         // A used tool station is set to tile code 1, so it cannot
                                         // be activated again.
-                                        gc.tileData[playerX, playerY, 0] = 1;
+                                        gc.tileData[playerX, playerY, 0] = floor;
                                     }
                                     break;
                                 }
