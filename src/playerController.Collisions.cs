@@ -5,7 +5,7 @@ public partial class playerController : MonoBehaviour
 {
     public virtual void OnCollisionEnter(Collision collision)
 	{
-        bool flag = false;
+        bool exploded = false;
         string name = collision.gameObject.name;
         if (name == "robot")
         {
@@ -18,23 +18,23 @@ public partial class playerController : MonoBehaviour
                     crateOwned.SendMessage("PlayerSetOffCrate");
                     // Marks the robot as handled by the explosion, so it is not also sent away
                     // below.
-                    flag = true;
+                    exploded = true;
                     if (collision.gameObject.transform.position.x > base.transform.position.x)
                     {
                         Vector3 eulerAngles = base.transform.eulerAngles;
-                        eulerAngles.y = (float)270;
+                        eulerAngles.y = 270;
                         base.transform.eulerAngles = eulerAngles;
                     }
                     else
                     {
-                        Vector3 vector2 = base.transform.eulerAngles;
-                        vector2.y = (float)90;
-                        base.transform.eulerAngles = vector2;
+                        Vector3 eulerAngles = base.transform.eulerAngles;
+                        eulerAngles.y = 90;
+                        base.transform.eulerAngles = eulerAngles;
                     }
                     collision.gameObject.SendMessage("RobotExplodes");
                     PlayerBombed();
                 }
-                if (!flag)
+                if (!exploded)
                 {
                     collision.gameObject.SendMessage("GoAwayFromPlayer");
                 }
@@ -44,23 +44,23 @@ public partial class playerController : MonoBehaviour
                 if (crateOwned && crateOwned.name == "crateArmed")
                 {
                     crateOwned.SendMessage("PlayerSetOffCrate");
-                    flag = true;
+                    exploded = true;
                     if (collision.gameObject.transform.position.x > base.transform.position.x)
                     {
-                        Vector3 vector3 = base.transform.eulerAngles;
-                        vector3.y = (float)270;
-                        base.transform.eulerAngles = vector3;
+                        Vector3 eulerAngles = base.transform.eulerAngles;
+                        eulerAngles.y = 270;
+                        base.transform.eulerAngles = eulerAngles;
                     }
                     else
                     {
-                        Vector3 vector4 = base.transform.eulerAngles;
-                        vector4.y = (float)90;
-                        base.transform.eulerAngles = vector4;
+                        Vector3 eulerAngles = base.transform.eulerAngles;
+                        eulerAngles.y = 90;
+                        base.transform.eulerAngles = eulerAngles;
                     }
                     collision.gameObject.SendMessage("RobotExplodes");
                     PlayerBombed();
                 }
-                if (!flag)
+                if (!exploded)
                 {
                     // Only on a ladder tile, and only when the robot is more than 0.5 units above
                     // or below. Then failOnLadder records the side: 1 when the robot is above, 2
@@ -249,34 +249,34 @@ public partial class playerController : MonoBehaviour
         }
         else
         {
-            string index = collision.gameObject.name;
-            if (index == "ladderHalf")
+            string name = collision.gameObject.name;
+            if (name == "ladderHalf")
             {
                 touchingLadderTop--;
                 touchingLadderTop = Mathf.Clamp(touchingLadderTop, 0, 1000);
             }
-            else if (index == "poleHalf")
+            else if (name == "poleHalf")
             {
                 touchingPoleTop--;
                 touchingPoleTop = Mathf.Clamp(touchingPoleTop, 0, 1000);
             }
             else
             {
-                if (index == "floorPole")
+                if (name == "floorPole")
                 {
                     touchingPoleBottom--;
                     touchingPoleBottom = Mathf.Clamp(touchingPoleBottom, 0, 1000);
                     return;
                 }
 
-                if (index == "floorLadder")
+                if (name == "floorLadder")
                 {
                     touchingLadderBottom--;
                     touchingLadderBottom = Mathf.Clamp(touchingLadderBottom, 0, 1000);
                 }
                 else
                 {
-                    if (index == "door" || index == "wall" || index == "crusher")
+                    if (name == "door" || name == "wall" || name == "crusher")
                     {
                         if (collision.gameObject.transform.position.x > base.transform.position.x)
                         {
@@ -288,12 +288,12 @@ public partial class playerController : MonoBehaviour
                         }
                         return;
                     }
-                    if (index == "floorSideRight")
+                    if (name == "floorSideRight")
                     {
                         touchingRightEdge = false;
                         return;
                     }
-                    if (index == "floorSideLeft")
+                    if (name == "floorSideLeft")
                     {
                         touchingLeftEdge = false;
                     }
@@ -307,8 +307,8 @@ public partial class playerController : MonoBehaviour
         // Tiles are 4 units wide and 7 tall, so this gives the grid cell of the touched object.
         // For example, x = 17 gives 4.25, which rounds to column 4, and y = 15 gives 2.14, which
         // rounds to row 2.
-        float num = Mathf.Round(other.gameObject.transform.position.x / 4);
-        float num2 = Mathf.Round(other.gameObject.transform.position.y / 7);
+        float tileX = Mathf.Round(other.gameObject.transform.position.x / 4);
+        float tileY = Mathf.Round(other.gameObject.transform.position.y / 7);
         string name = other.gameObject.name;
         if (name == "cursorGroup")
         {
@@ -338,18 +338,18 @@ public partial class playerController : MonoBehaviour
         {
             computerContact1 = other.gameObject;
             touchingComputer++;
-            touchingComputerX = (int)num;
-            touchingComputerY = (int)num2;
+            touchingComputerX = (int)tileX;
+            touchingComputerY = (int)tileY;
             computerContact1.BroadcastMessage("AddPlayerObject", base.gameObject);
             // Layer 1 of the tile data is passed to the indicator as the computer's colour value.
-            colorIndicatorGroup.BroadcastMessage("FlashColorStart", gc.tileData[(int)num, (int)num2, 1]);
+            colorIndicatorGroup.BroadcastMessage("FlashColorStart", gc.tileData[(int)tileX, (int)tileY, 1]);
             computerContact1.BroadcastMessage("TurnOnFlare");
         }
         else if (name == "powerUp")
         {
             // On a tile of type 21 the power-up flares only while a crate is carried. On any other
             // tile it always flares.
-            if (gc.tileData[(int)num, (int)num2, 0] == 21)
+            if (gc.tileData[(int)tileX, (int)tileY, 0] == 21)
             {
                 if (crateOwned)
                 {
@@ -486,9 +486,9 @@ public partial class playerController : MonoBehaviour
     /// </summary>
     public virtual void UpdateDisabledComputer(GameObject computer)
 	{
-        float num = Mathf.Round(computer.transform.position.x / 4);
-        float num2 = Mathf.Round(computer.transform.position.y / 7);
-        colorIndicatorGroup.BroadcastMessage("FlashColorStop", gc.tileData[(int)num, (int)num2, 1]);
+        float tileX = Mathf.Round(computer.transform.position.x / 4);
+        float tileY = Mathf.Round(computer.transform.position.y / 7);
+        colorIndicatorGroup.BroadcastMessage("FlashColorStop", gc.tileData[(int)tileX, (int)tileY, 1]);
         if (computer == computerContact1)
         {
             computerContact1 = null;
