@@ -509,11 +509,9 @@ public partial class playerController : MonoBehaviour
         {
             this.rigidbody.constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
             playerStatus = climbing;
-            int num = 180;
             Vector3 eulerAngles = base.transform.eulerAngles;
-            eulerAngles.y = (float)num;
+            eulerAngles.y = 180;
             base.transform.eulerAngles = eulerAngles;
-            float climbingLocationX = this.climbingLocationX;
             Vector3 position = this.rigidbody.transform.position;
             position.x = climbingLocationX;
             this.rigidbody.transform.position = position;
@@ -528,9 +526,8 @@ public partial class playerController : MonoBehaviour
         lastVertical = 1;
         // Climbing is scaled by frame time, unlike running. For example, with playerMoveDistance =
         // 10 at 60 fps, each frame moves 10 × 0.5 / 60 ≈ 0.083 units.
-        float num3 = this.rigidbody.transform.position.y + ((playerMoveDistance * 0.5f) * Time.deltaTime);
         Vector3 position2 = this.rigidbody.transform.position;
-        position2.y = num3;
+        position2.y = this.rigidbody.transform.position.y + ((playerMoveDistance * 0.5f) * Time.deltaTime);
         this.rigidbody.transform.position = position2;
         this.animation["climbing"].speed = 1.5f;
         // Autopilot stops climbing only when layer 2 of the tile data is 1, the player is less
@@ -544,10 +541,9 @@ public partial class playerController : MonoBehaviour
                 {
                     this.rigidbody.constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezePositionZ;
                     playerStatus = running;
-                    float newY = playerY * 7;
-                    Vector3 vector3_2 = this.rigidbody.transform.position;
-                    vector3_2.y = newY;
-                    this.rigidbody.transform.position = vector3_2;
+                    position2 = this.rigidbody.transform.position;
+                    position2.y = playerY * 7;
+                    this.rigidbody.transform.position = position2;
                     GoIdle();
                 }
             }
@@ -561,11 +557,9 @@ public partial class playerController : MonoBehaviour
         {
             this.rigidbody.constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
             playerStatus = climbing;
-            int num = 180;
             Vector3 eulerAngles = base.transform.eulerAngles;
-            eulerAngles.y = (float)num;
+            eulerAngles.y = 180;
             base.transform.eulerAngles = eulerAngles;
-            float climbingLocationX = this.climbingLocationX;
             Vector3 position = this.rigidbody.transform.position;
             position.x = climbingLocationX;
             this.rigidbody.transform.position = position;
@@ -578,9 +572,8 @@ public partial class playerController : MonoBehaviour
             }
         }
         lastVertical = 1;
-        float num3 = this.rigidbody.transform.position.y - ((playerMoveDistance * 0.5f) * Time.deltaTime);
         Vector3 position2 = this.rigidbody.transform.position;
-        position2.y = num3;
+        position2.y = this.rigidbody.transform.position.y - ((playerMoveDistance * 0.5f) * Time.deltaTime);
         this.rigidbody.transform.position = position2;
         // A negative speed plays the climbing animation backwards for the descent.
         this.animation["climbing"].speed = -1.5f;
@@ -592,10 +585,9 @@ public partial class playerController : MonoBehaviour
             {
                 this.rigidbody.constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezePositionZ;
                 playerStatus = running;
-                float newY = playerY * 7;
-                Vector3 vector3_2 = this.rigidbody.transform.position;
-                vector3_2.y = newY;
-                this.rigidbody.transform.position = vector3_2;
+                position2 = this.rigidbody.transform.position;
+                position2.y = playerY * 7;
+                this.rigidbody.transform.position = position2;
                 GoIdle();
             }
         }
@@ -613,54 +605,48 @@ public partial class playerController : MonoBehaviour
         {
             // The player turns toward 270 through 0/360, not through 180. For example, a player
             // facing 90 goes 90 → 0 → 350 → 330 → 310 → 290 → 270, one step per call.
-            if (Mathf.Abs(base.transform.eulerAngles.y - (float)90) < 0.2f)
+            if (Mathf.Abs(base.transform.eulerAngles.y - 90) < 0.2f)
             {
-                int num = 0;
                 Vector3 eulerAngles = base.transform.eulerAngles;
-                eulerAngles.y = (float)num;
+                eulerAngles.y = 0;
                 base.transform.eulerAngles = eulerAngles;
             }
-            else if (base.transform.eulerAngles.y != (float)270)
+            else if (base.transform.eulerAngles.y != 270)
             {
-                if (base.transform.eulerAngles.y == (float)0)
+                if (base.transform.eulerAngles.y == 0)
                 {
                     // Moving from 0 to 350 gets past the wrap point, since Unity reports Y in the
                     // range [0, 360).
-                    int num3 = 350;
-                    Vector3 vector2 = base.transform.eulerAngles;
-                    vector2.y = (float)num3;
-                    base.transform.eulerAngles = vector2;
+                    Vector3 eulerAngles = base.transform.eulerAngles;
+                    eulerAngles.y = 350;
+                    base.transform.eulerAngles = eulerAngles;
                 }
-                else if (base.transform.eulerAngles.y > (float)270)
+                else if (base.transform.eulerAngles.y > 270)
                 {
-                    float num5 = base.transform.eulerAngles.y - (float)20;
-                    Vector3 vector3 = base.transform.eulerAngles;
-                    vector3.y = num5;
-                    base.transform.eulerAngles = vector3;
+                    Vector3 eulerAngles = base.transform.eulerAngles;
+                    eulerAngles.y = base.transform.eulerAngles.y - 20;
+                    base.transform.eulerAngles = eulerAngles;
                     // Clamps so that a step of 20 never overshoots 270. For example, 280 − 20 =
                     // 260 is clamped to 270.
-                    if (base.transform.eulerAngles.y < (float)270)
+                    if (base.transform.eulerAngles.y < 270)
                     {
-                        int num7 = 270;
-                        Vector3 vector4 = base.transform.eulerAngles;
-                        vector4.y = (float)num7;
-                        base.transform.eulerAngles = vector4;
+                        eulerAngles = base.transform.eulerAngles;
+                        eulerAngles.y = 270;
+                        base.transform.eulerAngles = eulerAngles;
                     }
                 }
                 else
                 {
                     // Headings below 270 rise by 20 per call. For example, 180 → 200 → … → 260 →
                     // 270, with 280 clamped back to 270.
-                    float num9 = base.transform.eulerAngles.y + (float)20;
-                    Vector3 vector5 = base.transform.eulerAngles;
-                    vector5.y = num9;
-                    base.transform.eulerAngles = vector5;
-                    if (base.transform.eulerAngles.y > (float)270)
+                    Vector3 eulerAngles = base.transform.eulerAngles;
+                    eulerAngles.y = base.transform.eulerAngles.y + 20;
+                    base.transform.eulerAngles = eulerAngles;
+                    if (base.transform.eulerAngles.y > 270)
                     {
-                        int num11 = 270;
-                        Vector3 vector6 = base.transform.eulerAngles;
-                        vector6.y = (float)num11;
-                        base.transform.eulerAngles = vector6;
+                        eulerAngles = base.transform.eulerAngles;
+                        eulerAngles.y = 270;
+                        base.transform.eulerAngles = eulerAngles;
                     }
                 }
             }
@@ -706,10 +692,9 @@ public partial class playerController : MonoBehaviour
             {
                 // Off a treadmill the step is fixed at 2% of playerMoveDistance per call, with no
                 // frame-time scaling. For example, 10 gives 0.2 units.
-                float num13 = this.rigidbody.transform.position.x + ((playerMoveDistance * 0.02f));
-                Vector3 vector7 = this.rigidbody.transform.position;
-                vector7.x = num13;
-                this.rigidbody.transform.position = vector7;
+                Vector3 position = this.rigidbody.transform.position;
+                position.x = this.rigidbody.transform.position.x + ((playerMoveDistance * 0.02f));
+                this.rigidbody.transform.position = position;
             }
             else if (zone == 1)
             {
@@ -717,20 +702,18 @@ public partial class playerController : MonoBehaviour
                 // 1. Any other value leaves X unchanged.
                 if (gc.tileData[(int)Mathf.Round(treadmillLocation[0].x / 4), (int)Mathf.Round(treadmillLocation[0].y / 7), 3] == 1)
                 {
-                    float num16 = this.rigidbody.transform.position.x + ((playerMoveDistance * 0.03f));
-                    Vector3 vector8 = this.rigidbody.transform.position;
-                    vector8.x = num16;
-                    this.rigidbody.transform.position = vector8;
+                    Vector3 position = this.rigidbody.transform.position;
+                    position.x = this.rigidbody.transform.position.x + ((playerMoveDistance * 0.03f));
+                    this.rigidbody.transform.position = position;
                 }
             }
             else if (gc.tileData[(int)Mathf.Round(treadmillLocation[0].x / 4), (int)Mathf.Round(treadmillLocation[0].y / 7), 3] == gc.tileData[(int)Mathf.Round(treadmillLocation[1].x / 4), (int)Mathf.Round(treadmillLocation[1].y / 7), 3])
             {
                 if (gc.tileData[(int)Mathf.Round(treadmillLocation[0].x / 4), (int)Mathf.Round(treadmillLocation[0].y / 7), 3] == 1)
                 {
-                    float num18 = this.rigidbody.transform.position.x + ((playerMoveDistance * 0.03f));
-                    Vector3 vector9 = this.rigidbody.transform.position;
-                    vector9.x = num18;
-                    this.rigidbody.transform.position = vector9;
+                    Vector3 position = this.rigidbody.transform.position;
+                    position.x = this.rigidbody.transform.position.x + ((playerMoveDistance * 0.03f));
+                    this.rigidbody.transform.position = position;
                 }
             }
             cameraTargetScript.UpdateTarget(4);
