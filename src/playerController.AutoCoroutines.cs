@@ -357,7 +357,7 @@ public partial class playerController : MonoBehaviour {
 			// resumes.
 			if (!gc.gameplayPaused)
 			{
-				if ((bool)crateOwned && !animation.IsPlaying("runningWithCrate"))
+				if (crateOwned && !animation.IsPlaying("runningWithCrate"))
 				{
 					animation.Play("runningWithCrate");
 					if (crateOwned != null)
@@ -379,7 +379,7 @@ public partial class playerController : MonoBehaviour {
 					Vector3 finalPosition = rigidbody.transform.position;
 					finalPosition.z = 0;
 					rigidbody.transform.position = finalPosition;
-					if ((bool)crateOwned)
+					if (crateOwned)
 					{
 						animation.CrossFade("idleWithCrate", 0.1f);
 						if (crateOwned != null)
@@ -435,7 +435,7 @@ public partial class playerController : MonoBehaviour {
 						transform.eulerAngles = angles;
 					}
 				}
-				if ((bool)crateOwned && !animation.IsPlaying("runningWithCrate"))
+				if (crateOwned && !animation.IsPlaying("runningWithCrate"))
 				{
 					animation.CrossFade("runningWithCrate", 0.3f);
 					if (crateOwned != null)
@@ -493,19 +493,19 @@ public partial class playerController : MonoBehaviour {
 			exitY = (int)gc.transporterList[1].transform.position.y;
 		}
 		// exitX / 4 is integer division, done before Mathf.Round. An exitX of 10 gives 2.
-		playerX = (int)Mathf.Round((float)(exitX / 4));
-		playerY = (int)Mathf.Round((float)(exitY / 7));
+		playerX = (int)Mathf.Round(exitX / 4);
+		playerY = (int)Mathf.Round(exitY / 7);
 		playerStatus = transporting;
 		leavingTransporter = true;
 		Vector3 angles = transform.eulerAngles;
 		angles.y = 0;
 		transform.eulerAngles = angles;
-		transform.position = new Vector3((float)exitX, (float)exitY, 4.5f);
+		transform.position = new Vector3(exitX, exitY, 4.5f);
 		while (leavingTransporter)
 		{
 			if (!gc.gameplayPaused)
 			{
-				if ((bool)crateOwned && !animation.IsPlaying("runningWithCrate"))
+				if (crateOwned && !animation.IsPlaying("runningWithCrate"))
 				{
 					animation.CrossFade("runningWithCrate", 0.1f);
 					if (crateOwned != null)
@@ -522,7 +522,7 @@ public partial class playerController : MonoBehaviour {
 				rigidbody.transform.position = bodyPosition;
 				if (!(rigidbody.transform.position.z > 0f))
 				{
-					if ((bool)crateOwned)
+					if (crateOwned)
 					{
 						animation.CrossFade("idleWithCrate", 0.1f);
 						if (crateOwned != null)

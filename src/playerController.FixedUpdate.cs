@@ -252,7 +252,7 @@ public partial class playerController : MonoBehaviour
                     // A running player snaps into climbing only when within 0.4 units of the
                     // cell's center x (playerX*4). Poles also need their tileData[,,3] direction
                     // to match, since each pole only goes up or only goes down.
-                    if (upPressed && (gc.tileData[playerX, playerY, 0] == ladder || gc.tileData[playerX, playerY, 0] == pole) && !(Mathf.Abs(transform.position.x - playerX * 4) >= 0.40000000596046448))
+                    if (upPressed && (gc.tileData[playerX, playerY, 0] == ladder || gc.tileData[playerX, playerY, 0] == pole) && !(Mathf.Abs(transform.position.x - playerX * 4) >= 0.4f))
                     {
                         if (gc.tileData[playerX, playerY, 0] == ladder && gc.tileData[playerX, playerY, 2] != atTop)
                             requestedDirection = 1;
@@ -261,7 +261,7 @@ public partial class playerController : MonoBehaviour
                             requestedDirection = 1;
                     }
 
-                    if (downPressed && (gc.tileData[playerX, playerY, 0] == ladder || gc.tileData[playerX, playerY, 0] == pole) && !(Mathf.Abs(transform.position.x - playerX * 4) >= 0.40000000596046448))
+                    if (downPressed && (gc.tileData[playerX, playerY, 0] == ladder || gc.tileData[playerX, playerY, 0] == pole) && !(Mathf.Abs(transform.position.x - playerX * 4) >= 0.4f))
                     {
                         if (gc.tileData[playerX, playerY, 0] == ladder && gc.tileData[playerX, playerY, 2] != atBottom)
                             requestedDirection = 2;
@@ -276,14 +276,14 @@ public partial class playerController : MonoBehaviour
                     {
                         // Leaving a ladder sideways is only allowed within 0.2 units of the cell's
                         // floor height (playerY*7).
-                        if (requestedVert == 1 && !(transform.position.y - playerY * 7 >= 0.20000000298023224))
+                        if (requestedVert == 1 && !(transform.position.y - playerY * 7 >= 0.2f))
                         {
                             if (leftPressed)
                                 requestedDirection = 3;
                             if (rightPressed)
                                 requestedDirection = 4;
                         }
-                        else if (requestedVert == 2 && !(playerY * 7 - transform.position.y >= 0.20000000298023224))
+                        else if (requestedVert == 2 && !(playerY * 7 - transform.position.y >= 0.2f))
                         {
                             if (leftPressed)
                                 requestedDirection = 3;
@@ -292,7 +292,7 @@ public partial class playerController : MonoBehaviour
                         }
                     }
                 }
-                else if (state == sliding && (leftPressed || rightPressed) && !(Mathf.Abs(transform.position.y - playerY * 7) >= 0.20000000298023224))
+                else if (state == sliding && (leftPressed || rightPressed) && !(Mathf.Abs(transform.position.y - playerY * 7) >= 0.2f))
                 {
                     if (leftPressed)
                         requestedDirection = 3;
@@ -344,7 +344,7 @@ public partial class playerController : MonoBehaviour
                             upHandled = true;
                             // Too far from the ladder center, the player first runs toward it.
                             // Climbing starts on a later step once within 0.4 units.
-                            if (!(Mathf.Abs(transform.position.x - climbingLocationX) >= 0.40000000596046448))
+                            if (!(Mathf.Abs(transform.position.x - climbingLocationX) >= 0.4f))
                             {
                                 UpdateDirectionFound(2);
                                 ClimbUp();
@@ -357,7 +357,7 @@ public partial class playerController : MonoBehaviour
                         else if ((tile == pole || tile == tube) && gc.tileData[playerX, playerY, 3] == goingUp && Mathf.Abs(playerStatus) != sliding)
                         {
                             if (!(Mathf.Abs(transform.position.x - climbingLocationX) >=
-                                  0.40000000596046448))
+                                  0.4f))
                             {
                                 upHandled = true;
                                 // Entering a pole freezes X at the cell center and lets the tube
@@ -436,7 +436,7 @@ public partial class playerController : MonoBehaviour
                         if (tile == ladder)
                         {
                             downHandled = true;
-                            if (!(Mathf.Abs(transform.position.x - climbingLocationX) >= 0.40000000596046448))
+                            if (!(Mathf.Abs(transform.position.x - climbingLocationX) >= 0.4f))
                             {
                                 UpdateDirectionFound(2);
                                 ClimbDown();
@@ -451,7 +451,7 @@ public partial class playerController : MonoBehaviour
                         {
                             downHandled = true;
                             if (!(Mathf.Abs(transform.position.x - climbingLocationX) >=
-                                  0.40000000596046448))
+                                  0.4f))
                             {
                                 playerStatus = sliding;
                                 rigidbody.transform.position = new Vector3(
@@ -514,7 +514,7 @@ public partial class playerController : MonoBehaviour
                             // cell's grid point (x = playerX*4, y = playerY*7) before running.
                             // This works only within 0.2 units of floor height.
                             if (!(Mathf.Abs(climbingLocationY - transform.position.y) >=
-                                  0.20000000298023224))
+                                  0.2f))
                             {
                                 rigidbody.transform.position = new Vector3(
                                     climbingLocationX,
@@ -533,7 +533,7 @@ public partial class playerController : MonoBehaviour
                             climbingLocationX = playerX * 4;
                             climbingLocationY = playerY * 7;
                             if (!(Mathf.Abs(climbingLocationY - transform.position.y) >=
-                                  0.20000000298023224))
+                                  0.2f))
                             {
                                 rigidbody.transform.position = new Vector3(
                                     climbingLocationX,
@@ -584,7 +584,7 @@ public partial class playerController : MonoBehaviour
                             climbingLocationX = playerX * 4;
                             climbingLocationY = playerY * 7;
                             if (!(Mathf.Abs(climbingLocationY - transform.position.y) >=
-                                  0.20000000298023224))
+                                  0.2f))
                             {
                                 rigidbody.transform.position = new Vector3(
                                     climbingLocationX,
@@ -603,7 +603,7 @@ public partial class playerController : MonoBehaviour
                             climbingLocationX = playerX * 4;
                             climbingLocationY = playerY * 7;
                             if (!(Mathf.Abs(climbingLocationY - transform.position.y) >=
-                                  0.20000000298023224))
+                                  0.2f))
                             {
                                 rigidbody.transform.position = new Vector3(
                                     climbingLocationX,
@@ -648,7 +648,7 @@ public partial class playerController : MonoBehaviour
                         // Tile codes 7, 12, 20, 21 and 22 to 27 are action tiles. A free crate
                         // takes priority except on tile 20. Putting down an owned crate is refused
                         // on tile 10 and on tile 15 when its tileData[,,3] is 1.
-                        if ((bool)crateAvailable && crateOwned == null &&
+                        if (crateAvailable && crateOwned == null &&
                             gc.tileData[playerX, playerY, 0] != 20)
                             crateButtonPressed = true;
                         else if (gc.tileData[playerX, playerY, 0] == computer)
@@ -657,7 +657,7 @@ public partial class playerController : MonoBehaviour
                             actionButtonPressed = true;
                         else if (gc.tileData[playerX, playerY, 0] == 20)
                             actionButtonPressed = true;
-                        else if (gc.tileData[playerX, playerY, 0] == 21 && (bool)crateOwned)
+                        else if (gc.tileData[playerX, playerY, 0] == 21 && crateOwned)
                             actionButtonPressed = true;
                         else if (gc.tileData[playerX, playerY, 0] > 21 &&
                                  gc.tileData[playerX, playerY, 0] < 28)
@@ -693,9 +693,9 @@ public partial class playerController : MonoBehaviour
                         else
                         {
                             cursor.SetActiveRecursively(false);
-                            if ((bool)crateOwned)
+                            if (crateOwned)
                                 crateButtonPressed = true;
-                            else if ((bool)crateAvailable)
+                            else if (crateAvailable)
                                 crateButtonPressed = true;
                         }
                     }
@@ -714,7 +714,7 @@ public partial class playerController : MonoBehaviour
                     crateButtonPressed = false;
                     // Crate handling is only allowed while running or within 0.2 units of floor
                     // height. A climbing player is snapped to the floor and set to running first.
-                    if (Mathf.Abs(playerStatus) == running || !(Mathf.Abs(transform.position.y - playerY * 7) > 0.20000000298023224))
+                    if (Mathf.Abs(playerStatus) == running || !(Mathf.Abs(transform.position.y - playerY * 7) > 0.2f))
                     {
                         if (!crateButtonDown)
                         {
@@ -732,14 +732,14 @@ public partial class playerController : MonoBehaviour
                             crateButtonDown = true;
                             // Picking up is requested from the crate itself. This code does not
                             // set crateOwned.
-                            if ((bool) crateAvailable && crateOwned == null)
+                            if (crateAvailable && crateOwned == null)
                                 crateAvailable.BroadcastMessage("PlayerWantsToOwn");
                             else if (crateOwned != null)
                             {
                                 // Holding a crate with none nearby drops it in place. Holding one
                                 // while another is available lets the held one fall and turns the
                                 // other's flare on.
-                                if (!(bool) crateAvailable)
+                                if (!crateAvailable)
                                 {
                                     // If a pickup tween is still running, it is stopped and the
                                     // crate is moved to the player, so the drop starts from a
@@ -897,7 +897,7 @@ public partial class playerController : MonoBehaviour
                                     // tiles always activate.
                                     if (gc.tileData[playerX, playerY, 0] == 21)
                                     {
-                                        if ((bool) crateOwned)
+                                        if (crateOwned)
                                             toolUsable = true;
                                         crateOwned.SendMessage("ArmCrate");
                                     }
