@@ -333,7 +333,7 @@ public partial class playerController : MonoBehaviour {
 		}
 	}
 
-	private IEnumerator EteringHidingPlace_Auto()
+	private IEnumerator ExitingHidingPlace_Auto()
 	{
 		print("exiting hiding place");
 		enteringHiding = false;
