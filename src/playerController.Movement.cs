@@ -98,7 +98,7 @@ public partial class playerController : MonoBehaviour
                     this.rigidbody.transform.position = position;
                 }
             }
-            else if (gc.tileData[(int)Mathf.Round(treadmillLocation[0].x / 4f), (int)Mathf.Round(treadmillLocation[0].y / 7f), 3] == gc.tileData[(int)Mathf.Round(treadmillLocation[1].x / 4f), (int)Mathf.Round(treadmillLocation[1].y / 7f), 3] ? gc.tileData[(int)Mathf.Round(treadmillLocation[0].x / 4f), (int)Mathf.Round(treadmillLocation[0].y / 7f), 3] == -1 : false)
+            else if (gc.tileData[(int)Mathf.Round(treadmillLocation[0].x / 4f), (int)Mathf.Round(treadmillLocation[0].y / 7f), 3] == gc.tileData[(int)Mathf.Round(treadmillLocation[1].x / 4f), (int)Mathf.Round(treadmillLocation[1].y / 7f), 3] && gc.tileData[(int)Mathf.Round(treadmillLocation[0].x / 4f), (int)Mathf.Round(treadmillLocation[0].y / 7f), 3] == -1)
             {
                 Vector3 position = this.rigidbody.transform.position;
                 position.x = this.rigidbody.transform.position.x - playerMoveDistance * 0.03f;
@@ -408,10 +408,10 @@ public partial class playerController : MonoBehaviour
 
     public virtual void ConnectToTarget()
     {
-        UnityEngine.GameObject aux = UnityEngine.GameObject.Find("cameraTarget");
+        UnityEngine.GameObject cameraTargetObject = UnityEngine.GameObject.Find("cameraTarget");
         // GameObject.Find returns null when no object named cameraTarget exists, and GetComponent
         // then throws.
-        this.cameraTargetScript = (cameraTarget)aux.GetComponent("cameraTarget");
+        this.cameraTargetScript = (cameraTarget)cameraTargetObject.GetComponent("cameraTarget");
     }
 
     public virtual void PlayerFailed(Vector3 robotPosition)
@@ -422,7 +422,7 @@ public partial class playerController : MonoBehaviour
         crateCageObject = null;
         // Each hazard branch requires playerIsActive and clears it. Only the first matching hazard
         // in this order applies, and a repeat call skips all of them.
-        if ((crated ? playerIsActive : false))
+        if (crated && playerIsActive)
         {
             autoPilotActive = false;
             playerIsActive = false;
@@ -437,7 +437,7 @@ public partial class playerController : MonoBehaviour
             this.transform.eulerAngles = angles;
             shadow.active = false;
         }
-        else if ((zapped ? playerIsActive : false))
+        else if (zapped && playerIsActive)
         {
             autoPilotActive = false;
             playerIsActive = false;
@@ -461,7 +461,7 @@ public partial class playerController : MonoBehaviour
             }
             shadow.active = false;
         }
-        else if ((crushed ? playerIsActive : false))
+        else if (crushed && playerIsActive)
         {
             autoPilotActive = false;
             playerIsActive = false;
@@ -474,7 +474,7 @@ public partial class playerController : MonoBehaviour
             this.transform.eulerAngles = angles;
             shadow.active = false;
         }
-        else if ((meteored ? playerIsActive : false))
+        else if (meteored && playerIsActive)
         {
             autoPilotActive = false;
             playerIsActive = false;
@@ -496,7 +496,7 @@ public partial class playerController : MonoBehaviour
             }
             shadow.active = false;
         }
-        else if ((bombed ? playerIsActive : false))
+        else if (bombed && playerIsActive)
         {
             autoPilotActive = false;
             playerIsActive = false;
@@ -518,14 +518,14 @@ public partial class playerController : MonoBehaviour
             }
             shadow.active = false;
         }
-        else if ((playerIsActive ? true : playerIsStarting))
+        else if (playerIsActive || playerIsStarting)
         {
             autoPilotActive = false;
             playerIsActive = false;
             enteringHiding = false;
             leavingHiding = false;
             playerStatus = failed;
-            if ((gc.failOnLadder != 0 ? true : gc.robotOnLadder != 0))
+            if (gc.failOnLadder != 0 || gc.robotOnLadder != 0)
             {
                 if (gc.failOnLadder == 1)
                 {
@@ -593,7 +593,7 @@ public partial class playerController : MonoBehaviour
         // climbing too.
         if (Mathf.Abs(playerStatus) == sliding) StartCoroutine(FadeVolume());
         // Climbing and sliding keep their current pose. Every other status snaps to idle facing 0.
-        if (Mathf.Abs(playerStatus) != climbing ? Mathf.Abs(playerStatus) != sliding : false)
+        if (Mathf.Abs(playerStatus) != climbing && Mathf.Abs(playerStatus) != sliding)
         {
             this.animation.Play("idle");
             Vector3 angles = this.transform.eulerAngles;
