@@ -85,7 +85,7 @@ public partial class playerController : MonoBehaviour {
 						// targetX - 1 is at least playerX here, so this index stays inside the
 						// grid. The targetX + 1 check in the other branch is bounded by playerX in
 						// the same way.
-						if ((gc.tileData[targetX, playerY, 0] == ladder || gc.tileData[targetX, playerY, 0] == pole) && (targetY > playerY && gc.tileData[targetX, playerY, 2] != 1) || (targetY < playerY && gc.tileData[targetX, playerY, 2] != -1 || ((gc.tileData[targetX - 1, playerY, 0] == ladder || gc.tileData[targetX - 1, playerY, 0] == pole) && (targetY > playerY && gc.tileData[targetX - 1, playerY, 2] != 1) || targetY < playerY && gc.tileData[targetX - 1, playerY, 2] != -1)))
+						if ((gc.tileData[targetX, playerY, 0] == ladder || gc.tileData[targetX, playerY, 0] == pole) && (targetY > playerY && gc.tileData[targetX, playerY, 2] != atTop) || (targetY < playerY && gc.tileData[targetX, playerY, 2] != atBottom || ((gc.tileData[targetX - 1, playerY, 0] == ladder || gc.tileData[targetX - 1, playerY, 0] == pole) && (targetY > playerY && gc.tileData[targetX - 1, playerY, 2] != atTop) || targetY < playerY && gc.tileData[targetX - 1, playerY, 2] != atBottom)))
 						{
 							for (int i = playerX; i < targetX; i++)
 							{
@@ -103,7 +103,7 @@ public partial class playerController : MonoBehaviour {
 					}
 					else if (targetX < playerX)
 					{
-						if ((gc.tileData[targetX, playerY, 0] == ladder || gc.tileData[targetX, playerY, 0] == pole) && (targetY > playerY && gc.tileData[targetX, playerY, 2] != 1) || (targetY < playerY && gc.tileData[targetX, playerY, 2] != -1 || ((gc.tileData[targetX + 1, playerY, 0] == ladder || gc.tileData[targetX + 1, playerY, 0] == pole) && (targetY > playerY && gc.tileData[targetX + 1, playerY, 2] != 1) || targetY < playerY && gc.tileData[targetX + 1, playerY, 2] != -1)))
+						if ((gc.tileData[targetX, playerY, 0] == ladder || gc.tileData[targetX, playerY, 0] == pole) && (targetY > playerY && gc.tileData[targetX, playerY, 2] != atTop) || (targetY < playerY && gc.tileData[targetX, playerY, 2] != atBottom || ((gc.tileData[targetX + 1, playerY, 0] == ladder || gc.tileData[targetX + 1, playerY, 0] == pole) && (targetY > playerY && gc.tileData[targetX + 1, playerY, 2] != atTop) || targetY < playerY && gc.tileData[targetX + 1, playerY, 2] != atBottom)))
 						{
 							for (int i = playerX; i > targetX; i--)
 							{
@@ -144,7 +144,7 @@ public partial class playerController : MonoBehaviour {
 			{
 				// Layer 3 of a pole cell holds a direction. Vertical handling applies when already
 				// on the target row, or when that direction points away from the target.
-				if (playerY == targetY || (gc.tileData[playerX, playerY, 3] == 1 && targetY < playerY || gc.tileData[playerX, playerY, 3] == -1 && targetY > playerY))
+				if (playerY == targetY || (gc.tileData[playerX, playerY, 3] == goingUp && targetY < playerY || gc.tileData[playerX, playerY, 3] == goingDown && targetY > playerY))
 				{
 					// Also requires being within 3.5 units (half a row) of exactY before counting
 					// as arrived on the pole.
@@ -174,7 +174,7 @@ public partial class playerController : MonoBehaviour {
 					bool clearLedge = true;
 					if (targetX > playerX)
 					{
-						if ((gc.tileData[targetX, playerY, 0] == ladder || gc.tileData[targetX, playerY, 0] == pole) && gc.tileData[targetX, playerY, 2] != 1 || ((gc.tileData[targetX - 1, playerY, 0] == ladder || gc.tileData[targetX - 1, playerY, 0] == pole) && gc.tileData[targetX - 1, playerY, 2] != 1))
+						if ((gc.tileData[targetX, playerY, 0] == ladder || gc.tileData[targetX, playerY, 0] == pole) && gc.tileData[targetX, playerY, 2] != atTop || ((gc.tileData[targetX - 1, playerY, 0] == ladder || gc.tileData[targetX - 1, playerY, 0] == pole) && gc.tileData[targetX - 1, playerY, 2] != atTop))
 						{
 							for (int i = playerX; i < targetX; i++)
 							{
@@ -192,7 +192,7 @@ public partial class playerController : MonoBehaviour {
 					}
 					else if (targetX < playerX)
 					{
-						if ((gc.tileData[targetX, playerY, 0] == ladder || gc.tileData[targetX, playerY, 0] == pole) && gc.tileData[targetX, playerY, 2] != 1 || ((gc.tileData[targetX + 1, playerY, 0] == ladder || gc.tileData[targetX + 1, playerY, 0] == pole) && gc.tileData[targetX + 1, playerY, 2] != 1))
+						if ((gc.tileData[targetX, playerY, 0] == ladder || gc.tileData[targetX, playerY, 0] == pole) && gc.tileData[targetX, playerY, 2] != atTop || ((gc.tileData[targetX + 1, playerY, 0] == ladder || gc.tileData[targetX + 1, playerY, 0] == pole) && gc.tileData[targetX + 1, playerY, 2] != atTop))
 						{
 							for (int i = playerX; i > targetX; i--)
 							{
@@ -212,12 +212,12 @@ public partial class playerController : MonoBehaviour {
 					{
 						clearLedge = false;
 					}
-					if (transform.position.y > targetY * 7 && gc.tileData[playerX, playerY, 2] != atBottom && gc.tileData[playerX, playerY, 3] == -1 && !clearLedge)
+					if (transform.position.y > targetY * 7 && gc.tileData[playerX, playerY, 2] != atBottom && gc.tileData[playerX, playerY, 3] == goingDown && !clearLedge)
 					{
 						moveUp = false;
 						moveDown = true;
 					}
-					else if (transform.position.y < targetY * 7 && gc.tileData[playerX, playerY, 2] != atTop && gc.tileData[playerX, playerY, 3] == 1 && !clearLedge)
+					else if (transform.position.y < targetY * 7 && gc.tileData[playerX, playerY, 2] != atTop && gc.tileData[playerX, playerY, 3] == goingUp && !clearLedge)
 					{
 						moveUp = true;
 						moveDown = false;

@@ -63,7 +63,7 @@ public partial class playerController : MonoBehaviour {
 						bool targetXReachable;
 						targetXReachable = true;
 						if (targetX > playerX) {
-							if ((gc.tileData [targetX, playerY, 0] == ladder || gc.tileData [targetX, playerY, 0] == pole) && (targetY > playerY && gc.tileData [targetX, playerY, 2] != 1) || (targetY < playerY && gc.tileData [targetX, playerY, 2] != -1 || ((gc.tileData [targetX - 1, playerY, 0] == ladder || gc.tileData [targetX - 1, playerY, 0] == pole) && (targetY > playerY && gc.tileData [targetX - 1, playerY, 2] != 1) || targetY < playerY && gc.tileData [targetX - 1, playerY, 2] != -1))) {
+							if ((gc.tileData [targetX, playerY, 0] == ladder || gc.tileData [targetX, playerY, 0] == pole) && (targetY > playerY && gc.tileData [targetX, playerY, 2] != atTop) || (targetY < playerY && gc.tileData [targetX, playerY, 2] != atBottom || ((gc.tileData [targetX - 1, playerY, 0] == ladder || gc.tileData [targetX - 1, playerY, 0] == pole) && (targetY > playerY && gc.tileData [targetX - 1, playerY, 2] != atTop) || targetY < playerY && gc.tileData [targetX - 1, playerY, 2] != atBottom))) {
 								// Any empty tile (0) between the player and the target blocks the
 								// walk. Setting i past targetX ends the scan early.
 								for (int i = playerX; i < targetX; i++) {
@@ -76,7 +76,7 @@ public partial class playerController : MonoBehaviour {
 								targetXReachable = false;
 							}
 						} else if (targetX < playerX) {
-							if ((gc.tileData [targetX, playerY, 0] == ladder || gc.tileData [targetX, playerY, 0] == pole) && (targetY > playerY && gc.tileData [targetX, playerY, 2] != 1) || (targetY < playerY && gc.tileData [targetX, playerY, 2] != -1 || ((gc.tileData [targetX + 1, playerY, 0] == ladder || gc.tileData [targetX + 1, playerY, 0] == pole) && (targetY > playerY && gc.tileData [targetX + 1, playerY, 2] != 1) || targetY < playerY && gc.tileData [targetX + 1, playerY, 2] != -1))) {
+							if ((gc.tileData [targetX, playerY, 0] == ladder || gc.tileData [targetX, playerY, 0] == pole) && (targetY > playerY && gc.tileData [targetX, playerY, 2] != atTop) || (targetY < playerY && gc.tileData [targetX, playerY, 2] != atBottom || ((gc.tileData [targetX + 1, playerY, 0] == ladder || gc.tileData [targetX + 1, playerY, 0] == pole) && (targetY > playerY && gc.tileData [targetX + 1, playerY, 2] != atTop) || targetY < playerY && gc.tileData [targetX + 1, playerY, 2] != atBottom))) {
 								for (int i = playerX; i > targetX; i--) {
 									if (gc.tileData [i, playerY, 0] == 0) {
 										targetXReachable = false;
@@ -105,7 +105,7 @@ public partial class playerController : MonoBehaviour {
 			} else if (gc.tileData[playerX, playerY, 0] == pole) {
 				// Tile index 3 holds the pole's direction. The player stays on this pole when
 				// already on the target row, or when the pole runs away from the target row.
-				if (playerY == targetY || (gc.tileData[playerX, playerY, 3] == 1 && targetY < playerY) || (gc.tileData[playerX, playerY, 3] == -1 && targetY > playerY)) {
+				if (playerY == targetY || (gc.tileData[playerX, playerY, 3] == goingUp && targetY < playerY) || (gc.tileData[playerX, playerY, 3] == goingDown && targetY > playerY)) {
 					// Stop when near the row centre and within half a tile height (3.5) of exactY.
 					if (Mathf.Abs (transform.position.y - playerY * 7) < 0.2f && Mathf.Abs (transform.position.y - exactY) <= 3.5f) {
 						goUp = false;
@@ -124,7 +124,7 @@ public partial class playerController : MonoBehaviour {
 					bool targetXReachable;
 					targetXReachable = true;
 					if (targetX > playerX) {
-						if ((gc.tileData [targetX, playerY, 0] == ladder || gc.tileData [targetX, playerY, 0] == pole) && gc.tileData [targetX, playerY, 2] != 1 || (gc.tileData [targetX - 1, playerY, 0] == ladder || gc.tileData [targetX - 1, playerY, 0] == pole) && gc.tileData [targetX - 1, playerY, 2] != 1) {
+						if ((gc.tileData [targetX, playerY, 0] == ladder || gc.tileData [targetX, playerY, 0] == pole) && gc.tileData [targetX, playerY, 2] != atTop || (gc.tileData [targetX - 1, playerY, 0] == ladder || gc.tileData [targetX - 1, playerY, 0] == pole) && gc.tileData [targetX - 1, playerY, 2] != atTop) {
 							for (int i = playerX; i < targetX; i++) {
 								if (gc.tileData [i, playerY, 0] == 0) {
 									targetXReachable = false;
@@ -135,7 +135,7 @@ public partial class playerController : MonoBehaviour {
 							targetXReachable = false;
 						}
 					} else if (targetX < playerX) {
-						if ((gc.tileData [targetX, playerY, 0] == ladder || gc.tileData [targetX, playerY, 0] == pole) && gc.tileData [targetX, playerY, 2] != 1 || (gc.tileData [targetX + 1, playerY, 0] == ladder || gc.tileData [targetX + 1, playerY, 0] == pole) && gc.tileData [targetX + 1, playerY, 2] != 1) {
+						if ((gc.tileData [targetX, playerY, 0] == ladder || gc.tileData [targetX, playerY, 0] == pole) && gc.tileData [targetX, playerY, 2] != atTop || (gc.tileData [targetX + 1, playerY, 0] == ladder || gc.tileData [targetX + 1, playerY, 0] == pole) && gc.tileData [targetX + 1, playerY, 2] != atTop) {
 							for (int i = playerX; i > targetX; i--) {
 								if (gc.tileData [i, playerY, 0] == 0) {
 									targetXReachable = false;
@@ -150,10 +150,10 @@ public partial class playerController : MonoBehaviour {
 					}
 
 					// The player only goes down a pole marked -1 and up one marked 1.
-					if (transform.position.y > targetY * 7 && gc.tileData [playerX, playerY, 2] != atBottom && gc.tileData [playerX, playerY, 3] == -1 && targetXReachable == false) {
+					if (transform.position.y > targetY * 7 && gc.tileData [playerX, playerY, 2] != atBottom && gc.tileData [playerX, playerY, 3] == goingDown && targetXReachable == false) {
 						goUp = false;
 						goDown = true;
-					} else if (transform.position.y < targetY * 7 && gc.tileData [playerX, playerY, 2] != atTop && gc.tileData [playerX, playerY, 3] == 1 && targetXReachable == false) {
+					} else if (transform.position.y < targetY * 7 && gc.tileData [playerX, playerY, 2] != atTop && gc.tileData [playerX, playerY, 3] == goingUp && targetXReachable == false) {
 						goUp = true;
 						goDown = false;
 					} else {

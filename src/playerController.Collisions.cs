@@ -533,7 +533,7 @@ public partial class playerController : MonoBehaviour
         // Autopilot stops climbing only when layer 2 of the tile data is 1, the player is less
         // than 0.2 below floor height (or anywhere above it), and the target column is reached.
         // The player is then snapped to the floor and goes idle.
-        if (gc.tileData[playerX, playerY, 2] == 1)
+        if (gc.tileData[playerX, playerY, 2] == atTop)
         {
             if ((((playerY * 7) - base.transform.position.y) < 0.2f) && autoPilotActive)
             {
@@ -579,7 +579,7 @@ public partial class playerController : MonoBehaviour
         this.animation["climbing"].speed = -1.5f;
         // The descent stops when layer 2 is -1. This mirrors ClimbUp, with the height test
         // measured from above the floor.
-        if (gc.tileData[playerX, playerY, 2] == -1)
+        if (gc.tileData[playerX, playerY, 2] == atBottom)
         {
             if ((((base.transform.position.y - (playerY * 7)) < 0.2f) && autoPilotActive) && (playerX == targetX))
             {

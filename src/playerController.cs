@@ -276,7 +276,7 @@ public partial class playerController : MonoBehaviour
 		
 		// Reset player; the static status is cleared here, before the tutorial reads it, so the
 		// last level's status and an unfinished transporter choice do not carry over.
-		playerStatus = 0;
+		playerStatus = idle;
 		selectingTransporter = false;
 		playerIsActive = false;
 		playerIsStarting = true;
@@ -408,7 +408,7 @@ public partial class playerController : MonoBehaviour
 		computerContact1 = null;
 		computerContact2 = null;
 		
-		playerStatus = 0;
+		playerStatus = idle;
 		
 		draggableCrates = 0;
 		draggingCrate = false;
