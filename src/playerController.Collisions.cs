@@ -687,8 +687,8 @@ public partial class playerController : MonoBehaviour
                 this.animation.Play("running");
                 currentAnim = "running";
             }
-            int zone = onTreadmill;
-            if (zone == 0)
+            int treadmillState = onTreadmill;
+            if (treadmillState == 0)
             {
                 // Off a treadmill the step is fixed at 2% of playerMoveDistance per call, with no
                 // frame-time scaling. For example, 10 gives 0.2 units.
@@ -696,7 +696,7 @@ public partial class playerController : MonoBehaviour
                 position.x = this.rigidbody.transform.position.x + ((playerMoveDistance * 0.02f));
                 this.rigidbody.transform.position = position;
             }
-            else if (zone == 1)
+            else if (treadmillState == 1)
             {
                 // On a single treadmill the player moves, at 3%, only if layer 3 of that tile is
                 // 1. Any other value leaves X unchanged.

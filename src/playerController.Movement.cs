@@ -279,23 +279,23 @@ public partial class playerController : MonoBehaviour
 
     public virtual void ChooseUpDown()
     {
-        float braceLine = playerY * 7;
+        float rowLine = playerY * 7;
         // Adjusts the row line by one row height (7 units) when the position sits half a row or
         // more from it, so the comparison below uses the nearer row.
-        if (!(this.rigidbody.transform.position.y - braceLine < 3.5f)) braceLine += 7;
-        else if (!(braceLine - this.rigidbody.transform.position.y < 3.5f)) braceLine -= 7;
+        if (!(this.rigidbody.transform.position.y - rowLine < 3.5f)) rowLine += 7;
+        else if (!(rowLine - this.rigidbody.transform.position.y < 3.5f)) rowLine -= 7;
         // More than 2 above the line climbs up and 0 to 2 above climbs down. More than 5 below
         // climbs down and within 5 below climbs up. A ladder end flag blocks the move toward that
         // end.
-        if (this.rigidbody.transform.position.y > braceLine)
+        if (this.rigidbody.transform.position.y > rowLine)
         {
-            if (this.rigidbody.transform.position.y - braceLine > 2)
+            if (this.rigidbody.transform.position.y - rowLine > 2)
             {
                 if (touchingLadderTop == 0) ClimbUp();
             }
             else if (touchingLadderBottom == 0) ClimbDown();
         }
-        else if (!(braceLine - this.rigidbody.transform.position.y <= 5))
+        else if (!(rowLine - this.rigidbody.transform.position.y <= 5))
         {
             if (touchingLadderBottom == 0) ClimbDown();
         }
@@ -609,10 +609,10 @@ public partial class playerController : MonoBehaviour
         // Volume falls linearly from 1 to 0 over one second, so 0.4 seconds in it is 0.6. It is
         // set to 0 at the end because the last frame can leave a small value. Playback is not
         // stopped.
-        var newVolume = Time.time + 1;
-        while (newVolume >= Time.time)
+        var fadeEnd = Time.time + 1;
+        while (fadeEnd >= Time.time)
         {
-            this.audio.volume = Mathf.Clamp(newVolume - Time.time, 0f, 1f);
+            this.audio.volume = Mathf.Clamp(fadeEnd - Time.time, 0f, 1f);
             yield return null;
         }
         this.audio.volume = 0f;

@@ -193,20 +193,20 @@ public partial class playerController : MonoBehaviour
 	/// </summary>
 	public virtual void UpdateDirectionFound(int removeDir)
 	{
-		int tempIn;
-		tempIn=touchInput.directionFound;
+		int directionFound;
+		directionFound=touchInput.directionFound;
 		switch (removeDir)
 		{
 		case 0:
 			break;
 		case 1:
-			if (tempIn==1) touchInput.directionFound = 0;
-			if (tempIn==3) touchInput.directionFound = 2;
+			if (directionFound==1) touchInput.directionFound = 0;
+			if (directionFound==3) touchInput.directionFound = 2;
 
 			break;
 		case 2:
-			if (tempIn==2) touchInput.directionFound = 0;
-			if (tempIn==3) touchInput.directionFound = 1;
+			if (directionFound==2) touchInput.directionFound = 0;
+			if (directionFound==3) touchInput.directionFound = 1;
 			break;
 		}
 		if (removeDir==1)
@@ -233,17 +233,17 @@ public partial class playerController : MonoBehaviour
 	/// </summary>
 	public virtual void UpdateDirectionArrow()
 	{
-		int tempIn;
-		tempIn = 0;
-		if (upPressed) tempIn = 1;
-		if (downPressed) tempIn += 2;
-		if (leftPressed) tempIn += 4;
-		if (rightPressed) tempIn += 8;	
+		int arrowMask;
+		arrowMask = 0;
+		if (upPressed) arrowMask = 1;
+		if (downPressed) arrowMask += 2;
+		if (leftPressed) arrowMask += 4;
+		if (rightPressed) arrowMask += 8;	
 		// The arrow is switched on before the switch. A mask with no case, such as up and down
 		// together (3), leaves it visible with its previous pose.
 		playerArrow.active=true;
 
-		switch (tempIn)
+		switch (arrowMask)
 		{
 		case 0:
 			playerArrow.active=false;
