@@ -418,7 +418,7 @@ public partial class playerController : MonoBehaviour
 					{
 						// The -1 sentinel keeps the first token from emitting a value before any
 						// real value has been seen.
-						if (lastNum!=-1) compressedGameplaySolution=compressedGameplaySolution+string.Empty+lastNum+",";
+						if (lastNum!=-1) compressedGameplaySolution=compressedGameplaySolution+lastNum+",";
 						lastNum=secondFoundNum;
 					}
 					else
@@ -429,7 +429,7 @@ public partial class playerController : MonoBehaviour
 					}
 					// The last value, when it differs from the one before it, has no following
 					// token to flush it, so it is written here.
-					if ((firstNum==playbackRecording.Length-1) && lastNum!=-1) compressedGameplaySolution=compressedGameplaySolution+string.Empty+lastNum+",";
+					if ((firstNum==playbackRecording.Length-1) && lastNum!=-1) compressedGameplaySolution=compressedGameplaySolution+lastNum+",";
 				}
 				startNum=firstNum+1;
 			}
