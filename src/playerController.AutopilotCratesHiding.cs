@@ -433,7 +433,7 @@ public partial class playerController : MonoBehaviour {
 	////	
 	/////	HIDING
 	
-	public virtual IEnumerator EnterHiding (int targetX) {
+	public virtual IEnumerator EnterHiding (int hidingX) {
 		print ("Going hiding");
 		// The hiding status is set at once, before the walk-in finishes.
 		playerStatus = hiding;
@@ -471,15 +471,15 @@ public partial class playerController : MonoBehaviour {
 					animation.CrossFade ("running", 0.3f);
 				}
 				//snap along x axis
-				if (transform.position.x > targetX * 4) {
+				if (transform.position.x > hidingX * 4) {
 					Vector3 tempPos = rigidbody.transform.position;
 					// Each frame closes a quarter of the remaining x gap. For example, a 4-unit
 					// gap becomes 3, then 2.25.
-					tempPos.x = rigidbody.transform.position.x - (transform.position.x - targetX*4) * 0.25f;
+					tempPos.x = rigidbody.transform.position.x - (transform.position.x - hidingX*4) * 0.25f;
 					rigidbody.transform.position = tempPos;
-				} else if (transform.position.x < targetX*4) {
+				} else if (transform.position.x < hidingX*4) {
 					Vector3 tempPos = rigidbody.transform.position;
-					tempPos.x = rigidbody.transform.position.x + (targetX * 4 - transform.position.x) * 0.25f;
+					tempPos.x = rigidbody.transform.position.x + (hidingX * 4 - transform.position.x) * 0.25f;
 					rigidbody.transform.position = tempPos;
 				}
 				//move forward along z axis
@@ -492,7 +492,7 @@ public partial class playerController : MonoBehaviour {
 					enteringHiding = false;
 					audio.volume = 0;
 					Vector3 endPos = rigidbody.transform.position;
-					endPos.x = targetX * 4;
+					endPos.x = hidingX * 4;
 					rigidbody.transform.position = endPos;
 					if (crateOwned) {
 						playerGeo.renderer.enabled = false;
