@@ -36,7 +36,7 @@ public class touchInput : MonoBehaviour
         loadingText.SetActiveRecursively(true);
         while (!async.isDone)
         {
-            loadingPercentText.Text = string.Empty + Mathf.RoundToInt(async.progress * 100) + "%";
+            loadingPercentText.Text = Mathf.RoundToInt(async.progress * 100) + "%";
             yield return null;
         }
     }
