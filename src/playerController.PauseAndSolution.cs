@@ -387,30 +387,30 @@ public partial class playerController : MonoBehaviour
 	/// </summary>
 	public virtual void CompressSolution()
 	{
-		int firstNum = 0;
-		int startNum = 0;
+		int cursor = 0;
+		int tokenStart = 0;
 		int lastNum = -1;
 		// The count starts at 1 because lastNum itself is the first member of the current run.
 		int numOfTimesFound = 1;
-		int secondFoundNum=0;
+		int value=0;
 		
 		compressedGameplaySolution=string.Empty;
 		
 		// A token is only read when a comma follows it, so the recording must end with a comma or
 		// its last value is dropped.
-		for (firstNum=startNum; firstNum<playbackRecording.Length; firstNum++)
+		for (cursor=tokenStart; cursor<playbackRecording.Length; cursor++)
 		{
-			if (playbackRecording.Substring(firstNum,1)==",")
+			if (playbackRecording.Substring(cursor,1)==",")
 			{
 				// int.Parse throws on an empty token, such as the one between two commas in ",,",
 				// or on any other text that is not a number.
-				secondFoundNum=int.Parse(playbackRecording.Substring(startNum, (firstNum-startNum)));
-				if (lastNum==secondFoundNum)
+				value=int.Parse(playbackRecording.Substring(tokenStart, (cursor-tokenStart)));
+				if (lastNum==value)
 				{
 					numOfTimesFound++;
 					// A run that reaches the end of the input is flushed here, because no later
 					// differing value will trigger the flush.
-					if (firstNum==playbackRecording.Length-1) compressedGameplaySolution=compressedGameplaySolution+"-"+numOfTimesFound+","+lastNum+",";
+					if (cursor==playbackRecording.Length-1) compressedGameplaySolution=compressedGameplaySolution+"-"+numOfTimesFound+","+lastNum+",";
 				}			
 				else
 				{
@@ -419,19 +419,19 @@ public partial class playerController : MonoBehaviour
 						// The -1 sentinel keeps the first token from emitting a value before any
 						// real value has been seen.
 						if (lastNum!=-1) compressedGameplaySolution=compressedGameplaySolution+lastNum+",";
-						lastNum=secondFoundNum;
+						lastNum=value;
 					}
 					else
 					{
 						compressedGameplaySolution=compressedGameplaySolution+"-"+numOfTimesFound+","+lastNum+",";
 						numOfTimesFound=1;
-						lastNum=secondFoundNum;
+						lastNum=value;
 					}
 					// The last value, when it differs from the one before it, has no following
 					// token to flush it, so it is written here.
-					if ((firstNum==playbackRecording.Length-1) && lastNum!=-1) compressedGameplaySolution=compressedGameplaySolution+lastNum+",";
+					if ((cursor==playbackRecording.Length-1) && lastNum!=-1) compressedGameplaySolution=compressedGameplaySolution+lastNum+",";
 				}
-				startNum=firstNum+1;
+				tokenStart=cursor+1;
 			}
 		}
 		print ("Compressed solution:"+compressedGameplaySolution);
