@@ -89,16 +89,16 @@ public class gc : MonoBehaviour
         // Grid is totalX by totalY cells with five ints per cell. Layer 0 is the tile type, layer
         // 1 the colour group, and layers 2 and 3 hold per-tile direction or state values read by
         // ProcessComputerPress.
-        gc.tileData = ((int[,,])(System.Array.CreateInstance(typeof(int), new int[]{ gc.totalX, gc.totalY, 5})));
-        gc.tileObject = ((GameObject[,])(System.Array.CreateInstance(typeof(GameObject), new int[]{ gc.totalX, gc.totalY})));
+        gc.tileData = new int[gc.totalX, gc.totalY, 5];
+        gc.tileObject = new GameObject[gc.totalX, gc.totalY];
         gc.groupTotal = new int[9];
         // Up to nine groups of at most 500 objects each. A group index of 9 or more, or a 501st
         // object, would fall outside these arrays.
-        gc.groupObjects = ((GameObject[,])(System.Array.CreateInstance(typeof(GameObject), new int[]{ 9, 500})));
+        gc.groupObjects = new GameObject[9, 500];
         gc.transporterList = new GameObject[9];
         // These are static, so Awake resets them on every scene load; otherwise values from the
         // previous level would carry over.
-        gc.transporterArrowCache = ((int[,])(System.Array.CreateInstance(typeof(int), new int[]{ 9, 9})));
+        gc.transporterArrowCache = new int[9, 9];
         gc.totalTransporters = 0;
         gc.joystickActive = false;
         gc.kamcordOkay = false;
@@ -208,7 +208,7 @@ public class gc : MonoBehaviour
         gc.decoyY = 0;
         // Twelve timer rows with two floats each. Only slots 0 to 10 are cleared here, but a new
         // array already holds null in every slot, including slot 11.
-        gc.timers = ((float[,])(System.Array.CreateInstance(typeof(float), new int[]{ 12, 2})));
+        gc.timers = new float[12, 2];
         gc.timerSlots = new GameObject[12];
         for (n = 0; n < (10 + 1); n++)
         {
