@@ -107,9 +107,7 @@ public class gc : MonoBehaviour
     }
     public virtual void Start()
     {
-        int tutorialLevel = default(int);
-        int n = default(int);
-        int ynum = default(int);
+        int tutorialLevel = 0;
         this.uploadButton.SetActiveRecursively(false);
         gc.hudCamera = GameObject.Find("HUD_camera");
         // tutorialLevel is a local that is never assigned, so it is always 0 here and the level is
@@ -131,7 +129,6 @@ public class gc : MonoBehaviour
             GameObject tubeChild = null;
             tubeBeam tubeBeamController = null;
             poleController poleControllerScript = null;
-            int tubeType = default(int);
             gc.tileData[0, 2, 0] = this.ladder;
             gc.tileData[0, 2, 1] = 0;
             gc.tileData[0, 2, 2] = 1;
@@ -146,7 +143,7 @@ public class gc : MonoBehaviour
             gc.tileData[4, 1, 3] = -1;
             // tubeType is read from the group layer (index 1) of the tile just set, so it takes
             // that tube's colour group.
-            tubeType = gc.tileData[4, 1, 1];
+            int tubeType = gc.tileData[4, 1, 1];
             gc.tileData[4, 0, 0] = this.tube;
             gc.tileData[4, 0, 1] = 1;
             gc.tileData[4, 0, 2] = -1;
@@ -210,7 +207,7 @@ public class gc : MonoBehaviour
         // array already holds null in every slot, including slot 11.
         gc.timers = new float[12, 2];
         gc.timerSlots = new GameObject[12];
-        for (n = 0; n < (10 + 1); n++)
+        for (int n = 0; n <= 10; n++)
         {
             gc.timerSlots[n] = null;
         }
