@@ -232,76 +232,73 @@ public class gc : MonoBehaviour
     /// </summary>
     public virtual void ProcessComputerPress(int localGroup)
     {
-        int a = default(int);
-        int b = default(int);
-        int tileStr = default(int);
-        for (a = 0; a < gc.totalX; a++)
+        for (int x = 0; x < gc.totalX; x++)
         {
-            for (b = 0; b < gc.totalY; b++)
+            for (int y = 0; y < gc.totalY; y++)
             {
                 // A tile whose layer-3 state is 0 stays 0 when negated. Such a tile therefore
                 // always takes the "off" branch: TurnOff, OpenDoor or StopCrusher.
-                if (gc.tileData[a, b, 1] == localGroup && gc.tileData[a, b, 0] != this.computer && gc.tileData[a, b, 0] != this.trigger)
+                if (gc.tileData[x, y, 1] == localGroup && gc.tileData[x, y, 0] != this.computer && gc.tileData[x, y, 0] != this.trigger)
                 {
-                    gc.tileData[a, b, 3] = gc.tileData[a, b, 3] * -1;
-                    tileStr = gc.tileData[a, b, 0];
-                    if (tileStr == this.zapper)
+                    gc.tileData[x, y, 3] = gc.tileData[x, y, 3] * -1;
+                    int tileType = gc.tileData[x, y, 0];
+                    if (tileType == this.zapper)
                     {
-                        if (gc.tileData[a, b, 3] == 1)
+                        if (gc.tileData[x, y, 3] == 1)
                         {
-                            gc.tileObject[a, b].SendMessage("TurnOn");
+                            gc.tileObject[x, y].SendMessage("TurnOn");
                         }
                         else
                         {
-                            gc.tileObject[a, b].SendMessage("TurnOff");
+                            gc.tileObject[x, y].SendMessage("TurnOff");
                         }
                     }
-                    else if (tileStr == this.door)
+                    else if (tileType == this.door)
                     {
-                        if (gc.tileData[a, b, 3] == 1)
+                        if (gc.tileData[x, y, 3] == 1)
                         {
-                            gc.tileObject[a, b].SendMessage("CloseDoor");
+                            gc.tileObject[x, y].SendMessage("CloseDoor");
                         }
                         else
                         {
-                            gc.tileObject[a, b].SendMessage("OpenDoor");
+                            gc.tileObject[x, y].SendMessage("OpenDoor");
                         }
                     }
-                    else if (tileStr == this.crusher)
+                    else if (tileType == this.crusher)
                     {
-                        if (gc.tileData[a, b, 3] == 1)
+                        if (gc.tileData[x, y, 3] == 1)
                         {
-                            gc.tileObject[a, b].SendMessage("CrushNow");
+                            gc.tileObject[x, y].SendMessage("CrushNow");
                         }
                         else
                         {
-                            gc.tileObject[a, b].SendMessage("StopCrusher");
+                            gc.tileObject[x, y].SendMessage("StopCrusher");
                         }
                     }
-                    else if (tileStr == this.meteor)
+                    else if (tileType == this.meteor)
                     {
-                        gc.tileObject[a, b].SendMessage("GoNow");
+                        gc.tileObject[x, y].SendMessage("GoNow");
                         // Meteors and cradles fire only once. Their tile type is changed so that a
                         // later press of the same group no longer matches them.
-                        gc.tileData[a, b, 0] = 0;
+                        gc.tileData[x, y, 0] = 0;
                     }
-                    else if (tileStr == this.treadmill)
+                    else if (tileType == this.treadmill)
                     {
-                        gc.tileObject[a, b].SendMessage("ReverseDirection", gc.tileData[a, b, 3]);
+                        gc.tileObject[x, y].SendMessage("ReverseDirection", gc.tileData[x, y, 3]);
                     }
-                    else if (tileStr == this.cradle)
+                    else if (tileType == this.cradle)
                     {
-                        gc.tileObject[a, b].SendMessage("LaunchRobot");
-                        gc.tileData[a, b, 0] = this.floor;
+                        gc.tileObject[x, y].SendMessage("LaunchRobot");
+                        gc.tileData[x, y, 0] = this.floor;
                     }
-                    else if (tileStr == this.tube || tileStr == this.pole)
+                    else if (tileType == this.tube || tileType == this.pole)
                     {
                         // Only tube or pole segments with -1 in layer 2 are told to reverse; the
                         // layouts above use -1 for the bottom segment of a run. Their layer-3
                         // value is still negated for every segment.
-                        if (gc.tileData[a, b, 2] == -1)
+                        if (gc.tileData[x, y, 2] == -1)
                         {
-                            gc.tileObject[a, b].SendMessage("ReverseDirection");
+                            gc.tileObject[x, y].SendMessage("ReverseDirection");
                         }
                     }
                 }
