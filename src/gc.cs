@@ -384,8 +384,7 @@ public class gc : MonoBehaviour
         if (temp == highestLevel)
         {
             {
-                int _switch0 = temp;
-                switch (_switch0)
+                switch (temp)
                 {
                     case 20:
                     {
@@ -536,8 +535,7 @@ public class gc : MonoBehaviour
         gc.currentLevel = PlayerPrefs.GetString("currentLevel");
         print("CURRENT LEVEL:" + gc.currentLevel);
         {
-            string _switch1 = gc.currentLevel;
-            switch (_switch1)
+            switch (gc.currentLevel)
             {
                 // The gate is checked again here. A player without enough stars is sent back to
                 // "loader" instead of the next level.
@@ -687,8 +685,7 @@ public class gc : MonoBehaviour
     }
     public virtual void CheckForCollision(int objectType, int objectX, int objectY)
     {
-        int _switch2 = objectType;
-        if (_switch2 == this.zapper)
+        if (objectType == this.zapper)
         {
             // World positions are converted to grid cells using 4 units per column and 7 per row.
             // For example, x 20.3 is column 5.
@@ -706,7 +703,7 @@ public class gc : MonoBehaviour
         }
         else
         {
-            if (_switch2 == this.crusher)
+            if (objectType == this.crusher)
             {
                 if (Mathf.Round(gc.playerObject.transform.position.x / 4) == objectX)
                 {
