@@ -353,7 +353,7 @@ public class gc : MonoBehaviour
     {
         string currentLevelStr = PlayerPrefs.GetString("currentLevel");
         // Takes the number after the first four characters. For example, "b01l20" gives 20.
-        int temp = int.Parse(currentLevelStr.Substring(4, currentLevelStr.Length - 4));
+        int levelNumber = int.Parse(currentLevelStr.Substring(4, currentLevelStr.Length - 4));
         int totalStars = PlayerPrefs.GetInt("totalStars", 0);
         int highestLevel = PlayerPrefs.GetInt("highestLevel", 1);
         // Stars are 3 for all coins, 2 for at least half, and 1 otherwise, minus the stars already
@@ -381,16 +381,16 @@ public class gc : MonoBehaviour
         PlayerPrefs.SetInt("totalStars", totalStars);
         // Levels 20, 40, 60 and 80 are gates that need 30, 60, 90 and 120 total stars; any other
         // level unlocks the next one directly.
-        if (temp == highestLevel)
+        if (levelNumber == highestLevel)
         {
             {
-                switch (temp)
+                switch (levelNumber)
                 {
                     case 20:
                     {
                         if (totalStars >= 30)
                         {
-                            PlayerPrefs.SetInt("highestLevel", temp + 1);
+                            PlayerPrefs.SetInt("highestLevel", levelNumber + 1);
                         }
                         break;
                     }
@@ -398,7 +398,7 @@ public class gc : MonoBehaviour
                     {
                         if (totalStars >= 60)
                         {
-                            PlayerPrefs.SetInt("highestLevel", temp + 1);
+                            PlayerPrefs.SetInt("highestLevel", levelNumber + 1);
                         }
                         break;
                     }
@@ -406,7 +406,7 @@ public class gc : MonoBehaviour
                     {
                         if (totalStars >= 90)
                         {
-                            PlayerPrefs.SetInt("highestLevel", temp + 1);
+                            PlayerPrefs.SetInt("highestLevel", levelNumber + 1);
                         }
                         break;
                     }
@@ -414,13 +414,13 @@ public class gc : MonoBehaviour
                     {
                         if (totalStars >= 120)
                         {
-                            PlayerPrefs.SetInt("highestLevel", temp + 1);
+                            PlayerPrefs.SetInt("highestLevel", levelNumber + 1);
                         }
                         break;
                     }
                     default:
                     {
-                        PlayerPrefs.SetInt("highestLevel", temp + 1);
+                        PlayerPrefs.SetInt("highestLevel", levelNumber + 1);
                         break;
                     }
 
@@ -637,29 +637,29 @@ public class gc : MonoBehaviour
         {
             // A level is stored as comma-separated ints, 5 per cell, over maxX by maxY cells (23 ×
             // 9 × 5 = 1035 values). "-1" marks a key that does not exist.
-            string temp = PlayerPrefs.GetString(gc.currentLevel, "-1");
-            if (temp != "-1")
+            string levelString = PlayerPrefs.GetString(gc.currentLevel, "-1");
+            if (levelString != "-1")
             {
                 PlayerPrefs.SetString("currentLevel", gc.currentLevel);
                 print("processed currentLevel:" + gc.currentLevel);
                 int n = 0;
                 int start = 0;
                 int i = 0;
-                int s = 0;
-                int l = 0;
-                for (s = 0; s < gc.maxX; s++)
+                int x = 0;
+                int y = 0;
+                for (x = 0; x < gc.maxX; x++)
                 {
-                    for (l = 0; l < gc.maxY; l++)
+                    for (y = 0; y < gc.maxY; y++)
                     {
                         for (n = 0; n < 5; n++)
                         {
-                            while (i < temp.Length && temp.Substring(i, 1) != ",")
+                            while (i < levelString.Length && levelString.Substring(i, 1) != ",")
                             {
                                 i++;
                             }
                             // If the string is shorter than expected, i runs past its length and
                             // Substring throws.
-                            levelData.tileData[s, l, n] = UnityBuiltins.parseInt(temp.Substring(start, i - start));
+                            levelData.tileData[x, y, n] = UnityBuiltins.parseInt(levelString.Substring(start, i - start));
                             i++;
                             start = i;
                         }
