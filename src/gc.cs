@@ -280,7 +280,7 @@ public class gc : MonoBehaviour
                         gc.tileObject[x, y].SendMessage("GoNow");
                         // Meteors and cradles fire only once. Their tile type is changed so that a
                         // later press of the same group no longer matches them.
-                        gc.tileData[x, y, 0] = 0;
+                        gc.tileData[x, y, 0] = this.unused;
                     }
                     else if (tileType == this.treadmill)
                     {
