@@ -9,33 +9,31 @@ public class timerGroup : MonoBehaviour
 		// A scene object named "gameController" with a gc component is required here.
 		this.gcObject = GameObject.Find("gameController");
 		this.gc = (gc)this.gcObject.GetComponent("gc");
-		int num = 0;
 		Material[] materials = this.groupColor.renderer.materials;
-		for (int length = materials.Length; num < length; num++)
+		for (int i = 0; i < materials.Length; i++)
 		{
 			// Every material name must be at least 14 characters long, or Substring throws. If
 			// several materials match, the last one wins.
-			if (materials[num].name.Substring(0, 14) == "colorIndicator")
+			if (materials[i].name.Substring(0, 14) == "colorIndicator")
 			{
-				this.screen = materials[num];
+				this.screen = materials[i];
 			}
 		}
 	}
 
 	private void Start()
 	{
-		int num;
 		// Scans from slot 10 down for the highest filled slot and takes the slot after it. If no
 		// slot is filled, it takes slot 0. Icons therefore use slots 0–11.
-		for (num = 10; num >= 0; num--)
+		for (int slot = 10; slot >= 0; slot--)
 		{
-			if (gc.timerSlots[num])
+			if (gc.timerSlots[slot])
 			{
-				gc.timerSlots[num + 1] = base.gameObject;
-				this.PositionIcon(num + 1);
+				gc.timerSlots[slot + 1] = base.gameObject;
+				this.PositionIcon(slot + 1);
 				break;
 			}
-			if (num == 0)
+			if (slot == 0)
 			{
 				gc.timerSlots[0] = base.gameObject;
 				this.PositionIcon(0);
@@ -76,14 +74,13 @@ public class timerGroup : MonoBehaviour
 	private void UpdateColor(int setGroup)
 	{
 		this.group = setGroup;
-		int num = this.group;
-		if (num == 0)
+		if (this.group == 0)
 		{
 			this.screen.color = new Color(0.5f, 0f, 0f);
 		}
 		else
 		{
-			switch (num)
+			switch (this.group)
 			{
 			case 1:
 				this.screen.color = new Color(0f, 0.5f, 0f);
@@ -119,14 +116,13 @@ public class timerGroup : MonoBehaviour
 	/// </summary>
 	private void PositionIcon(int newPosition)
 	{
-		int num = newPosition;
-		if (num == 0)
+		if (newPosition == 0)
 		{
 			base.transform.localPosition = new Vector3(0.302f, 0.255f, 0.99f);
 		}
 		else
 		{
-			switch (num)
+			switch (newPosition)
 			{
 			case 1:
 				base.transform.localPosition = new Vector3(0.302f, 0.215f, 0.99f);
