@@ -53,11 +53,11 @@ public class magnet : MonoBehaviour
         this.ki.active = true;
         this.magnetBase.active = true;
         this.ki.animation.Play("magnetMoveToStart");
-        iTween.MoveFrom(this.gameObject, iTween.Hash(new object[] { "position", new Vector3(0f, 0f, -0.5f), "time", 0.75f, "islocal", true }));
-        iTween.RotateTo(this.gameObject, iTween.Hash(new object[] { "rotation", new Vector3(0f, 0f, 0f), "time", 0.3f, "islocal", true, "easetype", "easeoutback", "delay", 0.25f }));
+        iTween.MoveFrom(this.gameObject, iTween.Hash("position", new Vector3(0f, 0f, -0.5f), "time", 0.75f, "islocal", true));
+        iTween.RotateTo(this.gameObject, iTween.Hash("rotation", new Vector3(0f, 0f, 0f), "time", 0.3f, "islocal", true, "easetype", "easeoutback", "delay", 0.25f));
         // The collider is turned on only after the scale-in finishes, so robots cannot be caught
         // while the magnet is still appearing.
-        iTween.ScaleTo(this.gameObject, iTween.Hash(new object[] { "scale", new Vector3(1f, 1f, 1f), "time", 0.4f, "easetype", "easeoutback", "delay", 0.25f, "oncomplete", "MagnetReady" }));
+        iTween.ScaleTo(this.gameObject, iTween.Hash("scale", new Vector3(1f, 1f, 1f), "time", 0.4f, "easetype", "easeoutback", "delay", 0.25f, "oncomplete", "MagnetReady"));
     }
 
     public virtual void MagnetReady()
@@ -81,8 +81,8 @@ public class magnet : MonoBehaviour
 
     public virtual void DiscardMagnet()
     {
-        iTween.RotateTo(this.gameObject, iTween.Hash(new object[] { "rotation", new Vector3(90f, 0f, 0f), "time", 0.4f, "islocal", true, "easetype", "easeinback", "delay", 0.25f }));
-        iTween.ScaleTo(this.gameObject, iTween.Hash(new object[] { "scale", new Vector3(0f, 0f, 0f), "time", 0.45f, "easetype", "easeinback", "delay", 0.25f, "oncomplete", "KillSelf" }));
+        iTween.RotateTo(this.gameObject, iTween.Hash("rotation", new Vector3(90f, 0f, 0f), "time", 0.4f, "islocal", true, "easetype", "easeinback", "delay", 0.25f));
+        iTween.ScaleTo(this.gameObject, iTween.Hash("scale", new Vector3(0f, 0f, 0f), "time", 0.45f, "easetype", "easeinback", "delay", 0.25f, "oncomplete", "KillSelf"));
     }
 
     public virtual void KillSelf()
