@@ -13,7 +13,7 @@ public class music : MonoBehaviour
 	void Start ()
 	{
 		// Integer Random.Range excludes the max, giving 1 to 6.
-		int musicSelect = (int)Mathf.Round(Random.Range(1,7));
+		int musicSelect = Random.Range(1,7);
 		
 		AudioClip currentMusic = null;
 		
