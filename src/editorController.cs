@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class editorController : MonoBehaviour
@@ -408,19 +407,19 @@ public class editorController : MonoBehaviour
                 // above row y. Every placement in this class uses the same 4 * x, 7 * y origin.
                 tileObject[x, y, 0] = (GameObject)Instantiate(editorTile, new Vector3(4 * x, 7 * y, 0), Quaternion.identity);
                 obj = tileObject[x, y, 0];
-                tileName = ("editorTile");
+                tileName = "editorTile";
                 // The x and y indices are zero-padded to two digits so names sort and read
                 // consistently. For example x = 3, y = 12 gives "editorTile0312".
                 if (x < 10)
                 {
-                    tileName = RuntimeServices.op_Addition(tileName, "0");
+                    tileName += "0";
                 }
-                tileName = RuntimeServices.op_Addition(tileName, RuntimeServices.op_Addition("", x));
+                tileName += x;
                 if (y < 10)
                 {
-                    tileName = RuntimeServices.op_Addition(tileName, "0");
+                    tileName += "0";
                 }
-                tileName = RuntimeServices.op_Addition(tileName, RuntimeServices.op_Addition("", y));
+                tileName += y;
                 obj.name = tileName;
             }
         }
@@ -538,7 +537,7 @@ public class editorController : MonoBehaviour
                         robotController robotScript;
                         if (newTile == robot)
                         {
-                            print(RuntimeServices.op_Addition("Robot tile start:", global::levelData.tileData[x, y, 0]));
+                            print("Robot tile start:" + global::levelData.tileData[x, y, 0]);
                             if (rebuildingLevel == true)
                             {
                                 print("REBUILDING ROBOT");
@@ -891,7 +890,7 @@ public class editorController : MonoBehaviour
                                 AddEdges(x, y);
                                 if (addEdgeAbove == true)
                                 {
-                                    print(RuntimeServices.op_Addition("tile above:", global::levelData.tileData[x, y + 1, 2]));
+                                    print("tile above:" + global::levelData.tileData[x, y + 1, 2]);
                                     // The piece above changes its shape. AddPole rewrites
                                     // tileData[x,y+1,0] to a bare pole, so any packed actor is
                                     // read out first and placed again afterwards by
@@ -2095,7 +2094,7 @@ public class editorController : MonoBehaviour
             tileObject[x, y, 4] = (GameObject)Instantiate(crateCageObject, new Vector3(4 * x, 7 * y, 0), Quaternion.identity);
             selectedTile = tileObject[x, y, 4];
             // The cage name carries its colour number, for example "crateCage3".
-            selectedTile.name = RuntimeServices.op_Addition("crateCage", global::levelData.tileData[x, y, 1]);
+            selectedTile.name = "crateCage" + global::levelData.tileData[x, y, 1];
             Destroy(selectedTile.collider);
         }
         tileObject[x, y, 14] = (GameObject)Instantiate(wallColliderObject, new Vector3(4 * x, 7 * y, 0), Quaternion.identity);
@@ -2995,7 +2994,7 @@ public class editorController : MonoBehaviour
                     }
                     else
                     {
-                        print(RuntimeServices.op_Addition(" tileData:", global::levelData.tileData[x, y, 0]));
+                        print(" tileData:" + global::levelData.tileData[x, y, 0]);
                         // The division is done on ints before the cast, so Floor has nothing left
                         // to round. For 502 this gives 5, and for -601 the absolute value of -6
                         // gives 6.
@@ -3012,7 +3011,7 @@ public class editorController : MonoBehaviour
                         {
                             robotDirection = -1;
                         }
-                        print(RuntimeServices.op_Addition("robotDirection:", robotDirection));
+                        print("robotDirection:" + robotDirection);
                         // First pass builds the base tile on its own. That rewrites
                         // tileData[x,y,0] to the bare base, which the second pass then packs the
                         // actor onto again.
@@ -3062,16 +3061,16 @@ public class editorController : MonoBehaviour
             {
                 if (global::levelData.tileData[x, y, 4] != 0)
                 {
-                    print(RuntimeServices.op_Addition("Crate slot:", global::levelData.tileData[x, y, 4]));
+                    print("Crate slot:" + global::levelData.tileData[x, y, 4]);
                 }
                 // Appending to a null string treats it as empty, so the first cell needs no
                 // special case.
                 buildData += global::levelData.tileData[x, y, 0] + "," + global::levelData.tileData[x, y, 1] + "," + global::levelData.tileData[x, y, 2] + "," + global::levelData.tileData[x, y, 3] + "," + global::levelData.tileData[x, y, 4] + ",";
             }
         }
-        print(RuntimeServices.op_Addition("Saving level: ", levelName));
+        print("Saving level: " + levelName);
         PlayerPrefs.SetString(levelName, buildData);
-        print(RuntimeServices.op_Addition("Data:", buildData));
+        print("Data:" + buildData);
     }
 
     /// <summary>
@@ -3123,7 +3122,7 @@ public class editorController : MonoBehaviour
         // Any load counts as a new, untested level.
         UpdateLevelTested(0);
         string workData = PlayerPrefs.GetString(levelName, "-1");
-        print(RuntimeServices.op_Addition("workdata:", workData));
+        print("workdata:" + workData);
         if (workData != "-1")
         {
             int cursor = 0;
@@ -3215,21 +3214,21 @@ public class editorController : MonoBehaviour
         {
             if (PlayerPrefs.GetInt("levelTested") == 0)
             {
-                levelNameText.Text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Level: ", currentLevelName), "     Tested: No");
+                levelNameText.Text = "Level: " + currentLevelName + "     Tested: No";
             }
             else
             {
-                levelNameText.Text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Level: ", currentLevelName), "     Tested: Yes");
+                levelNameText.Text = "Level: " + currentLevelName + "     Tested: Yes";
             }
         }
         else if (testedState == 0)
         {
-            levelNameText.Text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Level: ", currentLevelName), "     Tested: No");
+            levelNameText.Text = "Level: " + currentLevelName + "     Tested: No";
             PlayerPrefs.SetInt("levelTested", 0);
         }
         else if (testedState == 1)
         {
-            levelNameText.Text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Level: ", currentLevelName), "     Tested: Yes");
+            levelNameText.Text = "Level: " + currentLevelName + "     Tested: Yes";
             PlayerPrefs.SetInt("levelTested", 1);
         }
     }

@@ -31,7 +31,7 @@ public class limitText : MonoBehaviour
         {
             // Appends "I" as a drawn cursor. The copied text is rebuilt every step, so it follows
             // edits to the source field.
-            this.myLevelNameText.Text = RuntimeServices.op_Addition(this.levelNameText.Text, "I");
+            this.myLevelNameText.Text = this.levelNameText.Text + "I";
         }
         if (!this.cursorOn)
         {
