@@ -609,7 +609,7 @@ public class editorController : MonoBehaviour
                                         global::levelData.tileData[x, y, 0] = -(robot * 100 + floor);
                                         AddEdges(x, y);
                                     }
-                                    else if (Mathf.Abs(Mathf.Floor((float)(global::levelData.tileData[x, y, 0] / 100))) == 6)
+                                    else if (Mathf.Abs(Mathf.Floor((float)(global::levelData.tileData[x, y, 0] / 100))) == robot)
                                     {
                                         global::levelData.tileData[x, y, 0] = global::levelData.tileData[x, y, 0] * -1;
                                         //facing right is positive number
@@ -625,7 +625,7 @@ public class editorController : MonoBehaviour
                                     // Turns the model to match the sign just stored: positive
                                     // faces right at -90 degrees, negative faces left at 90
                                     // degrees.
-                                    if (Mathf.Abs(Mathf.Floor((float)(global::levelData.tileData[x, y, 0] / 100))) == 6)
+                                    if (Mathf.Abs(Mathf.Floor((float)(global::levelData.tileData[x, y, 0] / 100))) == robot)
                                     {
                                         if (global::levelData.tileData[x, y, 0] > 0)
                                         {
@@ -1817,19 +1817,19 @@ public class editorController : MonoBehaviour
                             // The power-up id picks the screen shown on the device: the id minus
                             // 21, so 21 to 27 map to screens 0 to 6.
                             int powerUpType = currentTile;
-                            if (powerUpType == 21)
+                            if (powerUpType == armCrate)
                             {
                                 tileObject[x, y, 2].SendMessage("SelectScreen", 0);
                                 global::levelData.tileData[x, y, 0] = armCrate;
                                 global::levelData.tileData[x, y, 2] = 0;
                             }
-                            else if (powerUpType == 22)
+                            else if (powerUpType == hammer)
                             {
                                 tileObject[x, y, 2].SendMessage("SelectScreen", 1);
                                 global::levelData.tileData[x, y, 0] = hammer;
                                 global::levelData.tileData[x, y, 2] = 0;
                             }
-                            else if (powerUpType == 23)
+                            else if (powerUpType == scaredRobots)
                             {
                                 tileObject[x, y, 2].SendMessage("SelectScreen", 2);
                                 global::levelData.tileData[x, y, 0] = scaredRobots;
@@ -1842,7 +1842,7 @@ public class editorController : MonoBehaviour
                                     global::levelData.tileData[x, y, 2] = 10;
                                 }
                             }
-                            else if (powerUpType == 24)
+                            else if (powerUpType == sleepingRobots)
                             {
                                 tileObject[x, y, 2].SendMessage("SelectScreen", 3);
                                 global::levelData.tileData[x, y, 0] = sleepingRobots;
@@ -1851,13 +1851,13 @@ public class editorController : MonoBehaviour
                                     global::levelData.tileData[x, y, 2] = 10;
                                 }
                             }
-                            else if (powerUpType == 25)
+                            else if (powerUpType == magnet)
                             {
                                 tileObject[x, y, 2].SendMessage("SelectScreen", 4);
                                 global::levelData.tileData[x, y, 0] = magnet;
                                 global::levelData.tileData[x, y, 2] = 0;
                             }
-                            else if (powerUpType == 26)
+                            else if (powerUpType == decoy)
                             {
                                 tileObject[x, y, 2].SendMessage("SelectScreen", 5);
                                 global::levelData.tileData[x, y, 0] = decoy;
@@ -1866,7 +1866,7 @@ public class editorController : MonoBehaviour
                                     global::levelData.tileData[x, y, 2] = 10;
                                 }
                             }
-                            else if (powerUpType == 27)
+                            else if (powerUpType == robotToCrate)
                             {
                                 tileObject[x, y, 2].SendMessage("SelectScreen", 6);
                                 global::levelData.tileData[x, y, 0] = robotToCrate;
@@ -2195,8 +2195,7 @@ public class editorController : MonoBehaviour
 
     /// <summary>
     /// Re-links a stack piece at (x, y) with matching neighbours, using currentTile to choose which
-    /// builder to run. The literals 1, 0 and -1 written to slot 2 are ladderTop, ladderMidway and
-    /// ladderBottom.
+    /// builder to run.
     /// </summary>
     public virtual void UpdateTile(int x, int y)
     {
@@ -2223,7 +2222,7 @@ public class editorController : MonoBehaviour
         {
             if (addEdgeBelow == true && addEdgeAbove == false)
             {
-                global::levelData.tileData[x, y, 2] = 1;
+                global::levelData.tileData[x, y, 2] = ladderTop;
                 int activeTile = currentTile;
                 if (activeTile == ladder)
                 {
@@ -2241,7 +2240,7 @@ public class editorController : MonoBehaviour
             }
             else if (addEdgeAbove == true && addEdgeBelow == true)
             {
-                global::levelData.tileData[x, y, 2] = 0;
+                global::levelData.tileData[x, y, 2] = ladderMidway;
                 int activeTile = currentTile;
                 if (activeTile == ladder)
                 {
@@ -2259,7 +2258,7 @@ public class editorController : MonoBehaviour
             }
             else if (addEdgeAbove == true)
             {
-                global::levelData.tileData[x, y, 2] = -1;
+                global::levelData.tileData[x, y, 2] = ladderBottom;
                 int activeTile = currentTile;
                 if (activeTile == ladder)
                 {
@@ -2282,7 +2281,7 @@ public class editorController : MonoBehaviour
         {
             if (addEdgeAbove == true && addEdgeBelow == true)
             {
-                global::levelData.tileData[x, y, 2] = 0;
+                global::levelData.tileData[x, y, 2] = ladderMidway;
                 int activeTile = currentTile;
                 if (activeTile == ladder)
                 {
@@ -2300,7 +2299,7 @@ public class editorController : MonoBehaviour
             }
             else if (addEdgeAbove == true)
             {
-                global::levelData.tileData[x, y, 2] = -1;
+                global::levelData.tileData[x, y, 2] = ladderBottom;
                 int activeTile = currentTile;
                 if (activeTile == ladder)
                 {
@@ -2323,7 +2322,7 @@ public class editorController : MonoBehaviour
         {
             if (addEdgeAbove == true)
             {
-                global::levelData.tileData[x, y, 2] = -1;
+                global::levelData.tileData[x, y, 2] = ladderBottom;
                 int activeTile = currentTile;
                 if (activeTile == ladder)
                 {
@@ -2343,7 +2342,7 @@ public class editorController : MonoBehaviour
             }
             else if (addEdgeBelow == true)
             {
-                global::levelData.tileData[x, y, 2] = 1;
+                global::levelData.tileData[x, y, 2] = ladderTop;
                 int activeTile = currentTile;
                 if (activeTile == ladder)
                 {
@@ -2364,7 +2363,7 @@ public class editorController : MonoBehaviour
         {
             if (addEdgeBelow == true)
             {
-                global::levelData.tileData[x, y, 2] = 1;
+                global::levelData.tileData[x, y, 2] = ladderTop;
                 int activeTile = currentTile;
                 if (activeTile == ladder)
                 {
@@ -2384,7 +2383,7 @@ public class editorController : MonoBehaviour
             {
                 if (addEdgeBelow == true)
                 {
-                    global::levelData.tileData[x, y, 2] = 0;
+                    global::levelData.tileData[x, y, 2] = ladderMidway;
                     int activeTile = currentTile;
                     if (activeTile == ladder)
                     {
@@ -2738,7 +2737,7 @@ public class editorController : MonoBehaviour
                 {
                     // Base extraction lets a column piece carrying an actor still count as part of
                     // the column.
-                    if (Mathf.Abs(global::levelData.tileData[x, ct, 0] - (global::levelData.tileData[x, ct, 0] / 100) * 100) == pole && global::levelData.tileData[x, ct, 2] != -1)
+                    if (Mathf.Abs(global::levelData.tileData[x, ct, 0] - (global::levelData.tileData[x, ct, 0] / 100) * 100) == pole && global::levelData.tileData[x, ct, 2] != ladderBottom)
                     {
                         global::levelData.tileData[x, ct, 3] = global::levelData.tileData[x, y, 3];
                         if (global::levelData.tileData[x, ct, 3] == 1)
@@ -2761,7 +2760,7 @@ public class editorController : MonoBehaviour
                 ct = y - 1;
                 for (; ct >= 0; ct--)
                 {
-                    if (Mathf.Abs(global::levelData.tileData[x, ct, 0] - (global::levelData.tileData[x, ct, 0] / 100) * 100) == pole && global::levelData.tileData[x, ct, 2] != 1)
+                    if (Mathf.Abs(global::levelData.tileData[x, ct, 0] - (global::levelData.tileData[x, ct, 0] / 100) * 100) == pole && global::levelData.tileData[x, ct, 2] != ladderTop)
                     {
                         global::levelData.tileData[x, ct, 3] = global::levelData.tileData[x, y, 3];
                         if (global::levelData.tileData[x, ct, 3] == 1)
@@ -2788,7 +2787,7 @@ public class editorController : MonoBehaviour
                 ct = y + 1;
                 for (; ct < maxY; ct++)
                 {
-                    if (Mathf.Abs(global::levelData.tileData[x, ct, 0] - (global::levelData.tileData[x, ct, 0] / 100) * 100) == tube && global::levelData.tileData[x, ct, 2] != -1)
+                    if (Mathf.Abs(global::levelData.tileData[x, ct, 0] - (global::levelData.tileData[x, ct, 0] / 100) * 100) == tube && global::levelData.tileData[x, ct, 2] != ladderBottom)
                     {
                         global::levelData.tileData[x, ct, 3] = global::levelData.tileData[x, y, 3];
                         tileObject[x, ct, 2].SendMessage("SetDirection", global::levelData.tileData[x, ct, 3]);
@@ -2804,7 +2803,7 @@ public class editorController : MonoBehaviour
                 ct = y - 1;
                 for (; ct >= 0; ct--)
                 {
-                    if (Mathf.Abs(global::levelData.tileData[x, ct, 0] - (global::levelData.tileData[x, ct, 0] / 100) * 100) == tube && global::levelData.tileData[x, ct, 2] != 1)
+                    if (Mathf.Abs(global::levelData.tileData[x, ct, 0] - (global::levelData.tileData[x, ct, 0] / 100) * 100) == tube && global::levelData.tileData[x, ct, 2] != ladderTop)
                     {
                         global::levelData.tileData[x, ct, 3] = global::levelData.tileData[x, y, 3];
                         tileObject[x, ct, 2].SendMessage("SetDirection", global::levelData.tileData[x, ct, 3]);
@@ -2835,7 +2834,7 @@ public class editorController : MonoBehaviour
                 ct = y + 1;
                 for (; ct < maxY; ct++)
                 {
-                    if (Mathf.Abs(global::levelData.tileData[x, ct, 0] - (global::levelData.tileData[x, ct, 0] / 100) * 100) == pole && global::levelData.tileData[x, ct, 2] != -1)
+                    if (Mathf.Abs(global::levelData.tileData[x, ct, 0] - (global::levelData.tileData[x, ct, 0] / 100) * 100) == pole && global::levelData.tileData[x, ct, 2] != ladderBottom)
                     {
                         global::levelData.tileData[x, ct, 1] = global::levelData.tileData[x, y, 1];
                     }
@@ -2850,7 +2849,7 @@ public class editorController : MonoBehaviour
                 ct = y - 1;
                 for (; ct >= 0; ct--)
                 {
-                    if (Mathf.Abs(global::levelData.tileData[x, ct, 0] - (global::levelData.tileData[x, ct, 0] / 100) * 100) == pole && global::levelData.tileData[x, ct, 2] != 1)
+                    if (Mathf.Abs(global::levelData.tileData[x, ct, 0] - (global::levelData.tileData[x, ct, 0] / 100) * 100) == pole && global::levelData.tileData[x, ct, 2] != ladderTop)
                     {
                         global::levelData.tileData[x, ct, 1] = global::levelData.tileData[x, y, 1];
                     }
@@ -2869,7 +2868,7 @@ public class editorController : MonoBehaviour
                 ct = y + 1;
                 for (; ct < maxY; ct++)
                 {
-                    if (Mathf.Abs(global::levelData.tileData[x, ct, 0] - (global::levelData.tileData[x, ct, 0] / 100) * 100) == tube && global::levelData.tileData[x, ct, 2] != -1)
+                    if (Mathf.Abs(global::levelData.tileData[x, ct, 0] - (global::levelData.tileData[x, ct, 0] / 100) * 100) == tube && global::levelData.tileData[x, ct, 2] != ladderBottom)
                     {
                         global::levelData.tileData[x, ct, 1] = global::levelData.tileData[x, y, 1];
                     }
@@ -2884,7 +2883,7 @@ public class editorController : MonoBehaviour
                 ct = y - 1;
                 for (; ct >= 0; ct--)
                 {
-                    if (Mathf.Abs(global::levelData.tileData[x, ct, 0] - (global::levelData.tileData[x, ct, 0] / 100) * 100) == tube && global::levelData.tileData[x, ct, 2] != 1)
+                    if (Mathf.Abs(global::levelData.tileData[x, ct, 0] - (global::levelData.tileData[x, ct, 0] / 100) * 100) == tube && global::levelData.tileData[x, ct, 2] != ladderTop)
                     {
                         global::levelData.tileData[x, ct, 1] = global::levelData.tileData[x, y, 1];
                     }
@@ -2911,7 +2910,7 @@ public class editorController : MonoBehaviour
             // Bottom and single pieces take the indicator on themselves. So do tile types 13 to 19
             // (trigger, zapper, door, crusher, meteor, treadmill, cradle), which are never part of
             // a column.
-            if (global::levelData.tileData[x, y, 2] == -1 || global::levelData.tileData[x, y, 2] == ladderSingle || (global::levelData.tileData[x, y, 0] > hiding && global::levelData.tileData[x, y, 0] < transporter))
+            if (global::levelData.tileData[x, y, 2] == ladderBottom || global::levelData.tileData[x, y, 2] == ladderSingle || (global::levelData.tileData[x, y, 0] > hiding && global::levelData.tileData[x, y, 0] < transporter))
             {
                 Destroy(tileObject[x, y, 5]);
                 tileObject[x, y, 5] = (GameObject)Instantiate(colorIndicatorObject, new Vector3(4 * x, (7 * y) + 0.3f, 0), Quaternion.identity);
@@ -2924,7 +2923,7 @@ public class editorController : MonoBehaviour
                 int ct = y - 1;
                 for (; ct >= 0; ct--)
                 {
-                    if (global::levelData.tileData[x, ct, 2] == -1)
+                    if (global::levelData.tileData[x, ct, 2] == ladderBottom)
                     {
                         Destroy(tileObject[x, ct, 5]);
                         tileObject[x, ct, 5] = (GameObject)Instantiate(colorIndicatorObject, new Vector3(4 * x, (7 * ct) + 0.3f, 0), Quaternion.identity);
@@ -2947,18 +2946,18 @@ public class editorController : MonoBehaviour
         {
             // With no colour, the indicator is removed from this cell if it is a bottom piece, or
             // from the bottom piece found below it.
-            if (global::levelData.tileData[x, y, 2] == -1)
+            if (global::levelData.tileData[x, y, 2] == ladderBottom)
             {
                 Destroy(tileObject[x, y, 5]);
             }
-            if (global::levelData.tileData[x, y, 2] != -1)
+            if (global::levelData.tileData[x, y, 2] != ladderBottom)
             {
                 if (y > 0)
                 {
                     int ct = y - 1;
                     for (; ct >= 0; ct--)
                     {
-                        if (global::levelData.tileData[x, ct, 2] == -1)
+                        if (global::levelData.tileData[x, ct, 2] == ladderBottom)
                         {
                             Destroy(tileObject[x, ct, 5]);
                             break;
