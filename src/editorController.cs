@@ -396,7 +396,7 @@ public class editorController : MonoBehaviour
         // placeholder tile or actor, 1 the floor piece, 2 the main piece, 3 and 4 tube bases or a
         // crate cage, 5 the colour indicator, 6 a crate, 11 and 12 the left and right edge pieces,
         // and 14 the wall collider.
-        tileObject = (GameObject[,,])System.Array.CreateInstance(typeof(UnityEngine.GameObject), new int[] { editorController.maxX, editorController.maxY, 15 });
+        tileObject = new GameObject[maxX, maxY, 15];
         GameObject obj = null;
         string tileName = null;
         for (int y = 0; y < maxY; y++)
@@ -485,7 +485,7 @@ public class editorController : MonoBehaviour
                             {
                                 for (int col = 0; col < maxX; col++)
                                 {
-                                    if (Mathf.Floor((float)(global::levelData.tileData[col, row, 0] / 100)) == player || global::levelData.tileData[col, row, 0] == player)
+                                    if (Mathf.Floor(global::levelData.tileData[col, row, 0] / 100) == player || global::levelData.tileData[col, row, 0] == player)
                                     {
                                         Destroy(tileObject[col, row, 0]);
                                         if (global::levelData.tileData[col, row, 0] == player)
@@ -494,7 +494,7 @@ public class editorController : MonoBehaviour
                                         }
                                         else
                                         {
-                                            global::levelData.tileData[col, row, 0] = (int)(global::levelData.tileData[col, row, 0] - (Mathf.Floor((float)(global::levelData.tileData[col, row, 0] / 100)) * 100));
+                                            global::levelData.tileData[col, row, 0] = (int)(global::levelData.tileData[col, row, 0] - (Mathf.Floor(global::levelData.tileData[col, row, 0] / 100) * 100));
                                         }
                                         break;
                                     }
@@ -528,7 +528,7 @@ public class editorController : MonoBehaviour
                             // Packs the player onto the existing base. For example a pole base 3
                             // becomes 503. A robot already on the cell is replaced, because only
                             // the base survives the subtraction.
-                            global::levelData.tileData[x, y, 0] = (int)(500 + Mathf.Abs(global::levelData.tileData[x, y, 0] - Mathf.Floor((float)(global::levelData.tileData[x, y, 0] / 100)) * 100));
+                            global::levelData.tileData[x, y, 0] = (int)(500 + Mathf.Abs(global::levelData.tileData[x, y, 0] - Mathf.Floor(global::levelData.tileData[x, y, 0] / 100) * 100));
                         }
                     }
                 }
@@ -609,7 +609,7 @@ public class editorController : MonoBehaviour
                                         global::levelData.tileData[x, y, 0] = -(robot * 100 + floor);
                                         AddEdges(x, y);
                                     }
-                                    else if (Mathf.Abs(Mathf.Floor((float)(global::levelData.tileData[x, y, 0] / 100))) == robot)
+                                    else if (Mathf.Abs(Mathf.Floor(global::levelData.tileData[x, y, 0] / 100)) == robot)
                                     {
                                         global::levelData.tileData[x, y, 0] = global::levelData.tileData[x, y, 0] * -1;
                                         //facing right is positive number
@@ -619,13 +619,13 @@ public class editorController : MonoBehaviour
                                         // A robot dropped onto an occupied base always starts
                                         // facing left (negative). For example a pole base 3
                                         // becomes -(600 + 3) = -603.
-                                        global::levelData.tileData[x, y, 0] = (int)(-(robot * 100 + Mathf.Abs(global::levelData.tileData[x, y, 0] - Mathf.Floor((float)(global::levelData.tileData[x, y, 0] / 100)) * 100)));
+                                        global::levelData.tileData[x, y, 0] = (int)(-(robot * 100 + Mathf.Abs(global::levelData.tileData[x, y, 0] - Mathf.Floor(global::levelData.tileData[x, y, 0] / 100) * 100)));
                                         //facing left is negative number			
                                     }
                                     // Turns the model to match the sign just stored: positive
                                     // faces right at -90 degrees, negative faces left at 90
                                     // degrees.
-                                    if (Mathf.Abs(Mathf.Floor((float)(global::levelData.tileData[x, y, 0] / 100))) == robot)
+                                    if (Mathf.Abs(Mathf.Floor(global::levelData.tileData[x, y, 0] / 100)) == robot)
                                     {
                                         if (global::levelData.tileData[x, y, 0] > 0)
                                         {
@@ -910,7 +910,7 @@ public class editorController : MonoBehaviour
                                             // Integer division keeps the sign of a left-facing
                                             // robot. For example -603 / 100 = -6, which
                                             // ReplaceExtraItem maps back to a left-facing robot.
-                                            extraItem = (int)Mathf.Round((float)(global::levelData.tileData[x, y + 1, 0] / 100));
+                                            extraItem = (int)Mathf.Round(global::levelData.tileData[x, y + 1, 0] / 100);
                                         }
                                         global::levelData.tileData[x, y + 1, 2] = ladderMidway;
                                         AddPole(x, y + 1);
@@ -928,7 +928,7 @@ public class editorController : MonoBehaviour
                                         int extraItem = 0;
                                         if (Mathf.Abs(global::levelData.tileData[x, y + 1, 0]) > 100)
                                         {
-                                            extraItem = (int)Mathf.Round((float)(global::levelData.tileData[x, y + 1, 0] / 100));
+                                            extraItem = (int)Mathf.Round(global::levelData.tileData[x, y + 1, 0] / 100);
                                         }
                                         AddPole(x, y + 1);
                                         AddEdges(x, y + 1);
@@ -950,7 +950,7 @@ public class editorController : MonoBehaviour
                                         int extraItem = 0;
                                         if (Mathf.Abs(global::levelData.tileData[x, y - 1, 0]) > 100)
                                         {
-                                            extraItem = (int)Mathf.Round((float)(global::levelData.tileData[x, y - 1, 0] / 100));
+                                            extraItem = (int)Mathf.Round(global::levelData.tileData[x, y - 1, 0] / 100);
                                         }
                                         global::levelData.tileData[x, y - 1, 2] = ladderMidway;
                                         AddPole(x, y - 1);
@@ -971,7 +971,7 @@ public class editorController : MonoBehaviour
                                         int extraItem = 0;
                                         if (Mathf.Abs(global::levelData.tileData[x, y - 1, 0]) > 100)
                                         {
-                                            extraItem = (int)Mathf.Round((float)(global::levelData.tileData[x, y - 1, 0] / 100));
+                                            extraItem = (int)Mathf.Round(global::levelData.tileData[x, y - 1, 0] / 100);
                                         }
                                         AddPole(x, y - 1);
                                         AddEdges(x, y - 1);
@@ -1096,7 +1096,7 @@ public class editorController : MonoBehaviour
                                         int extraItem = 0;
                                         if (Mathf.Abs(global::levelData.tileData[x, y + 1, 0]) > 100)
                                         {
-                                            extraItem = (int)Mathf.Round((float)(global::levelData.tileData[x, y + 1, 0] / 100));
+                                            extraItem = (int)Mathf.Round(global::levelData.tileData[x, y + 1, 0] / 100);
                                         }
                                         AddTube(x, y + 1);
                                         AddEdges(x, y + 1);
@@ -1117,7 +1117,7 @@ public class editorController : MonoBehaviour
                                         int extraItem = 0;
                                         if (Mathf.Abs(global::levelData.tileData[x, y + 1, 0]) > 100)
                                         {
-                                            extraItem = (int)Mathf.Round((float)(global::levelData.tileData[x, y + 1, 0] / 100));
+                                            extraItem = (int)Mathf.Round(global::levelData.tileData[x, y + 1, 0] / 100);
                                         }
                                         AddTube(x, y + 1);
                                         AddEdges(x, y + 1);
@@ -1141,7 +1141,7 @@ public class editorController : MonoBehaviour
                                         int extraItem = 0;
                                         if (Mathf.Abs(global::levelData.tileData[x, y - 1, 0]) > 100)
                                         {
-                                            extraItem = (int)Mathf.Round((float)(global::levelData.tileData[x, y - 1, 0] / 100));
+                                            extraItem = (int)Mathf.Round(global::levelData.tileData[x, y - 1, 0] / 100);
                                         }
                                         AddTube(x, y - 1);
                                         AddEdges(x, y - 1);
@@ -1162,7 +1162,7 @@ public class editorController : MonoBehaviour
                                         int extraItem = 0;
                                         if (Mathf.Abs(global::levelData.tileData[x, y - 1, 0]) > 100)
                                         {
-                                            extraItem = (int)Mathf.Round((float)(global::levelData.tileData[x, y - 1, 0] / 100));
+                                            extraItem = (int)Mathf.Round(global::levelData.tileData[x, y - 1, 0] / 100);
                                         }
                                         AddTube(x, y - 1);
                                         AddEdges(x, y - 1);
@@ -1381,7 +1381,7 @@ public class editorController : MonoBehaviour
                                     // Packs the coin onto the existing base. For example a ladder
                                     // base 2 becomes 1102. Any actor already on the cell is
                                     // dropped.
-                                    global::levelData.tileData[x, y, 0] = coin * 100 + (int)(Mathf.Abs(global::levelData.tileData[x, y, 0] - Mathf.Floor((float)(global::levelData.tileData[x, y, 0] / 100)) * 100));
+                                    global::levelData.tileData[x, y, 0] = coin * 100 + (int)(Mathf.Abs(global::levelData.tileData[x, y, 0] - Mathf.Floor(global::levelData.tileData[x, y, 0] / 100) * 100));
                                 }
                             }
                         }
@@ -2183,7 +2183,7 @@ public class editorController : MonoBehaviour
     /// </summary>
     public virtual void AdditionalObject(int selectedTile, int x, int y)
     {
-        float tileType = Mathf.Floor((float)(selectedTile / 10));
+        float tileType = Mathf.Floor(selectedTile / 10);
         if (tileType == 1)
         {
             tileObject[x, y, 6] = (GameObject)Instantiate(crateObject, new Vector3(4 * x, 7 * y, -3), Quaternion.identity);
@@ -2997,11 +2997,11 @@ public class editorController : MonoBehaviour
                         // The division is done on ints before the cast, so Floor has nothing left
                         // to round. For 502 this gives 5, and for -601 the absolute value of -6
                         // gives 6.
-                        int extraTile = ((int)Mathf.Floor((float)Mathf.Abs(global::levelData.tileData[x, y, 0] / 100)));
+                        int extraTile = (int)Mathf.Floor(Mathf.Abs(global::levelData.tileData[x, y, 0] / 100));
                         // Recovers the base tile so it can be built first. For example 502 - 5 *
                         // 100 = 2, a ladder. For -601 the absolute value is 601, and 601 - 600 =
                         // 1, floor.
-                        currentTile = (((int)Mathf.Abs(global::levelData.tileData[x, y, 0])) - extraTile * 100);
+                        currentTile = Mathf.Abs(global::levelData.tileData[x, y, 0]) - extraTile * 100;
                         // The sign of the packed value carries robot facing: negative means facing
                         // left, positive means facing right. AddObject reads robotDirection only
                         // in its robot rebuild path.
@@ -3087,8 +3087,7 @@ public class editorController : MonoBehaviour
         }
         // TextEditor is used only as a way to reach the clipboard. Its content is selected and
         // copied, and the object is then dropped.
-        TextEditor te = null;
-        te = new TextEditor();
+        TextEditor te = new TextEditor();
         te.content = new GUIContent(copyData);
         te.SelectAll();
         te.Copy();
@@ -3101,8 +3100,7 @@ public class editorController : MonoBehaviour
     /// </summary>
     public virtual void CopySolutionData()
     {
-        TextEditor te = null;
-        te = new TextEditor();
+        TextEditor te = new TextEditor();
         te.content = new GUIContent(PlayerPrefs.GetString("solution", string.Empty));
         te.SelectAll();
         te.Copy();
