@@ -397,7 +397,7 @@ public class editorController : MonoBehaviour
         // crate cage, 5 the colour indicator, 6 a crate, 11 and 12 the left and right edge pieces,
         // and 14 the wall collider.
         tileObject = new GameObject[maxX, maxY, 15];
-        GameObject obj = null;
+        GameObject tile = null;
         string tileName = null;
         for (int y = 0; y < maxY; y++)
         {
@@ -406,7 +406,7 @@ public class editorController : MonoBehaviour
                 // Cells sit 4 units apart horizontally and 7 vertically, so row y + 1 is drawn
                 // above row y. Every placement in this class uses the same 4 * x, 7 * y origin.
                 tileObject[x, y, 0] = (GameObject)Instantiate(editorTile, new Vector3(4 * x, 7 * y, 0), Quaternion.identity);
-                obj = tileObject[x, y, 0];
+                tile = tileObject[x, y, 0];
                 tileName = "editorTile";
                 // The x and y indices are zero-padded to two digits so names sort and read
                 // consistently. For example x = 3, y = 12 gives "editorTile0312".
@@ -420,7 +420,7 @@ public class editorController : MonoBehaviour
                     tileName += "0";
                 }
                 tileName += y;
-                obj.name = tileName;
+                tile.name = tileName;
             }
         }
 	}
@@ -2181,15 +2181,15 @@ public class editorController : MonoBehaviour
     /// <summary>
     /// Slot 4 values from 10 to 19 mean a crate. Its colour is the value minus 10.
     /// </summary>
-    public virtual void AdditionalObject(int selectedTile, int x, int y)
+    public virtual void AdditionalObject(int slotValue, int x, int y)
     {
-        float tileType = Mathf.Floor(selectedTile / 10);
+        float tileType = Mathf.Floor(slotValue / 10);
         if (tileType == 1)
         {
             tileObject[x, y, 6] = (GameObject)Instantiate(crateObject, new Vector3(4 * x, 7 * y, -3), Quaternion.identity);
-            GameObject obj = tileObject[x, y, 6];
-            obj.name = "crate";
-            obj.BroadcastMessage("UpdateColor", global::levelData.tileData[x, y, 4] - 10);
+            GameObject crateTile = tileObject[x, y, 6];
+            crateTile.name = "crate";
+            crateTile.BroadcastMessage("UpdateColor", global::levelData.tileData[x, y, 4] - 10);
         }
     }
 
@@ -2718,9 +2718,9 @@ public class editorController : MonoBehaviour
     /// </summary>
     public virtual void UpdateDirection(int x, int y)
     {
-        int selectedTile = Mathf.Abs(global::levelData.tileData[x, y, 0] - (global::levelData.tileData[x, y, 0] / 100) * 100);
+        int tileType = Mathf.Abs(global::levelData.tileData[x, y, 0] - (global::levelData.tileData[x, y, 0] / 100) * 100);
         int ct;
-        if (selectedTile == pole)
+        if (tileType == pole)
         {
             if (global::levelData.tileData[x, y, 3] == 1)
             {
@@ -2779,7 +2779,7 @@ public class editorController : MonoBehaviour
                 }
             }
         }
-        else if (selectedTile == tube)
+        else if (tileType == tube)
         {
             tileObject[x, y, 2].SendMessage("SetDirection", global::levelData.tileData[x, y, 3]);
             if (y < maxY - 1)
