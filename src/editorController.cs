@@ -551,24 +551,21 @@ public class editorController : MonoBehaviour
                                     // Yaw is -90 degrees per unit of stored direction. A direction
                                     // of 1 turns the robot to -90 and -1 turns it to 90, the same
                                     // angles used for right and left facing below.
-                                    float angle = -90 * global::levelData.tileData[x, y, 3];
                                     Vector3 rotation = selectedTile.transform.eulerAngles;
-                                    rotation.y = angle;
+                                    rotation.y = -90 * global::levelData.tileData[x, y, 3];
                                     selectedTile.transform.eulerAngles = rotation;
                                 }
                                 else if (direction == -1)
                                 {
-                                    float angle = 90;
                                     Vector3 rotation = selectedTile.transform.eulerAngles;
-                                    rotation.y = angle;
+                                    rotation.y = 90;
                                     selectedTile.transform.eulerAngles = rotation;
                                     global::levelData.tileData[x, y, 0] = -(robot * 100 + global::levelData.tileData[x, y, 0]);
                                 }
                                 else if (direction == 1)
                                 {
-                                    float angle = -90;
                                     Vector3 rotation = selectedTile.transform.eulerAngles;
-                                    rotation.y = angle;
+                                    rotation.y = -90;
                                     selectedTile.transform.eulerAngles = rotation;
                                     // Facing right packs a positive value. For example 600 + 1 =
                                     // 601 for a robot on floor.
@@ -593,9 +590,8 @@ public class editorController : MonoBehaviour
                                     robotScript = (robotController)selectedTile.GetComponent("robotController");
                                     if (global::levelData.tileData[x, y, 0] == unused)
                                     {
-                                        float angle = 90;
                                         Vector3 rotation = selectedTile.transform.eulerAngles;
-                                        rotation.y = angle;
+                                        rotation.y = 90;
                                         selectedTile.transform.eulerAngles = rotation;
                                         tileObject[x, y, 1] = (GameObject)Instantiate(floorObject, new Vector3(4 * x, 7 * y, 0), Quaternion.identity);
                                         selectedTile = tileObject[x, y, 1];
@@ -629,24 +625,21 @@ public class editorController : MonoBehaviour
                                     {
                                         if (global::levelData.tileData[x, y, 0] > 0)
                                         {
-                                            float angle = -90;
                                             Vector3 rotation = selectedTile.transform.eulerAngles;
-                                            rotation.y = angle;
+                                            rotation.y = -90;
                                             selectedTile.transform.eulerAngles = rotation;
                                         }
                                         else
                                         {
-                                            float angle = 90;
                                             Vector3 rotation = selectedTile.transform.eulerAngles;
-                                            rotation.y = angle;
+                                            rotation.y = 90;
                                             selectedTile.transform.eulerAngles = rotation;
                                         }
                                     }
                                     else
                                     {
-                                        float angle = -90 * global::levelData.tileData[x, y, 3];
                                         Vector3 rotation = selectedTile.transform.eulerAngles;
-                                        rotation.y = angle;
+                                        rotation.y = -90 * global::levelData.tileData[x, y, 3];
                                         selectedTile.transform.eulerAngles = rotation;
                                     }
                                 }
@@ -1589,9 +1582,8 @@ public class editorController : MonoBehaviour
                             selectedTile = tileObject[x, y, 2];
                             selectedTile.name = "crusher";
                             {
-                                float angle = 180;
                                 Vector3 rotation = selectedTile.transform.eulerAngles;
-                                rotation.y = angle;
+                                rotation.y = 180;
                                 selectedTile.transform.eulerAngles = rotation;
                             }
                             Destroy(selectedTile.collider);
