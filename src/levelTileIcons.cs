@@ -24,62 +24,54 @@ public class levelTileIcons : MonoBehaviour
     {
         // Columns step 0.78 and rows step 1.37 in local space. UpdateTiles reuses these spacings
         // to position and centre the icons.
-        this.icons = (GameObject[,]) Array.CreateInstance(typeof(GameObject), new int[] {
-            0x17, 9});
-        int num = 0;
+        this.icons = new GameObject[23, 9];
+        int x = 0;
 
-        float num2;
         Vector3 vector;
-        while (num < 0x17)
+        while (x < 23)
         {
-            int num4 = 0;
-            while (num4 < 9)
+            int y = 0;
+            while (y < 9)
             {
-                this.icons[num, num4] = (GameObject) UnityEngine.Object.Instantiate(this.icon, new Vector3(0.78f * num, 1.37f * num4, (float) 0), Quaternion.identity);
-                int num3 = 180;
-                vector = this.icons[num, num4].transform.eulerAngles;
+                this.icons[x, y] = (GameObject) UnityEngine.Object.Instantiate(this.icon, new Vector3(0.78f * x, 1.37f * y, 0), Quaternion.identity);
+                vector = this.icons[x, y].transform.eulerAngles;
                 // Turning the icon 180 degrees on Y flips the quad so it faces the camera.
-                vector.y = num2 = num3;
-                this.icons[num, num4].transform.eulerAngles = vector;
-                this.icons[num, num4].transform.parent = this.gameObject.transform;
-                num4++;
+                vector.y = 180;
+                this.icons[x, y].transform.eulerAngles = vector;
+                this.icons[x, y].transform.parent = this.gameObject.transform;
+                y++;
             }
-            num++;
+            x++;
         }
-        this.iconExtras = (GameObject[,]) Array.CreateInstance(typeof(GameObject), new int[] {
-            0x17, 9});
-        num = 0;
-        while (num < 0x17)
+        this.iconExtras = new GameObject[23, 9];
+        x = 0;
+        while (x < 23)
         {
-            int num5 = 0;
-            while (num5 < 9)
+            int y = 0;
+            while (y < 9)
             {
-                this.iconExtras[num, num5] = (GameObject) UnityEngine.Object.Instantiate(this.icon, new Vector3(0.78f * num, 1.37f * num5, (float) -1), Quaternion.identity);
-                int num4 = 180;
-                vector = this.iconExtras[num, num5].transform.eulerAngles;
-                vector.y = num2 = num4;
-                this.iconExtras[num, num5].transform.eulerAngles = vector;
-                this.iconExtras[num, num5].transform.parent = this.gameObject.transform;
+                this.iconExtras[x, y] = (GameObject) UnityEngine.Object.Instantiate(this.icon, new Vector3(0.78f * x, 1.37f * y, -1), Quaternion.identity);
+                vector = this.iconExtras[x, y].transform.eulerAngles;
+                vector.y = 180;
+                this.iconExtras[x, y].transform.eulerAngles = vector;
+                this.iconExtras[x, y].transform.parent = this.gameObject.transform;
                 // Overlays start on the same atlas offset that UpdateTiles uses for a hidden
                 // overlay.
-                this.iconExtras[num, num5].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.74933f, -0.656f));
-                num5++;
+                this.iconExtras[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.74933f, -0.656f));
+                y++;
             }
-            num++;
+            x++;
         }
-        this.tileData = new string[0x40c];
+        this.tileData = new string[1036];
         this.transform.localScale = new Vector3(0.27f, 0.27f, 0.27f);
-        num2 = -2.05f;
         vector = this.transform.localPosition;
-        vector.x = num2;
+        vector.x = -2.05f;
         this.transform.localPosition = vector;
-        num2 = 2.65f;
         vector = this.transform.localPosition;
-        vector.y = num2;
+        vector.y = 2.65f;
         this.transform.localPosition = vector;
-        num = 0;
         vector = this.transform.localPosition;
-        vector.z = num;
+        vector.z = 0;
         this.transform.localPosition = vector;
     }
 
