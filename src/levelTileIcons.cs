@@ -88,7 +88,7 @@ public class levelTileIcons : MonoBehaviour
         // The bounds start inverted (min 22 / max 0 for columns, min 8 / max 0 for rows) so the
         // first non-empty cell sets all four. With no non-empty cell they stay inverted and the
         // centre falls back to the middle of the grid.
-        int num2 = 0x16;
+        int num2 = 22;
         int num3 = 0;
         int num4 = 8;
         int num5 = 0;
@@ -97,12 +97,12 @@ public class levelTileIcons : MonoBehaviour
         // Split keeps empty entries, so trailing or doubled commas change the count and send the
         // string to the blank-preview branch.
         this.tileData = levelData.Split(new char[] { ',' });
-        // 0x40c is 1036, one more than 23 * 9 * 5 = 1035, so the string is expected to end with
+        // 1036 is one more than 23 * 9 * 5 = 1035, so the string is expected to end with
         // one extra field, such as a trailing comma.
-        if (this.tileData.Length == 0x40c)
+        if (this.tileData.Length == 1036)
         {
             int num10 = 0;
-            while (num10 < 0x17)
+            while (num10 < 23)
             {
                 int num11 = 0;
                 while (num11 < 9)
@@ -204,19 +204,19 @@ public class levelTileIcons : MonoBehaviour
                         this.transform.localScale = new Vector3(0.32f, 0.32f, 0.32f);
                         break;
 
-                    case 0x10:
+                    case 16:
                         this.transform.localScale = new Vector3(0.31f, 0.31f, 0.31f);
                         break;
 
-                    case 0x11:
+                    case 17:
                         this.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
                         break;
 
-                    case 0x12:
+                    case 18:
                         this.transform.localScale = new Vector3(0.28f, 0.28f, 0.28f);
                         break;
 
-                    case 0x13:
+                    case 19:
                         this.transform.localScale = new Vector3(0.26f, 0.26f, 0.26f);
                         break;
 
@@ -224,15 +224,15 @@ public class levelTileIcons : MonoBehaviour
                         this.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
                         break;
 
-                    case 0x15:
+                    case 21:
                         this.transform.localScale = new Vector3(0.23f, 0.23f, 0.23f);
                         break;
 
-                    case 0x16:
+                    case 22:
                         this.transform.localScale = new Vector3(0.22f, 0.22f, 0.22f);
                         break;
 
-                    case 0x17:
+                    case 23:
                         this.transform.localScale = new Vector3(0.21f, 0.21f, 0.21f);
                         break;
                 }
@@ -284,7 +284,7 @@ public class levelTileIcons : MonoBehaviour
             // Second pass over the cells. num was reset to 0 above, so this pass reads the same
             // five-field groups in the same column-major order as the bounds scan.
             num10 = 0;
-            while (num10 < 0x17)
+            while (num10 < 23)
             {
                 int num12 = 0;
                 while (num12 < 9)
@@ -292,7 +292,7 @@ public class levelTileIcons : MonoBehaviour
                     // Set when a tile type already placed and showed its overlay, so the hide step
                     // at the end of the cell leaves that overlay on.
                     bool flag = false;
-                    this.icons[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, (float) 0);
+                    this.icons[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, 0);
                     string str = this.tileData[num];
                     // Each branch picks an atlas cell by its texture offset. Any value not listed
                     // falls through to the default cell set in the final else.
@@ -359,7 +359,7 @@ public class levelTileIcons : MonoBehaviour
                                 // icon, rather than the usual z = -1.
                                 this.iconExtras[num10, num12].active = true;
                                 this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.37467f, 0.336f));
-                                this.iconExtras[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, (float) 0);
+                                this.iconExtras[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, 0);
                                 flag = true;
                             }
                             else if (str == "6")
@@ -367,7 +367,7 @@ public class levelTileIcons : MonoBehaviour
                                 this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.336f));
                                 this.iconExtras[num10, num12].active = true;
                                 this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.281f, 0.336f));
-                                this.iconExtras[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, (float) 0);
+                                this.iconExtras[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, 0);
                                 flag = true;
                             }
                             else if (str == "7")
@@ -379,7 +379,7 @@ public class levelTileIcons : MonoBehaviour
                                 this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.336f));
                                 this.iconExtras[num10, num12].active = true;
                                 this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.5f));
-                                this.iconExtras[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, (float) 0);
+                                this.iconExtras[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, 0);
                                 flag = true;
                             }
                             else if (str == "9")
@@ -439,7 +439,7 @@ public class levelTileIcons : MonoBehaviour
                                 this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.336f));
                                 this.iconExtras[num10, num12].active = true;
                                 this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.56217f, 0.5f));
-                                this.iconExtras[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, (float) 0);
+                                this.iconExtras[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, 0);
                                 flag = true;
                             }
                             else if (str == "12")
@@ -530,7 +530,7 @@ public class levelTileIcons : MonoBehaviour
                     {
                         this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.377f, 0.172f));
                     }
-                    // Empty cells next to a filled column get a half-width edge icon. 0x2d is 45 =
+                    // Empty cells next to a filled column get a half-width edge icon. 45 =
                     // 9 rows * 5 fields, so num ± 45 is the same row in the next or previous
                     // column.
                     if (this.tileData[num] == "0")
@@ -542,23 +542,23 @@ public class levelTileIcons : MonoBehaviour
                         // - 45 and num + 45 never index outside the array.
                         if (num10 == 0)
                         {
-                            if (this.tileData[num + 0x2d] != "0")
+                            if (this.tileData[num + 45] != "0")
                             {
                                 this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.32f, 0.172f));
                                 this.icons[num10, num12].renderer.material.SetTextureScale("_MainTex", new Vector2(0.25f, 0.5f));
                             }
                         }
-                        else if (num10 == 0x16)
+                        else if (num10 == 22)
                         {
-                            if (this.tileData[num - 0x2d] != "0")
+                            if (this.tileData[num - 45] != "0")
                             {
                                 this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.298f, 0.172f));
                                 this.icons[num10, num12].renderer.material.SetTextureScale("_MainTex", new Vector2(0.25f, 0.5f));
                             }
                         }
-                        else if (this.tileData[num - 0x2d] != "0")
+                        else if (this.tileData[num - 45] != "0")
                         {
-                            if (this.tileData[num + 0x2d] != "0")
+                            if (this.tileData[num + 45] != "0")
                             {
                                 this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.281f, 0.172f));
                                 this.icons[num10, num12].renderer.material.SetTextureScale("_MainTex", new Vector2(0.5f, 0.5f));
@@ -569,7 +569,7 @@ public class levelTileIcons : MonoBehaviour
                                 this.icons[num10, num12].renderer.material.SetTextureScale("_MainTex", new Vector2(0.25f, 0.5f));
                             }
                         }
-                        else if (this.tileData[num + 0x2d] != "0")
+                        else if (this.tileData[num + 45] != "0")
                         {
                             this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.32f, 0.172f));
                             this.icons[num10, num12].renderer.material.SetTextureScale("_MainTex", new Vector2(0.25f, 0.5f));
@@ -631,12 +631,12 @@ public class levelTileIcons : MonoBehaviour
                         // The overlay is shown even when the character is not "0" to "8"; in that
                         // case it keeps whatever offset it had before.
                         this.iconExtras[num10, num12].active = true;
-                        this.iconExtras[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, (float) -1);
+                        this.iconExtras[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, -1);
                     }
                     else if (!flag)
                     {
                         this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.37467f, 0.172f));
-                        this.iconExtras[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, (float) -1);
+                        this.iconExtras[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, -1);
                         this.iconExtras[num10, num12].active = false;
                     }
                     num += 5;
@@ -649,7 +649,7 @@ public class levelTileIcons : MonoBehaviour
         {
             // Wrong field count: every icon shows the default cell and every overlay is hidden.
             int num10 = 0;
-            while (num10 < 0x17)
+            while (num10 < 23)
             {
                 int num13 = 0;
                 while (num13 < 9)
