@@ -82,18 +82,18 @@ public class levelTileIcons : MonoBehaviour
     /// </summary>
     public virtual void UpdateTiles(string levelData)
     {
-        // num walks the flat field array; each cell owns five consecutive fields, so cell (column
+        // index walks the flat field array; each cell owns five consecutive fields, so cell (column
         // c, row r) starts at (c * 9 + r) * 5.
-        int num = 0;
+        int index = 0;
         // The bounds start inverted (min 22 / max 0 for columns, min 8 / max 0 for rows) so the
         // first non-empty cell sets all four. With no non-empty cell they stay inverted and the
         // centre falls back to the middle of the grid.
-        int num2 = 22;
-        int num3 = 0;
-        int num4 = 8;
-        int num5 = 0;
-        float num6 = 0f;
-        float num7 = 0f;
+        int minColumn = 22;
+        int maxColumn = 0;
+        int minRow = 8;
+        int maxRow = 0;
+        float offsetX = 0f;
+        float offsetY = 0f;
         // Split keeps empty entries, so trailing or doubled commas change the count and send the
         // string to the blank-preview branch.
         this.tileData = levelData.Split(new char[] { ',' });
@@ -101,51 +101,51 @@ public class levelTileIcons : MonoBehaviour
         // one extra field, such as a trailing comma.
         if (this.tileData.Length == 1036)
         {
-            int num10 = 0;
-            while (num10 < 23)
+            int x = 0;
+            while (x < 23)
             {
-                int num11 = 0;
-                while (num11 < 9)
+                int y = 0;
+                while (y < 9)
                 {
                     // int.Parse throws on a non-numeric first field, so a malformed string that
                     // still has the right field count aborts the update part-way.
-                    if (int.Parse(this.tileData[num]) > 0)
+                    if (int.Parse(this.tileData[index]) > 0)
                     {
-                        if (num11 < num4)
+                        if (y < minRow)
                         {
-                            num4 = num11;
+                            minRow = y;
                         }
-                        if (num11 > num5)
+                        if (y > maxRow)
                         {
-                            num5 = num11;
+                            maxRow = y;
                         }
-                        if (num10 < num2)
+                        if (x < minColumn)
                         {
-                            num2 = num10;
+                            minColumn = x;
                         }
-                        if (num10 > num3)
+                        if (x > maxColumn)
                         {
-                            num3 = num10;
+                            maxColumn = x;
                         }
                     }
-                    num += 5;
-                    num11++;
+                    index += 5;
+                    y++;
                 }
-                num10++;
+                x++;
             }
-            num = 0;
+            index = 0;
             // Centres the occupied block on the origin. Example: columns 4..10 give (10 + 4) / 2 *
             // -0.78 = -5.46, which shifts column 7 to x = 0.
-            num6 = ((num3 + num2) / 2f) * -0.78f;
-            num7 = ((num5 + num4) / 2f) * -1.37f;
+            offsetX = ((maxColumn + minColumn) / 2f) * -0.78f;
+            offsetY = ((maxRow + minRow) / 2f) * -1.37f;
             // Compares the block's width against its height, in weighted units, to pick which
             // dimension limits the zoom. Example: 10 columns by 3 rows gives 40 > (3 + 1.5) * 7 +
             // 7 = 38.5, so the width table is used.
-            if (((num3 - num2) + 1) * 4 > (((num5 - num4) + 1.5f) * 7f) + 7f)
+            if (((maxColumn - minColumn) + 1) * 4 > (((maxRow - minRow) + 1.5f) * 7f) + 7f)
             {
                 // One scale per occupied width of 1 to 23 columns. A width outside that range
                 // leaves the scale from the previous call unchanged.
-                switch (((num3 - num2) + 1))
+                switch (((maxColumn - minColumn) + 1))
                 {
                     case 1:
                     case 2:
@@ -242,7 +242,7 @@ public class levelTileIcons : MonoBehaviour
                 // One scale per occupied height of 1 to 9 rows. On an empty level the inverted
                 // bounds give a height of -7, which matches no case, so the scale is left
                 // unchanged.
-                switch (((num5 - num4) + 1))
+                switch (((maxRow - minRow) + 1))
                 {
                     case 1:
                         this.transform.localScale = new Vector3(0.97f, 0.97f, 0.97f);
@@ -281,19 +281,19 @@ public class levelTileIcons : MonoBehaviour
                         break;
                 }
             }
-            // Second pass over the cells. num was reset to 0 above, so this pass reads the same
+            // Second pass over the cells. index was reset to 0 above, so this pass reads the same
             // five-field groups in the same column-major order as the bounds scan.
-            num10 = 0;
-            while (num10 < 23)
+            x = 0;
+            while (x < 23)
             {
-                int num12 = 0;
-                while (num12 < 9)
+                int y = 0;
+                while (y < 9)
                 {
                     // Set when a tile type already placed and showed its overlay, so the hide step
                     // at the end of the cell leaves that overlay on.
-                    bool flag = false;
-                    this.icons[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, 0);
-                    string str = this.tileData[num];
+                    bool overlayShown = false;
+                    this.icons[x, y].transform.localPosition = new Vector3((0.78f * x) + offsetX, (1.37f * y) + offsetY, 0);
+                    string str = this.tileData[index];
                     // Each branch picks an atlas cell by its texture offset. Any value not listed
                     // falls through to the default cell set in the final else.
                     if (str != null)
@@ -305,7 +305,7 @@ public class levelTileIcons : MonoBehaviour
                                 // For these tile types, the third field of the cell (offset +2)
                                 // chooses between variants "1", "0" and "-1". Any other value
                                 // keeps whatever offset the icon had before.
-                                string str2 = this.tileData[num + 2];
+                                string str2 = this.tileData[index + 2];
                                 if (str2 != null)
                                 {
                                     if (!(str2 == "1"))
@@ -314,352 +314,352 @@ public class levelTileIcons : MonoBehaviour
                                         {
                                             if (str2 == "-1")
                                             {
-                                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, 0.336f));
+                                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, 0.336f));
                                             }
                                         }
                                         else
                                         {
-                                            this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.09367f, 0.336f));
+                                            this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.09367f, 0.336f));
                                         }
                                     }
                                     else
                                     {
-                                        this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.172f));
+                                        this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.172f));
                                     }
                                 }
                             }
                             else if (str == "3")
                             {
-                                str = this.tileData[num + 2];
+                                str = this.tileData[index + 2];
                                 if ((str == "1") || (str == "0"))
                                 {
-                                    this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.09367f, 0.172f));
+                                    this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.09367f, 0.172f));
                                 }
                                 else if (str == "-1")
                                 {
-                                    this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, 0.172f));
+                                    this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, 0.172f));
                                 }
                             }
                             else if (str == "4")
                             {
-                                str = this.tileData[num + 2];
+                                str = this.tileData[index + 2];
                                 if ((str == "1") || (str == "0"))
                                 {
-                                    this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.281f, 0.5f));
+                                    this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.281f, 0.5f));
                                 }
                                 else if (str == "-1")
                                 {
-                                    this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.37467f, 0.5f));
+                                    this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.37467f, 0.5f));
                                 }
                             }
                             else if (str == "5")
                             {
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.336f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.336f));
                                 // Overlay tiles place the extra icon at z = 0, level with the base
                                 // icon, rather than the usual z = -1.
-                                this.iconExtras[num10, num12].active = true;
-                                this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.37467f, 0.336f));
-                                this.iconExtras[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, 0);
-                                flag = true;
+                                this.iconExtras[x, y].active = true;
+                                this.iconExtras[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.37467f, 0.336f));
+                                this.iconExtras[x, y].transform.localPosition = new Vector3((0.78f * x) + offsetX, (1.37f * y) + offsetY, 0);
+                                overlayShown = true;
                             }
                             else if (str == "6")
                             {
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.336f));
-                                this.iconExtras[num10, num12].active = true;
-                                this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.281f, 0.336f));
-                                this.iconExtras[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, 0);
-                                flag = true;
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.336f));
+                                this.iconExtras[x, y].active = true;
+                                this.iconExtras[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.281f, 0.336f));
+                                this.iconExtras[x, y].transform.localPosition = new Vector3((0.78f * x) + offsetX, (1.37f * y) + offsetY, 0);
+                                overlayShown = true;
                             }
                             else if (str == "7")
                             {
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.09367f, 0.5f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.09367f, 0.5f));
                             }
                             else if (str == "8")
                             {
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.336f));
-                                this.iconExtras[num10, num12].active = true;
-                                this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.5f));
-                                this.iconExtras[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, 0);
-                                flag = true;
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.336f));
+                                this.iconExtras[x, y].active = true;
+                                this.iconExtras[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.5f));
+                                this.iconExtras[x, y].transform.localPosition = new Vector3((0.78f * x) + offsetX, (1.37f * y) + offsetY, 0);
+                                overlayShown = true;
                             }
                             else if (str == "9")
                             {
                                 // Type 9 reads its variant from the second field (offset +1), not
                                 // the third.
-                                str = this.tileData[num + 1];
+                                str = this.tileData[index + 1];
                                 if (str != null)
                                 {
                                     if (!(str == "0"))
                                     {
                                         if (str == "1")
                                         {
-                                            this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.164f));
+                                            this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.164f));
                                         }
                                         else if (str == "2")
                                         {
-                                            this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.09367f, -0.164f));
+                                            this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.09367f, -0.164f));
                                         }
                                         else if (str == "3")
                                         {
-                                            this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, -0.164f));
+                                            this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, -0.164f));
                                         }
                                         else if (str == "4")
                                         {
-                                            this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.281f, -0.164f));
+                                            this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.281f, -0.164f));
                                         }
                                         else if (str == "5")
                                         {
-                                            this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.37467f, -0.164f));
+                                            this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.37467f, -0.164f));
                                         }
                                         else if (str == "6")
                                         {
-                                            this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.4685f, -0.164f));
+                                            this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.4685f, -0.164f));
                                         }
                                         else if (str == "7")
                                         {
-                                            this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.56217f, -0.164f));
+                                            this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.56217f, -0.164f));
                                         }
                                         else if (str == "8")
                                         {
-                                            this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.656f, -0.164f));
+                                            this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.656f, -0.164f));
                                         }
                                     }
                                     else
                                     {
-                                        this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, 0.5f));
+                                        this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, 0.5f));
                                     }
                                 }
                             }
                             else if (str == "10")
                             {
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.4685f, 0.5f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.4685f, 0.5f));
                             }
                             else if (str == "11")
                             {
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.336f));
-                                this.iconExtras[num10, num12].active = true;
-                                this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.56217f, 0.5f));
-                                this.iconExtras[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, 0);
-                                flag = true;
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.336f));
+                                this.iconExtras[x, y].active = true;
+                                this.iconExtras[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.56217f, 0.5f));
+                                this.iconExtras[x, y].transform.localPosition = new Vector3((0.78f * x) + offsetX, (1.37f * y) + offsetY, 0);
+                                overlayShown = true;
                             }
                             else if (str == "12")
                             {
-                                // Types 12 to 25 raise the menu's usingDLC flag. Nothing here
+                                // Types 12 to 25 raise the menu's usingDLC overlayShown. Nothing here
                                 // clears it, so it must be reset before calling UpdateTiles if it
                                 // is to reflect only this level.
                                 this.userLevelMenuScript.usingDLC = true;
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.656f, 0.5f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.656f, 0.5f));
                             }
                             else if (str == "13")
                             {
                                 this.userLevelMenuScript.usingDLC = true;
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.7497f, 0.5f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.7497f, 0.5f));
                             }
                             else if (str == "14")
                             {
                                 this.userLevelMenuScript.usingDLC = true;
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.8434f, 0.5f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.8434f, 0.5f));
                             }
                             else if (str == "15")
                             {
                                 this.userLevelMenuScript.usingDLC = true;
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.4685f, 0.336f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.4685f, 0.336f));
                             }
                             else if (str == "16")
                             {
                                 this.userLevelMenuScript.usingDLC = true;
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.56217f, 0.336f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.56217f, 0.336f));
                             }
                             else if (str == "17")
                             {
                                 this.userLevelMenuScript.usingDLC = true;
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.656f, 0.336f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.656f, 0.336f));
                             }
                             else if (str == "18")
                             {
                                 this.userLevelMenuScript.usingDLC = true;
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.7497f, 0.336f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.7497f, 0.336f));
                             }
                             else if (str == "19")
                             {
                                 this.userLevelMenuScript.usingDLC = true;
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.8434f, 0.336f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.8434f, 0.336f));
                             }
                             else if (str == "20")
                             {
                                 this.userLevelMenuScript.usingDLC = true;
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.4685f, 0.172f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.4685f, 0.172f));
                             }
                             else if (str == "21")
                             {
                                 this.userLevelMenuScript.usingDLC = true;
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.56217f, 0.172f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.56217f, 0.172f));
                             }
                             else if (str == "22")
                             {
                                 this.userLevelMenuScript.usingDLC = true;
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.656f, 0.172f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.656f, 0.172f));
                             }
                             else if (str == "23")
                             {
                                 this.userLevelMenuScript.usingDLC = true;
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.7497f, 0.172f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.7497f, 0.172f));
                             }
                             else if (str == "24")
                             {
                                 this.userLevelMenuScript.usingDLC = true;
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.8434f, 0.172f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.8434f, 0.172f));
                             }
                             else if (str == "25")
                             {
                                 // Types 24 and 25 share the same atlas offset.
                                 this.userLevelMenuScript.usingDLC = true;
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.8434f, 0.172f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.8434f, 0.172f));
                             }
                             else
                             {
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.377f, 0.172f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.377f, 0.172f));
                             }
                         }
                         else
                         {
-                            this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.336f));
+                            this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.336f));
                         }
                     }
                     else
                     {
-                        this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.377f, 0.172f));
+                        this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.377f, 0.172f));
                     }
                     // Empty cells next to a filled column get a half-width edge icon. 45 =
-                    // 9 rows * 5 fields, so num ± 45 is the same row in the next or previous
+                    // 9 rows * 5 fields, so index ± 45 is the same row in the next or previous
                     // column.
-                    if (this.tileData[num] == "0")
+                    if (this.tileData[index] == "0")
                     {
                         // Full scale first, so an edge icon's 0.25 width from an earlier preview
                         // does not stay on a cell that is no edge now.
-                        this.icons[num10, num12].renderer.material.SetTextureScale("_MainTex", new Vector2(0.5f, 0.5f));
-                        // The first and last columns check only their one inward neighbour, so num
-                        // - 45 and num + 45 never index outside the array.
-                        if (num10 == 0)
+                        this.icons[x, y].renderer.material.SetTextureScale("_MainTex", new Vector2(0.5f, 0.5f));
+                        // The first and last columns check only their one inward neighbour, so index
+                        // - 45 and index + 45 never index outside the array.
+                        if (x == 0)
                         {
-                            if (this.tileData[num + 45] != "0")
+                            if (this.tileData[index + 45] != "0")
                             {
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.32f, 0.172f));
-                                this.icons[num10, num12].renderer.material.SetTextureScale("_MainTex", new Vector2(0.25f, 0.5f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.32f, 0.172f));
+                                this.icons[x, y].renderer.material.SetTextureScale("_MainTex", new Vector2(0.25f, 0.5f));
                             }
                         }
-                        else if (num10 == 22)
+                        else if (x == 22)
                         {
-                            if (this.tileData[num - 45] != "0")
+                            if (this.tileData[index - 45] != "0")
                             {
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.298f, 0.172f));
-                                this.icons[num10, num12].renderer.material.SetTextureScale("_MainTex", new Vector2(0.25f, 0.5f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.298f, 0.172f));
+                                this.icons[x, y].renderer.material.SetTextureScale("_MainTex", new Vector2(0.25f, 0.5f));
                             }
                         }
-                        else if (this.tileData[num - 45] != "0")
+                        else if (this.tileData[index - 45] != "0")
                         {
-                            if (this.tileData[num + 45] != "0")
+                            if (this.tileData[index + 45] != "0")
                             {
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.281f, 0.172f));
-                                this.icons[num10, num12].renderer.material.SetTextureScale("_MainTex", new Vector2(0.5f, 0.5f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.281f, 0.172f));
+                                this.icons[x, y].renderer.material.SetTextureScale("_MainTex", new Vector2(0.5f, 0.5f));
                             }
                             else
                             {
-                                this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.2975f, 0.172f));
-                                this.icons[num10, num12].renderer.material.SetTextureScale("_MainTex", new Vector2(0.25f, 0.5f));
+                                this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.2975f, 0.172f));
+                                this.icons[x, y].renderer.material.SetTextureScale("_MainTex", new Vector2(0.25f, 0.5f));
                             }
                         }
-                        else if (this.tileData[num + 45] != "0")
+                        else if (this.tileData[index + 45] != "0")
                         {
-                            this.icons[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.32f, 0.172f));
-                            this.icons[num10, num12].renderer.material.SetTextureScale("_MainTex", new Vector2(0.25f, 0.5f));
+                            this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.32f, 0.172f));
+                            this.icons[x, y].renderer.material.SetTextureScale("_MainTex", new Vector2(0.25f, 0.5f));
                         }
                     }
                     else
                     {
                         // Non-empty cells restore the full 0.5 x 0.5 texture scale. An edge icon's
                         // 0.25 width would otherwise persist on an icon that is reused.
-                        this.icons[num10, num12].renderer.material.SetTextureScale("_MainTex", new Vector2(0.5f, 0.5f));
+                        this.icons[x, y].renderer.material.SetTextureScale("_MainTex", new Vector2(0.5f, 0.5f));
                     }
                     // The fifth field (offset +4) selects a second overlay only when it has at
                     // least two characters; its second character picks the overlay image.
-                    if ((this.tileData[num] != "0") && (this.tileData[num + 4].Length > 1))
+                    if ((this.tileData[index] != "0") && (this.tileData[index + 4].Length > 1))
                     {
-                        string str3 = this.tileData[num + 4].Substring(1, 1);
+                        string str3 = this.tileData[index + 4].Substring(1, 1);
                         if (str3 != null)
                         {
                             if (!(str3 == "0"))
                             {
                                 if (str3 == "1")
                                 {
-                                    this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, 0f));
+                                    this.iconExtras[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, 0f));
                                 }
                                 else if (str3 == "2")
                                 {
-                                    this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.09367f, 0f));
+                                    this.iconExtras[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.09367f, 0f));
                                 }
                                 else if (str3 == "3")
                                 {
-                                    this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0f));
+                                    this.iconExtras[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0f));
                                 }
                                 else if (str3 == "4")
                                 {
-                                    this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.281f, 0f));
+                                    this.iconExtras[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.281f, 0f));
                                 }
                                 else if (str3 == "5")
                                 {
-                                    this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.37467f, 0f));
+                                    this.iconExtras[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.37467f, 0f));
                                 }
                                 else if (str3 == "6")
                                 {
-                                    this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.4685f, 0f));
+                                    this.iconExtras[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.4685f, 0f));
                                 }
                                 else if (str3 == "7")
                                 {
-                                    this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.56217f, 0f));
+                                    this.iconExtras[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.56217f, 0f));
                                 }
                                 else if (str3 == "8")
                                 {
-                                    this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.656f, 0f));
+                                    this.iconExtras[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.656f, 0f));
                                 }
                             }
                             else
                             {
-                                this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.5f));
+                                this.iconExtras[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.18733f, 0.5f));
                             }
                         }
                         // The overlay is shown even when the character is not "0" to "8"; in that
                         // case it keeps whatever offset it had before.
-                        this.iconExtras[num10, num12].active = true;
-                        this.iconExtras[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, -1);
+                        this.iconExtras[x, y].active = true;
+                        this.iconExtras[x, y].transform.localPosition = new Vector3((0.78f * x) + offsetX, (1.37f * y) + offsetY, -1);
                     }
-                    else if (!flag)
+                    else if (!overlayShown)
                     {
-                        this.iconExtras[num10, num12].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.37467f, 0.172f));
-                        this.iconExtras[num10, num12].transform.localPosition = new Vector3((0.78f * num10) + num6, (1.37f * num12) + num7, -1);
-                        this.iconExtras[num10, num12].active = false;
+                        this.iconExtras[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.37467f, 0.172f));
+                        this.iconExtras[x, y].transform.localPosition = new Vector3((0.78f * x) + offsetX, (1.37f * y) + offsetY, -1);
+                        this.iconExtras[x, y].active = false;
                     }
-                    num += 5;
-                    num12++;
+                    index += 5;
+                    y++;
                 }
-                num10++;
+                x++;
             }
         }
         else
         {
             // Wrong field count: every icon shows the default cell and every overlay is hidden.
-            int num10 = 0;
-            while (num10 < 23)
+            int x = 0;
+            while (x < 23)
             {
-                int num13 = 0;
-                while (num13 < 9)
+                int y = 0;
+                while (y < 9)
                 {
-                    this.icons[num10, num13].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.37467f, 0.172f));
-                    this.icons[num10, num13].renderer.material.SetTextureScale("_MainTex", new Vector2(0.5f, 0.5f));
-                    this.iconExtras[num10, num13].active = false;
-                    num13++;
+                    this.icons[x, y].renderer.material.SetTextureOffset("_MainTex", new Vector2(0.37467f, 0.172f));
+                    this.icons[x, y].renderer.material.SetTextureScale("_MainTex", new Vector2(0.5f, 0.5f));
+                    this.iconExtras[x, y].active = false;
+                    y++;
                 }
-                num10++;
+                x++;
             }
         }
     }
