@@ -26,17 +26,17 @@ public class editorTouchManager : MonoBehaviour
 
     public virtual void FingerGestures_OnFingerTap(int fingerIndex, Vector2 fingerPos)
     {
-        GameObject obj = PickObject(fingerPos);
+        GameObject tapped = PickObject(fingerPos);
         // While the palette is open only its icons answer.
         if (editorController.selectionActive)
         {
-            if (obj && obj.transform.parent == selectionMenuScript.transform)
+            if (tapped && tapped.transform.parent == selectionMenuScript.transform)
             {
-                selectionMenuScript.ChooseTile(obj);
+                selectionMenuScript.ChooseTile(tapped);
             }
             return;
         }
-        switch (obj ? obj.name : "")
+        switch (tapped ? tapped.name : "")
         {
             case "moveButton": SetMode(editorController.modeMove); break;
             case "menuButton": SetMode(editorController.modeMenu); break;

@@ -34,32 +34,31 @@ public class inGameEditorMenu : MonoBehaviour {
 	}
 	
 	public virtual void FingerGestures_OnFingerTap( int fingerIndex , Vector2 fingerPos  ){
-		var obj = PickObject( fingerPos );
-		if( obj )
+		var tapped = PickObject( fingerPos );
+		if( tapped )
 		{
 			// get touch position in world space
-			Vector3 screenTouchPos = default(Vector3);
-			screenTouchPos = GetWorldPos( fingerPos );
+			Vector3 screenTouchPos = GetWorldPos( fingerPos );
 				
 			// Dispatch is by GameObject name, so renaming a button in the scene silently disables
 			// it.
-			switch( obj.name )
+			switch( tapped.name )
 			{
 			
 			
 			case "retryButton1":
 				// Both buttons act only when the "editorInUse" pref is the string "true"; when it
 				// is missing the "false" default makes the tap do nothing.
-				var prefix = PlayerPrefs.GetString("editorInUse","false");
-				if(prefix=="true"){
+				var editorInUseRetry = PlayerPrefs.GetString("editorInUse","false");
+				if(editorInUseRetry=="true"){
 					Application.LoadLevel("testLevel");
 				}
 				break;
 			
 			
 			case "pauseButton1":
-				var prefixa = PlayerPrefs.GetString("editorInUse","false");
-				if(prefixa=="true"){
+				var editorInUsePause = PlayerPrefs.GetString("editorInUse","false");
+				if(editorInUsePause=="true"){
 					Application.LoadLevel("editor");
 				}
 				break;
@@ -68,7 +67,7 @@ public class inGameEditorMenu : MonoBehaviour {
 	}
 	
 	public virtual GameObject PickObject( Vector2 screenPos  ){
-	var hit = default(RaycastHit);
+	RaycastHit hit;
 	
 		// create a ray based on the center of the touch
 		var touchRay = HUDcamera.ScreenPointToRay( screenPos );
