@@ -11,10 +11,6 @@ public class levelTileIcons : MonoBehaviour
     public GameObject crateIcons;
     public userLevelMenu userLevelMenuScript;
 
-    public levelTileIcons()
-    {
-    }
-
     /// <summary>
     /// Builds a fixed 23 x 9 grid of base icons plus a matching grid of overlay icons one unit
     /// nearer, at z = -1, all parented to this object. UpdateTiles indexes both grids and assumes

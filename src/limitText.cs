@@ -12,10 +12,6 @@ public class limitText : MonoBehaviour
     public bool cursorOn;
     public UIManager EZGuiManager;
 
-    public limitText()
-    {
-    }
-
     /// <summary>
     /// The cursor blinks by ping-ponging two 0.3 s iTween timers: CursorOn and CursorOff each start
     /// the next one through oncomplete.
@@ -49,13 +45,13 @@ public class limitText : MonoBehaviour
     {
         this.cursorOn = true;
         // The "CycleUpdate" handler must exist on this object for iTween's onupdate callback.
-        iTween.ValueTo(this.gameObject, iTween.Hash(new object[] { "from", 0, "to", 1, "time", 0.3f, "onupdate", "CycleUpdate", "oncomplete", "CursorOff" }));
+        iTween.ValueTo(this.gameObject, iTween.Hash("from", 0, "to", 1, "time", 0.3f, "onupdate", "CycleUpdate", "oncomplete", "CursorOff"));
         yield return null;
     }
 
     public virtual void CursorOff()
     {
         this.cursorOn = false;
-        iTween.ValueTo(this.gameObject, iTween.Hash(new object[] { "from", 0, "to", 1, "time", 0.3f, "onupdate", "CycleUpdate", "oncomplete", "CursorOn" }));
+        iTween.ValueTo(this.gameObject, iTween.Hash("from", 0, "to", 1, "time", 0.3f, "onupdate", "CycleUpdate", "oncomplete", "CursorOn"));
     }
 }
