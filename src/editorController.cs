@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Runtime.CompilerServices;
 
 [System.Serializable]
 public class editorController : MonoBehaviour
