@@ -18,9 +18,8 @@ public class scene03 : MonoBehaviour
 	{
 		// robot1Direction is 1 (right), -1 (left) or 0 (stopped). Each fixed step moves the robot
 		// 0.07 times that value.
-		float num = this.robot1.transform.position.x + (float)this.robot1Direction * 0.07f;
 		Vector3 position = this.robot1.transform.position;
-		position.x = num;
+		position.x = position.x + this.robot1Direction * 0.07f;
 		this.robot1.transform.position = position;
 		// Once the robot passes -8.25 it drops the crate. crate1Locked makes sure this happens
 		// only once.
@@ -36,15 +35,13 @@ public class scene03 : MonoBehaviour
 		// that takes 15 steps. Any overshoot below 90 is clamped back to 90.
 		if (this.robot1Direction == -1 && Mathf.Floor(this.robot1.transform.eulerAngles.y) != 90f)
 		{
-			float num2 = this.robot1.transform.eulerAngles.y - 12f;
 			Vector3 eulerAngles = this.robot1.transform.eulerAngles;
-			eulerAngles.y = num2;
+			eulerAngles.y = eulerAngles.y - 12f;
 			this.robot1.transform.eulerAngles = eulerAngles;
 			if (this.robot1.transform.eulerAngles.y < 90f)
 			{
-				int num3 = 90;
 				Vector3 eulerAngles2 = this.robot1.transform.eulerAngles;
-				eulerAngles2.y = (float)num3;
+				eulerAngles2.y = 90f;
 				this.robot1.transform.eulerAngles = eulerAngles2;
 			}
 		}
@@ -57,14 +54,12 @@ public class scene03 : MonoBehaviour
 		// while robot2 walks left.
 		if (this.currentStage == 3)
 		{
-			float num4 = this.robot1.transform.position.x + 0.07f;
-			Vector3 position2 = this.robot1.transform.position;
-			position2.x = num4;
-			this.robot1.transform.position = position2;
-			num4 = this.robot2.transform.position.x - 0.07f;
-			Vector3 position3 = this.robot2.transform.position;
-			position3.x = num4;
-			this.robot2.transform.position = position3;
+			Vector3 robot1Position = this.robot1.transform.position;
+			robot1Position.x = robot1Position.x + 0.07f;
+			this.robot1.transform.position = robot1Position;
+			Vector3 robot2Position = this.robot2.transform.position;
+			robot2Position.x = robot2Position.x - 0.07f;
+			this.robot2.transform.position = robot2Position;
 			// When robot2 passes x 9, the stage moves to 4 and robot2's crate drops once.
 			if (this.robot2.transform.position.x < 9f && !this.crate2Locked)
 			{
@@ -270,14 +265,12 @@ public class scene03 : MonoBehaviour
 		this.crate2.animation.Play("crateLocked");
 		this.crate2Locked = true;
 		this.robot1.animation.CrossFade("robotCollapsing", 0.1f);
-		int num = 0;
 		Vector3 eulerAngles = this.robot1.transform.eulerAngles;
-		eulerAngles.y = (float)num;
+		eulerAngles.y = 0f;
 		this.robot1.transform.eulerAngles = eulerAngles;
 		this.robot2.animation.CrossFade("robotCollapsing", 0.1f);
-		int num2 = 0;
 		Vector3 eulerAngles2 = this.robot2.transform.eulerAngles;
-		eulerAngles2.y = (float)num2;
+		eulerAngles2.y = 0f;
 		this.robot2.transform.eulerAngles = eulerAngles2;
 	}
 
@@ -292,35 +285,32 @@ public class scene03 : MonoBehaviour
 	/// </summary>
 	private void ButtonPressed()
 	{
-		int num = this.currentStage;
-		if (num != 1)
+		if (this.currentStage != 1)
 		{
-			if (num == 2)
+			if (this.currentStage == 2)
 			{
 				this.currentStage = 3;
 				this.robot1Direction = -1;
 				// The robot is set facing 270 at x -28, so the turn toward 90 in FixedUpdate runs
 				// again.
-				int num2 = 270;
 				Vector3 eulerAngles = this.robot1.transform.eulerAngles;
-				eulerAngles.y = (float)num2;
+				eulerAngles.y = 270f;
 				this.robot1.transform.eulerAngles = eulerAngles;
-				int num3 = -28;
 				Vector3 position = this.robot1.transform.position;
-				position.x = (float)num3;
+				position.x = -28f;
 				this.robot1.transform.position = position;
 				this.theText.Text = "By hacking the computers, our Hero switches the energy flow and causes the pods to be a power drain!";
 				this.player.SendMessage("StartRunning", 1);
 			}
-			else if (num == 4)
+			else if (this.currentStage == 4)
 			{
 				this.player.SendMessage("ClimbUpNow");
 				this.currentStage = 5;
 				this.theText.Text = "Now, plug in all of the power pods on this ship and we'll STOP THE BOTS!!!";
 			}
-			else if (num == 5)
+			else if (this.currentStage == 5)
 			{
-				this.introInputScript.StartCoroutine_Auto(this.introInputScript.StartLoad());
+				this.introInputScript.StartCoroutine(this.introInputScript.StartLoad());
 			}
 		}
 		else
@@ -330,17 +320,15 @@ public class scene03 : MonoBehaviour
 			// next fixed step then still drops the crate before the robot walks left.
 			if (!this.crate1Locked)
 			{
-				int num4 = -8;
-				Vector3 position2 = this.robot1.transform.position;
-				position2.x = (float)num4;
-				this.robot1.transform.position = position2;
+				Vector3 position = this.robot1.transform.position;
+				position.x = -8f;
+				this.robot1.transform.position = position;
 				this.robot1Direction = -1;
 			}
 			this.theText.Text = "Our Hero, having watched every \"aliens attacking Earth\" movie ever made, has a plan.";
-			int num5 = 7;
-			Vector3 position3 = this.player.transform.position;
-			position3.y = (float)num5;
-			this.player.transform.position = position3;
+			Vector3 playerPosition = this.player.transform.position;
+			playerPosition.y = 7f;
+			this.player.transform.position = playerPosition;
 			this.player.SendMessage("StartRunning", -1);
 		}
 	}
