@@ -6,7 +6,6 @@ public class scene01 : MonoBehaviour
 {
 	private void Start()
 	{
-		GameObject gameObject;
 		this.mothershipObject.audio.loop = true;
 		iTween.CameraFadeAdd();
 		// Fades in from full cover over 1 second and calls MothershipAudio on this object on every
@@ -33,14 +32,14 @@ public class scene01 : MonoBehaviour
 		}));
 		// Four fighters spawn at the earth's position and are parented to it, so they follow any
 		// later earth movement.
-		gameObject = (GameObject)UnityEngine.Object.Instantiate(this.alienFighter, this.earth.transform.position, base.transform.rotation);
-		gameObject.transform.parent = this.earth.transform;
-		gameObject = (GameObject)UnityEngine.Object.Instantiate(this.alienFighter, this.earth.transform.position, base.transform.rotation);
-		gameObject.transform.parent = this.earth.transform;
-		gameObject = (GameObject)UnityEngine.Object.Instantiate(this.alienFighter, this.earth.transform.position, base.transform.rotation);
-		gameObject.transform.parent = this.earth.transform;
-		gameObject = (GameObject)UnityEngine.Object.Instantiate(this.alienFighter, this.earth.transform.position, base.transform.rotation);
-		gameObject.transform.parent = this.earth.transform;
+		GameObject fighter = (GameObject)UnityEngine.Object.Instantiate(this.alienFighter, this.earth.transform.position, base.transform.rotation);
+		fighter.transform.parent = this.earth.transform;
+		fighter = (GameObject)UnityEngine.Object.Instantiate(this.alienFighter, this.earth.transform.position, base.transform.rotation);
+		fighter.transform.parent = this.earth.transform;
+		fighter = (GameObject)UnityEngine.Object.Instantiate(this.alienFighter, this.earth.transform.position, base.transform.rotation);
+		fighter.transform.parent = this.earth.transform;
+		fighter = (GameObject)UnityEngine.Object.Instantiate(this.alienFighter, this.earth.transform.position, base.transform.rotation);
+		fighter.transform.parent = this.earth.transform;
 		this.delay = Time.time + 5f;
 	}
 

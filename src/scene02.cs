@@ -70,8 +70,6 @@ public class scene02 : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		float num;
-		Vector3 position;
 		// Grows 0.01 per fixed step until x reaches 12. At Unity's default 0.02 s step that is 0.5
 		// units per second.
 		if (this.mothership.transform.localScale.x < 12f)
@@ -81,9 +79,8 @@ public class scene02 : MonoBehaviour
 		// Earth sinks 0.01 per fixed step until y is no longer above -41.
 		if (this.earth.transform.position.y > -41f)
 		{
-			num = this.earth.transform.position.y - 0.01f;
-			position = this.earth.transform.position;
-			position.y = num;
+			Vector3 position = this.earth.transform.position;
+			position.y = position.y - 0.01f;
 			this.earth.transform.position = position;
 		}
 	}

@@ -61,9 +61,8 @@ public class spaceship : MonoBehaviour
 	{
 		// The beam gets a new random yaw on every tween update. The theVal value it receives is
 		// not used.
-		int num = UnityEngine.Random.Range(0, 360);
 		Vector3 localEulerAngles = this.beam.transform.localEulerAngles;
-		localEulerAngles.y = (float)num;
+		localEulerAngles.y = UnityEngine.Random.Range(0, 360);
 		this.beam.transform.localEulerAngles = localEulerAngles;
 	}
 
