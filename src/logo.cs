@@ -10,17 +10,13 @@ public class logo : MonoBehaviour
     private float yDir;
     private Camera mainCamera;
 
-    public logo()
-    {
-    }
-
     public virtual void Start()
     {
         // The drift speed starts at 1% to 3% of initialDirection per step; a negative
         // initialDirection starts it moving left and down.
         this.mainCamera = Camera.main;
-        this.xDir = UnityEngine.Random.Range((float) (this.initialDirection * 0.01f), (float) (this.initialDirection * 0.03f));
-        this.yDir = UnityEngine.Random.Range((float) (this.initialDirection * 0.01f), (float) (this.initialDirection * 0.03f));
+        this.xDir = UnityEngine.Random.Range(this.initialDirection * 0.01f, this.initialDirection * 0.03f);
+        this.yDir = UnityEngine.Random.Range(this.initialDirection * 0.01f, this.initialDirection * 0.03f);
     }
 
     public virtual void FixedUpdate()
@@ -31,22 +27,21 @@ public class logo : MonoBehaviour
         // re-randomised to 0.01 to 0.03 units per step and points back inward.
         if (this.logoPosition.x <= 90f)
         {
-            this.xDir = UnityEngine.Random.Range((float) 0.01f, (float) 0.03f);
+            this.xDir = UnityEngine.Random.Range(0.01f, 0.03f);
         }
         if (this.logoPosition.x >= (Screen.width - 90))
         {
-            this.xDir = UnityEngine.Random.Range((float) -0.01f, (float) -0.03f);
+            this.xDir = UnityEngine.Random.Range(-0.01f, -0.03f);
         }
         if (this.logoPosition.y <= 70f)
         {
-            this.yDir = UnityEngine.Random.Range((float) 0.01f, (float) 0.03f);
+            this.yDir = UnityEngine.Random.Range(0.01f, 0.03f);
         }
         if (this.logoPosition.y >= (Screen.height - 70))
         {
-            this.yDir = UnityEngine.Random.Range((float) -0.01f, (float) -0.03f);
+            this.yDir = UnityEngine.Random.Range(-0.01f, -0.03f);
         }
         this.transform.position = new Vector3(this.transform.position.x + this.xDir, this.transform.position.y, this.transform.position.z);
-        Transform transform = this.transform;
-        transform.position = new Vector3(transform.position.x, this.transform.position.y + this.yDir, this.transform.position.z);
+        this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y + this.yDir, this.transform.position.z);
     }
 }
