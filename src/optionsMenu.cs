@@ -28,7 +28,7 @@ public class optionsMenu : MonoBehaviour {
 		if (!quitMenu.active) {
 			// Stick up or D-pad up counts as one step; the joystickUp latch holds until both
 			// return to rest, so holding a direction moves once, not every frame.
-			if (Input.GetAxis("Vertical") > 0 || !(Input.GetAxis("DPadUD") <= 0)) {
+			if (Input.GetAxis("Vertical") > 0 || Input.GetAxis("DPadUD") > 0) {
 				if (!joystickUp) {
 					audio.PlayOneShot(menuMove);
 					joystickUp = true;
@@ -46,7 +46,7 @@ public class optionsMenu : MonoBehaviour {
 			} else {
 				joystickUp = false;
 			}
-			if (Input.GetAxis("Vertical") < 0 || !(Input.GetAxis("DPadUD") >= 0)) {
+			if (Input.GetAxis("Vertical") < 0 || Input.GetAxis("DPadUD") < 0) {
 				if (!joystickDown) {
 					audio.PlayOneShot(menuMove);
 					joystickDown = true;
@@ -90,7 +90,7 @@ public class optionsMenu : MonoBehaviour {
 		musicSetting = PlayerPrefs.GetFloat("musicVolume", 0.5f);
 		// Any stored volume above zero shows as on, yet SelectionMade toggles only on exactly 0,
 		// so a value such as 0.3 turns off and then back on at 0.5.
-		if (!(musicSetting <= 0)) {
+		if (musicSetting > 0) {
 			musicOnOffText.Text = "MUSIC ON";
 		} else {
 			musicOnOffText.Text = "MUSIC OFF";
