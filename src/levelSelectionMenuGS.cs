@@ -746,24 +746,24 @@ public class levelSelectionMenuGS : MonoBehaviour {
 
 			levelData.currentLevel = currentLevel;
 			
-			string temp = PlayerPrefs.GetString(currentLevel);
-			int tempNum = 0;
-			int tempCounter = 0;
+			string levelString = PlayerPrefs.GetString(currentLevel);
+			int valueStart = 0;
+			int commaIndex = 0;
 			for(int j = 0; j < maxX; j++){
 				for (int i = 0; i < maxY; i++){
 					for(int k = 0; k < 5; k++){
 						//find the index of the comma corresponding to the start of the tileData[][][]
-						while(tempCounter < temp.Length && temp.Substring(tempCounter , 1) != ","){
-							tempCounter ++;
+						while(commaIndex < levelString.Length && levelString.Substring(commaIndex , 1) != ","){
+							commaIndex ++;
 						}
 						
 						// Values are read in x, y, layer order: for each column j, for each row i,
 						// five layer values k. A level string therefore holds 23 * 9 * 5 = 1035
 						// comma-separated integers, and the saved format must keep that order.
-						levelData.tileData[j,i,k] = int.Parse(temp.Substring(tempNum , tempCounter - tempNum));
+						levelData.tileData[j,i,k] = int.Parse(levelString.Substring(valueStart , commaIndex - valueStart));
 						
-						tempCounter = tempCounter + 1;
-						tempNum = tempCounter;
+						commaIndex = commaIndex + 1;
+						valueStart = commaIndex;
 					}
 				}
 			}
