@@ -276,7 +276,7 @@ public class scene03 : MonoBehaviour
 
 	private void TurnRobot1()
 	{
-		MonoBehaviour.print("Turn robot");
+		print("Turn robot");
 	}
 
 	/// <summary>
