@@ -10,8 +10,7 @@ public class scene01 : MonoBehaviour
 		iTween.CameraFadeAdd();
 		// Fades in from full cover over 1 second and calls MothershipAudio on this object on every
 		// tween update.
-		iTween.CameraFadeFrom(iTween.Hash(new object[]
-		{
+		iTween.CameraFadeFrom(iTween.Hash(
 			"amount",
 			1f,
 			"time",
@@ -20,16 +19,15 @@ public class scene01 : MonoBehaviour
 			base.gameObject,
 			"onupdate",
 			"MothershipAudio"
-		}));
+		));
 		// Fades the looping mothership audio up from silence over the same 1 second as the camera
 		// fade.
-		iTween.AudioFrom(this.mothershipObject, iTween.Hash(new object[]
-		{
+		iTween.AudioFrom(this.mothershipObject, iTween.Hash(
 			"volume",
 			0,
 			"time",
 			1
-		}));
+		));
 		// Four fighters spawn at the earth's position and are parented to it, so they follow any
 		// later earth movement.
 		GameObject fighter = (GameObject)UnityEngine.Object.Instantiate(this.alienFighter, this.earth.transform.position, base.transform.rotation);

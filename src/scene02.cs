@@ -9,8 +9,7 @@ public class scene02 : MonoBehaviour
 		this.tracking = true;
 		// Dolly and target both move with the same 2 s delay, 0.75 s time and easing, so the
 		// camera's aim stays smooth during the move.
-		iTween.MoveTo(this.dolly, iTween.Hash(new object[]
-		{
+		iTween.MoveTo(this.dolly, iTween.Hash(
 			"x",
 			2.975f,
 			"y",
@@ -25,9 +24,8 @@ public class scene02 : MonoBehaviour
 			true,
 			"easetype",
 			"easeoutsine"
-		}));
-		iTween.MoveTo(this.cameraTarget, iTween.Hash(new object[]
-		{
+		));
+		iTween.MoveTo(this.cameraTarget, iTween.Hash(
 			"x",
 			3.184f,
 			"y",
@@ -42,19 +40,18 @@ public class scene02 : MonoBehaviour
 			true,
 			"easetype",
 			"easeoutsine"
-		}));
+		));
 		// The shuttle loop starts quiet at 0.2 and rises to 0.75 in step with the camera move.
 		this.shuttle.audio.loop = true;
 		this.shuttle.audio.volume = 0.2f;
-		iTween.AudioTo(this.shuttle, iTween.Hash(new object[]
-		{
+		iTween.AudioTo(this.shuttle, iTween.Hash(
 			"volume",
 			0.75f,
 			"time",
 			0.75f,
 			"delay",
 			2
-		}));
+		));
 	}
 
 	private void Update()

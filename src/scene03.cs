@@ -81,8 +81,7 @@ public class scene03 : MonoBehaviour
 		this.crate1Group.transform.eulerAngles = new Vector3(0f, 0f, 0f);
 		// Squash, stretch and settle run in sequence through delays of 0, 0.15 and 0.3 s, taking
 		// 0.5 s in all. The cage uses the same timing so it stays in step with the crate.
-		iTween.ScaleTo(this.crate1Group, iTween.Hash(new object[]
-		{
+		iTween.ScaleTo(this.crate1Group, iTween.Hash(
 			"scale",
 			new Vector3(1.2f, 0.5f, 1f),
 			"time",
@@ -91,9 +90,8 @@ public class scene03 : MonoBehaviour
 			true,
 			"easetype",
 			"easeinoutsine"
-		}));
-		iTween.ScaleTo(this.crate1Group, iTween.Hash(new object[]
-		{
+		));
+		iTween.ScaleTo(this.crate1Group, iTween.Hash(
 			"scale",
 			new Vector3(0.8f, 1.2f, 1f),
 			"delay",
@@ -104,9 +102,8 @@ public class scene03 : MonoBehaviour
 			true,
 			"easetype",
 			"easeinoutsine"
-		}));
-		iTween.ScaleTo(this.crate1Group, iTween.Hash(new object[]
-		{
+		));
+		iTween.ScaleTo(this.crate1Group, iTween.Hash(
 			"scale",
 			new Vector3(1f, 1f, 1f),
 			"delay",
@@ -117,9 +114,8 @@ public class scene03 : MonoBehaviour
 			true,
 			"easetype",
 			"easeoutback"
-		}));
-		iTween.ScaleTo(this.crateCage1, iTween.Hash(new object[]
-		{
+		));
+		iTween.ScaleTo(this.crateCage1, iTween.Hash(
 			"scale",
 			new Vector3(1.2f, 0.5f, 1f),
 			"time",
@@ -128,9 +124,8 @@ public class scene03 : MonoBehaviour
 			true,
 			"easetype",
 			"easeinoutsine"
-		}));
-		iTween.ScaleTo(this.crateCage1, iTween.Hash(new object[]
-		{
+		));
+		iTween.ScaleTo(this.crateCage1, iTween.Hash(
 			"scale",
 			new Vector3(0.8f, 1.2f, 1f),
 			"delay",
@@ -141,9 +136,8 @@ public class scene03 : MonoBehaviour
 			true,
 			"easetype",
 			"easeinoutsine"
-		}));
-		iTween.ScaleTo(this.crateCage1, iTween.Hash(new object[]
-		{
+		));
+		iTween.ScaleTo(this.crateCage1, iTween.Hash(
 			"scale",
 			new Vector3(1f, 1f, 1f),
 			"delay",
@@ -154,14 +148,13 @@ public class scene03 : MonoBehaviour
 			true,
 			"easetype",
 			"easeoutback"
-		}));
-		iTween.MoveTo(this.crate1Group, iTween.Hash(new object[]
-		{
+		));
+		iTween.MoveTo(this.crate1Group, iTween.Hash(
 			"position",
 			new Vector3(-8f, 1f, 2.5f),
 			"time",
 			0.3f
-		}));
+		));
 		this.crate1.animation.Play("crateLocked");
 		this.crate1Locked = true;
 		// Copies the walk-with-crate clip time to the plain walk clip, so the crossfade keeps the
@@ -181,8 +174,7 @@ public class scene03 : MonoBehaviour
 		this.crate2Group.transform.parent = base.gameObject.transform;
 		this.crate2Group.transform.position = new Vector3(8.5f, 9.5f, 0f);
 		this.crate2Group.transform.eulerAngles = new Vector3(0f, 0f, 0f);
-		iTween.ScaleTo(this.crate2Group, iTween.Hash(new object[]
-		{
+		iTween.ScaleTo(this.crate2Group, iTween.Hash(
 			"scale",
 			new Vector3(1.2f, 0.5f, 1f),
 			"time",
@@ -191,9 +183,8 @@ public class scene03 : MonoBehaviour
 			true,
 			"easetype",
 			"easeinoutsine"
-		}));
-		iTween.ScaleTo(this.crate2Group, iTween.Hash(new object[]
-		{
+		));
+		iTween.ScaleTo(this.crate2Group, iTween.Hash(
 			"scale",
 			new Vector3(0.8f, 1.2f, 1f),
 			"delay",
@@ -204,9 +195,8 @@ public class scene03 : MonoBehaviour
 			true,
 			"easetype",
 			"easeinoutsine"
-		}));
-		iTween.ScaleTo(this.crate2Group, iTween.Hash(new object[]
-		{
+		));
+		iTween.ScaleTo(this.crate2Group, iTween.Hash(
 			"scale",
 			new Vector3(1f, 1f, 1f),
 			"delay",
@@ -217,9 +207,8 @@ public class scene03 : MonoBehaviour
 			true,
 			"easetype",
 			"easeoutback"
-		}));
-		iTween.ScaleTo(this.crateCage2, iTween.Hash(new object[]
-		{
+		));
+		iTween.ScaleTo(this.crateCage2, iTween.Hash(
 			"scale",
 			new Vector3(1.2f, 0.5f, 1f),
 			"time",
@@ -228,9 +217,8 @@ public class scene03 : MonoBehaviour
 			true,
 			"easetype",
 			"easeinoutsine"
-		}));
-		iTween.ScaleTo(this.crateCage2, iTween.Hash(new object[]
-		{
+		));
+		iTween.ScaleTo(this.crateCage2, iTween.Hash(
 			"scale",
 			new Vector3(0.8f, 1.2f, 1f),
 			"delay",
@@ -241,9 +229,8 @@ public class scene03 : MonoBehaviour
 			true,
 			"easetype",
 			"easeinoutsine"
-		}));
-		iTween.ScaleTo(this.crateCage2, iTween.Hash(new object[]
-		{
+		));
+		iTween.ScaleTo(this.crateCage2, iTween.Hash(
 			"scale",
 			new Vector3(1f, 1f, 1f),
 			"delay",
@@ -254,14 +241,13 @@ public class scene03 : MonoBehaviour
 			true,
 			"easetype",
 			"easeoutback"
-		}));
-		iTween.MoveTo(this.crate2Group, iTween.Hash(new object[]
-		{
+		));
+		iTween.MoveTo(this.crate2Group, iTween.Hash(
 			"position",
 			new Vector3(8f, 8f, 2.5f),
 			"time",
 			0.3f
-		}));
+		));
 		this.crate2.animation.Play("crateLocked");
 		this.crate2Locked = true;
 		this.robot1.animation.CrossFade("robotCollapsing", 0.1f);

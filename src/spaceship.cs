@@ -24,8 +24,7 @@ public class spaceship : MonoBehaviour
 	private void RotateShip()
 	{
 		this.beam.active = false;
-		iTween.RotateAdd(base.gameObject, iTween.Hash(new object[]
-		{
+		iTween.RotateAdd(base.gameObject, iTween.Hash(
 			"x",
 			UnityEngine.Random.Range(30, 180),
 			"y",
@@ -36,14 +35,13 @@ public class spaceship : MonoBehaviour
 			"easeinoutsine",
 			"oncomplete",
 			"RunBeam"
-		}));
+		));
 	}
 
 	private void RunBeam()
 	{
 		this.beam.active = true;
-		iTween.ValueTo(base.gameObject, iTween.Hash(new object[]
-		{
+		iTween.ValueTo(base.gameObject, iTween.Hash(
 			"from",
 			0,
 			"to",
@@ -54,7 +52,7 @@ public class spaceship : MonoBehaviour
 			"UpdateBeam",
 			"oncomplete",
 			"RotateShip"
-		}));
+		));
 	}
 
 	private void UpdateBeam(float theVal)
