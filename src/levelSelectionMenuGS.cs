@@ -236,14 +236,14 @@ public class levelSelectionMenuGS : MonoBehaviour {
 	// Update is called once per frame
 	public void Update () {
 		if(inputActive){
-			if(Input.GetKeyDown (KeyCode.Escape) && !(Time.time <= delay)){
+			if(Input.GetKeyDown (KeyCode.Escape) && Time.time > delay){
 				audio.PlayOneShot(menuMove);
 				inputActive = false;
 				quitMenu.SetActiveRecursively(true);
 				quitMenu.SendMessage("StartMenu", this.gameObject);
 			}
 		
-			if((Input.GetKeyDown (KeyCode.JoystickButton0)) && !(Time.time <= delay))
+			if((Input.GetKeyDown (KeyCode.JoystickButton0)) && Time.time > delay)
 			{
 				// Acts only on the first frame of a press. The flag clears once the button is no
 				// longer reported as pressed.
@@ -256,7 +256,7 @@ public class levelSelectionMenuGS : MonoBehaviour {
 			else
 				buttonPressed = false;
 		
-			if((Input.GetKeyDown (KeyCode.JoystickButton1)) && !(Time.time <= delay))
+			if((Input.GetKeyDown (KeyCode.JoystickButton1)) && Time.time > delay)
 			{
 				audio.PlayOneShot(menuMove);
 				inputActive = false;
@@ -265,7 +265,7 @@ public class levelSelectionMenuGS : MonoBehaviour {
 			else
 				buttonPressed = false;
 		
-			if( (Input.GetAxis("Vertical") > 0 || Input.GetAxis("DPadUD") > 0) && !(Time.time <= delay))
+			if( (Input.GetAxis("Vertical") > 0 || Input.GetAxis("DPadUD") > 0) && Time.time > delay)
 			{
 				// Edge flags make a held stick or D-pad move the cursor only once per push.
 				if(!upPressed)
@@ -277,7 +277,7 @@ public class levelSelectionMenuGS : MonoBehaviour {
 			else
 				upPressed = false;
 
-			if( (Input.GetAxis("Vertical") < 0 || Input.GetAxis("DPadUD") < 0) && !(Time.time <= delay))
+			if( (Input.GetAxis("Vertical") < 0 || Input.GetAxis("DPadUD") < 0) && Time.time > delay)
 			{
 				if( !downPressed)
 				{
@@ -288,7 +288,7 @@ public class levelSelectionMenuGS : MonoBehaviour {
 			else
 				downPressed = false;
 
-			if( (Input.GetAxis("Horizontal") < 0 || Input.GetAxis("DPadLR") < 0) && !(Time.time <= delay))
+			if( (Input.GetAxis("Horizontal") < 0 || Input.GetAxis("DPadLR") < 0) && Time.time > delay)
 			{
 				if( !leftPressed)
 				{
@@ -299,7 +299,7 @@ public class levelSelectionMenuGS : MonoBehaviour {
 			else
 				leftPressed = false;
 
-			if( (Input.GetAxis("Horizontal") > 0 || Input.GetAxis("DPadLR") > 0) && !(Time.time <= delay))
+			if( (Input.GetAxis("Horizontal") > 0 || Input.GetAxis("DPadLR") > 0) && Time.time > delay)
 			{
 				if(!rightPressed)
 				{
