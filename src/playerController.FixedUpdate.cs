@@ -688,7 +688,7 @@ public partial class playerController : MonoBehaviour
                         if (gc.destinationTransporter.transform.position !=
                             gc.tileObject[playerX, playerY].transform.position)
                         {
-                            StartCoroutine_Auto(EnterTransporter());
+                            StartCoroutine(EnterTransporter());
                         }
                         else
                         {
@@ -869,9 +869,9 @@ public partial class playerController : MonoBehaviour
                         else if (tile == 12)
                         {
                             if (playerStatus != hiding)
-                                StartCoroutine_Auto(EnterHiding(playerX));
+                                StartCoroutine(EnterHiding(playerX));
                             else
-                                StartCoroutine_Auto(ExitHiding());
+                                StartCoroutine(ExitHiding());
                         }
                         else if (tile == 20)
                         {
