@@ -9,7 +9,7 @@ public class gc : MonoBehaviour
     public gc() : base()
     {
         // Tile type codes stored in layer 0 of tileData. Zero means an empty cell, since the
-        // meteor branch below clears a tile by writing 0.
+        // meteor branch below clears a tile by writing unused (0).
         this.floor = 1;
         this.ladder = 2;
         this.pole = 3;
@@ -110,7 +110,7 @@ public class gc : MonoBehaviour
         int tutorialLevel = 0;
         this.uploadButton.SetActiveRecursively(false);
         gc.hudCamera = GameObject.Find("HUD_camera");
-        // tutorialLevel is a local that is never assigned, so it is always 0 here and the level is
+        // tutorialLevel is a local that nothing changes, so it is always 0 here and the level is
         // always built by levelManager. The hand-placed tutorial layout in the else branch is
         // never reached.
         if (tutorialLevel == 0)
