@@ -2985,7 +2985,7 @@ public class editorController : MonoBehaviour
                     else
                     {
                         print(" tileData:" + global::levelData.tileData[x, y, 0]);
-                        // The division is done on ints before the cast, so Floor has nothing left
+                        // The division is done on ints, so Floor has nothing left
                         // to round. For 502 this gives 5, and for -601 the absolute value of -6
                         // gives 6.
                         int extraTile = (int)Mathf.Floor(Mathf.Abs(global::levelData.tileData[x, y, 0] / 100));

@@ -440,7 +440,7 @@ public class levelTileIcons : MonoBehaviour
                             }
                             else if (str == "12")
                             {
-                                // Types 12 to 25 raise the menu's usingDLC overlayShown. Nothing here
+                                // Types 12 to 25 raise the menu's usingDLC flag. Nothing here
                                 // clears it, so it must be reset before calling UpdateTiles if it
                                 // is to reflect only this level.
                                 this.userLevelMenuScript.usingDLC = true;
