@@ -387,7 +387,7 @@ public partial class playerController : MonoBehaviour
 	/// </summary>
 	public virtual void CompressSolution()
 	{
-		int cursor = 0;
+		int scanIndex = 0;
 		int tokenStart = 0;
 		int lastNum = -1;
 		// The count starts at 1 because lastNum itself is the first member of the current run.
@@ -398,19 +398,19 @@ public partial class playerController : MonoBehaviour
 		
 		// A token is only read when a comma follows it, so the recording must end with a comma or
 		// its last value is dropped.
-		for (cursor=tokenStart; cursor<playbackRecording.Length; cursor++)
+		for (scanIndex=tokenStart; scanIndex<playbackRecording.Length; scanIndex++)
 		{
-			if (playbackRecording.Substring(cursor,1)==",")
+			if (playbackRecording.Substring(scanIndex,1)==",")
 			{
 				// int.Parse throws on an empty token, such as the one between two commas in ",,",
 				// or on any other text that is not a number.
-				value=int.Parse(playbackRecording.Substring(tokenStart, (cursor-tokenStart)));
+				value=int.Parse(playbackRecording.Substring(tokenStart, (scanIndex-tokenStart)));
 				if (lastNum==value)
 				{
 					numOfTimesFound++;
 					// A run that reaches the end of the input is flushed here, because no later
 					// differing value will trigger the flush.
-					if (cursor==playbackRecording.Length-1) compressedGameplaySolution=compressedGameplaySolution+"-"+numOfTimesFound+","+lastNum+",";
+					if (scanIndex==playbackRecording.Length-1) compressedGameplaySolution=compressedGameplaySolution+"-"+numOfTimesFound+","+lastNum+",";
 				}			
 				else
 				{
@@ -429,9 +429,9 @@ public partial class playerController : MonoBehaviour
 					}
 					// The last value, when it differs from the one before it, has no following
 					// token to flush it, so it is written here.
-					if ((cursor==playbackRecording.Length-1) && lastNum!=-1) compressedGameplaySolution=compressedGameplaySolution+lastNum+",";
+					if ((scanIndex==playbackRecording.Length-1) && lastNum!=-1) compressedGameplaySolution=compressedGameplaySolution+lastNum+",";
 				}
-				tokenStart=cursor+1;
+				tokenStart=scanIndex+1;
 			}
 		}
 		print ("Compressed solution:"+compressedGameplaySolution);
