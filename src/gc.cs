@@ -315,7 +315,7 @@ public class gc : MonoBehaviour
         int cratesLeft = gc.cratesToLock - gc.cratesLocked;
         if (cratesLeft != 0)
         {
-            this.lockedText.Text = string.Empty + cratesLeft + " TO GO";
+            this.lockedText.Text = cratesLeft + " TO GO";
         }
         // Checking gameStatus keeps a crate locked after the player has already failed from
         // turning into a win. The >= comparison means any extra lock also runs the win sequence
@@ -843,7 +843,7 @@ public class gc : MonoBehaviour
         this.loadingText.SetActiveRecursively(true);
         while (!async.isDone)
         {
-            this.loadingPercentText.Text = string.Empty + Mathf.RoundToInt(async.progress * 100) + "%";
+            this.loadingPercentText.Text = Mathf.RoundToInt(async.progress * 100) + "%";
             yield return null;
         }
     }
