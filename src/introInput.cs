@@ -106,7 +106,7 @@ public class introInput : MonoBehaviour {
         while (!async.isDone) {
             // progress runs 0..1, so 0.5 shows "50%"; the async loader's progress may stop below 1
             // before isDone.
-            loadingPercentText.Text = string.Empty + Mathf.RoundToInt(async.progress * 100) + "%";
+            loadingPercentText.Text = Mathf.RoundToInt(async.progress * 100) + "%";
             yield return null;
         }
 	}
